@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Autodesk.Civil.Custom.Utilities
+{
+    // This form will list section view styles and section view band style sets for selection
+    public partial class SelectSectionViewStyles : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Starts true so closing the dialog without OK reports cancel. Only the OK handler clears
+        /// it.
+        /// </summary>
+        public bool canceled = true;
+        public String sectionViewStyle;
+        public String sectionViewBandStyleSet;
+        public String sectionStyle;
+
+        public SelectSectionViewStyles()
+        {
+            InitializeComponent();
+        }
+
+        private void SelectSectionViewStyles_Load(object sender, EventArgs e)
+        {
+            String[] myList = null;
+
+            // Populate the combo boxes with data from the database
+            myList = GetSectionStyles();
+            foreach (String item in myList)
+            {
+                ComboSectionStyle.Items.Add(item);
+            }
+
+            myList = GetSectionViewStyles();
+            foreach (String item in myList)
+            {
+                ComboSectionViewStyle.Items.Add(item);
+            }
+
+            myList = GetSectionViewBandStyleSets();
+            foreach (String item in myList)
+            {
+                ComboBandStyleSet.Items.Add(item);
+            }
+
+            // Set default values
+            ComboSectionStyle.SelectedIndex = 0;
+            ComboSectionViewStyle.SelectedIndex = 0;
+            ComboBandStyleSet.SelectedIndex = 0;
+
+        }
+
+        // Get a list of section styles
+        public static String[] GetSectionStyles()
+        {
+
+            // Static so callers can list the names without showing the form. It reads whichever
+            // document C3DCOM currently points at.
+            String[] myList = null;
+            List<String> myArr = new List<String>();
+
+            //Get active document reference
+            var docCOM = C3DCOM.AeccDoc;
+            var dbCOM = C3DCOM.AeccDb;
+
+            // Loop through collection and build a string array from names
+            foreach (Autodesk.AECC.Interop.Land.AeccSectionStyle item in docCOM.SectionStyles)
+            {
+                myArr.Add(item.Name.ToString());
+            }
+
+            // Sort the list and convert to array
+            if (myArr.Count > 0)
+            {
+                // Sorted so the combo box lists names alphabetically rather than in drawing
+                // collection order.
+                myArr.Sort();
+                myList = new string[myArr.Count];
+                myArr.CopyTo(myList, 0);
+            }
+            else
+            {
+                // With no styles in the drawing, this returns a one-element array whose entry is
+                // null, not an empty array.
+                myList = new string[1];
+            }
+
+            return myList;
+        }
+
+        // Get a list of section view styles
+        public static String[] GetSectionViewStyles()
+        {
+            String[] myList = null;
+            List<String> myArr = new List<String>();
+
+            //Get active document reference
+            var docCOM = C3DCOM.AeccDoc;
+            var dbCOM = C3DCOM.AeccDb;
+
+            // Loop through collection and build a string array from names
+            foreach (Autodesk.AECC.Interop.Land.AeccSectionViewStyle item in docCOM.SectionViewStyles)
+            {
+                myArr.Add(item.Name.ToString());
+            }
+
+            // Sort the list and convert to array
+            if (myArr.Count > 0)
+            {
+                myArr.Sort();
+                myList = new string[myArr.Count];
+                myArr.CopyTo(myList, 0);
+            }
+            else
+            {
+                myList = new string[1];
+            }
+
+            return myList;
+        }
+
+        // Get a list of Section view band style sets
+        public static String[] GetSectionViewBandStyleSets()
+        {
+            String[] myList = null;
+            List<String> myArr = new List<String>();
+
+            //Get active document reference
+            var docCOM = C3DCOM.AeccDoc;
+            var dbCOM = C3DCOM.AeccDb;
+
+            // Loop through collection and build a string array from names
+            foreach (Autodesk.AECC.Interop.Land.AeccSectionViewBandStyleSet item in docCOM.SectionViewBandStyleSets)
+            {
+                myArr.Add(item.Name);
+            }
+
+            // Sort the list and convert to array
+            if (myArr.Count > 0)
+            {
+                myArr.Sort();
+                myList = new string[myArr.Count];
+                myArr.CopyTo(myList, 0);
+            }
+            else
+            {
+                myList = new string[1];
+            }
+
+            return myList;
+        }
+
+        // OK button
+        private void ButtonOK_Click(object sender, EventArgs e)
+        {
+            // The choices are copied into the public fields before canceled is cleared. Callers
+            // read them after the form closes.
+            sectionStyle = ComboSectionStyle.SelectedItem.ToString();
+            sectionViewStyle = ComboSectionViewStyle.SelectedItem.ToString();
+            sectionViewBandStyleSet = ComboBandStyleSet.SelectedItem.ToString();
+            canceled = false;
+            this.Close();
+        }
+
+        // Cancel button
+        private void ButtonCancel_Click(object sender, EventArgs e)
+        {
+            // Set again so an instance that was accepted earlier still reports cancel on this
+            // close.
+            canceled = true;
+            this.Close();
+        }
+    }
+}
