@@ -7,6 +7,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
+using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Autodesk.Civil.Custom.AeccExtraTransparents
 {
@@ -152,56 +153,57 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 // Draws a rubber band from the first point while the second is picked.
                 ppo.UseBasePoint = true;
 
-                ppr = _ed.GetPoint(ppo);
-                if (ppr.Status == PromptStatus.OK)
+                // A unit keyword, or Enter for the default one, sets the unit and asks for the
+                // second point again; Points leaves this loop to start from the first point.
+                do
                 {
-                    p3dCol.Add(ppr.Value);
+                    ppr = _ed.GetPoint(ppo);
+                    if (ppr.Status == PromptStatus.OK)
+                    {
+                        p3dCol.Add(ppr.Value);
+                        break;
+                    }
+                    if (ppr.Status != PromptStatus.Keyword)
+                        return;
+                    if (ppr.StringResult == LocalizedStrings.Str_Keyword_CurrentUnits)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_CurrentUnits;
+                        // _angleUnit only chooses the text format in sendToCommandLine; the angle
+                        // itself stays in radians.
+                        _angleUnit = AngularUnitFormat.Current;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_SurveyorsUnits)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_SurveyorsUnits;
+                        _angleUnit = AngularUnitFormat.Surveyor;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_DecimalDegrees)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_DecimalDegrees;
+                        _angleUnit = AngularUnitFormat.Degrees;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_DegMinSec)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_DegMinSec;
+                        _angleUnit = AngularUnitFormat.DegreesMinutesSeconds;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Gradians)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Gradians;
+                        _angleUnit = AngularUnitFormat.Gradians;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Radians)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Radians;
+                        _angleUnit = AngularUnitFormat.Radians;
+                    }
+                    else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Points)
+                    {
+                        ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Points;
+                    }
+                } while (ppr.StringResult != LocalizedStrings.Str_Keyword_Points);
+                if (p3dCol.Count == 2)
                     break;
-                }
-                if (ppr.Status != PromptStatus.Keyword)
-                    return;
-                if (ppr.StringResult == LocalizedStrings.Str_Keyword_CurrentUnits)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_CurrentUnits;
-                    // _angleUnit only chooses the text format in sendToCommandLine; the angle
-                    // itself stays in radians.
-                    _angleUnit = AngularUnitFormat.Current;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_SurveyorsUnits)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_SurveyorsUnits;
-                    _angleUnit = AngularUnitFormat.Surveyor;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_DecimalDegrees)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_DecimalDegrees;
-                    _angleUnit = AngularUnitFormat.Degrees;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_DegMinSec)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_DegMinSec;
-                    _angleUnit = AngularUnitFormat.DegreesMinutesSeconds;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Gradians)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Gradians;
-                    _angleUnit = AngularUnitFormat.Gradians;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Radians)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Radians;
-                    _angleUnit = AngularUnitFormat.Radians;
-                    break;
-                }
-                else if (ppr.StringResult == LocalizedStrings.Str_Keyword_Points)
-                {
-                    ppo.Keywords.Default = LocalizedStrings.Str_Keyword_Points;
-                }
             }
 
             Vector3d vector = p3dCol[0].GetVectorTo(p3dCol[1]);

@@ -188,8 +188,8 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
                 else
                     dms_b = pdResAngle.Value;
 
-                // validate bearing
-                if (!bearingCheck(dms_b))
+                // validate bearing, as packed DDD.MMSSss whatever the unit it was entered in
+                if (!bearingCheck(angTypeKey == 2 ? dms_b : ConvertAngle.toDegreesMinutesSeconds(dms_b, (int)angTypeKey)))
                 {
                     // An invalid bearing silently prompts again for the quadrant, keeping the
                     // previous leg's end as the start.
