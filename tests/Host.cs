@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Autodesk.Civil.Custom.AeccExtraTransparents;
 using Xunit;
@@ -20,16 +23,59 @@ namespace Tests
         /// </summary>
         public static XDocument Run(string drawing, out string output, params string[] lines)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "CustomToolsTests");
-            Directory.CreateDirectory(dir);
-            string input = Path.Combine(dir, "drawing.xml"), saved = Path.Combine(dir, "saved.xml");
-            File.WriteAllText(input, drawing);
+            string saved = Path.Combine(Folder, "saved.xml");
             StringWriter writer = new StringWriter();
-            CadHost.Program.Run(input, new StringReader(string.Join("\n", lines) + "\n"), writer, true,
+            CadHost.Program.Run(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true,
                 typeof(ExtraTransparentCommands).Assembly.Location, saved);
             output = writer.ToString();
             return XDocument.Load(saved);
         }
+
+        /// <summary>
+        /// Opens the drawing with the lines as the command line's input, for a test that then starts
+        /// a job itself, as its command does; the writer gets what the command line shows.
+        /// </summary>
+        public static StringWriter Open(string drawing, params string[] lines)
+        {
+            StringWriter writer = new StringWriter();
+            CadHost.Program.Open(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true);
+            return writer;
+        }
+
+        /// <summary>A folder of the tests' own files, made anew for each run.</summary>
+        public static string Folder { get; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CustomToolsTests", Path.GetRandomFileName())).FullName;
+
+        /// <summary>Writes the text to a file of the tests' folder and gives its path.</summary>
+        public static string Write(string name, string text)
+        {
+            string path = Path.Combine(Folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>
+        /// Runs the action on the first visible form that matches, once it shows: inside the modal
+        /// loop of ShowDialog, on the thread that shows it.
+        /// </summary>
+        public static void OnForm(Func<Form, bool> match, Action<Form> action)
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                if (form == null)
+                    return;
+                Application.Idle -= idle;
+                action(form);
+            };
+            Application.Idle += idle;
+        }
+
+        public static void OnForm<T>(Action<T> action) where T : Form => OnForm(f => f is T, f => action((T)f));
+
+        /// <summary>The text of a message box (Mono's message box draws it, so it is no control).</summary>
+        public static string MessageText(Form messageBox) =>
+            (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(messageBox);
 
         /// <summary>The start and end points of the drawing's lines, in the order they were drawn.</summary>
         public static double[][] Lines(XDocument drawing)

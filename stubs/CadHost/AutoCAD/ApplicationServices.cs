@@ -11,7 +11,7 @@ using CadHost;
 
 namespace Autodesk.AutoCAD.ApplicationServices.Core
 {
-    public static class Application
+    public static partial class Application
     {
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
 
@@ -36,14 +36,14 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 namespace Autodesk.AutoCAD.ApplicationServices
 {
     /// <summary>The same application as Core.Application, under the name the other files use.</summary>
-    public static class Application
+    public static partial class Application
     {
         public static DocumentCollection DocumentManager => Core.Application.DocumentManager;
         public static object GetSystemVariable(string name) => Core.Application.GetSystemVariable(name);
         public static void SetSystemVariable(string name, object value) => Core.Application.SetSystemVariable(name, value);
     }
 
-    public class DocumentCollection : IEnumerable
+    public partial class DocumentCollection : IEnumerable
     {
         private readonly List<Document> m_documents = new List<Document>();
 
@@ -68,7 +68,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
     }
 
-    public class Document
+    public partial class Document
     {
         internal Document(Database database)
         {

@@ -69,7 +69,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => Value.ToString("X");
     }
 
-    public abstract class DBObject : IDisposable
+    public abstract partial class DBObject : IDisposable
     {
         public ObjectId ObjectId { get; internal set; }
         public Handle Handle { get; internal set; }
@@ -87,7 +87,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public abstract class Entity : DBObject
+    public abstract partial class Entity : DBObject
     {
         public string Layer { get; set; } = "0";
     }
@@ -232,7 +232,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public class Database : IDisposable
+    public partial class Database : IDisposable
     {
         private static readonly Dictionary<string, object> s_defaultSystemVariables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
         {

@@ -219,7 +219,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public IEnumerator GetEnumerator() => m_ids.Select(id => new SelectedObject(id)).GetEnumerator();
     }
 
-    public class Editor
+    public partial class Editor
     {
         private readonly Document m_document;
         private ObjectId[] m_pickfirst = new ObjectId[0];

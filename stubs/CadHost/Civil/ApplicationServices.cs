@@ -6,12 +6,12 @@ using Autodesk.Civil.Settings;
 
 namespace Autodesk.Civil.ApplicationServices
 {
-    public static class CivilApplication
+    public static partial class CivilApplication
     {
         public static CivilDocument ActiveDocument => CivilDocument.GetCivilDocument(Application.DocumentManager.MdiActiveDocument.Database);
     }
 
-    public class CivilDocument
+    public partial class CivilDocument
     {
         private readonly Database m_database;
 

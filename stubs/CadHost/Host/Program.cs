@@ -30,13 +30,20 @@ namespace CadHost
         /// </summary>
         public static void Run(string drawing, TextReader input, TextWriter output, bool echo, string plugin, string saveAs)
         {
-            Application.DocumentManager.CloseAll();
-            Document doc = Application.DocumentManager.Open(drawing);
-            CommandLine commandLine = new CommandLine(input, output, echo);
+            CommandLine commandLine = Open(drawing, input, output, echo);
+            Document doc = Application.DocumentManager.MdiActiveDocument;
             commandLine.Load(Assembly.LoadFrom(plugin));
             commandLine.Run();
             if (saveAs != null)
                 DrawingFile.Write(doc.Database, saveAs);
+        }
+
+        /// <summary>Opens the drawing as the only, active document, with a command line on the input.</summary>
+        public static CommandLine Open(string drawing, TextReader input, TextWriter output, bool echo)
+        {
+            Application.DocumentManager.CloseAll();
+            Application.DocumentManager.Open(drawing);
+            return new CommandLine(input, output, echo);
         }
     }
 }
