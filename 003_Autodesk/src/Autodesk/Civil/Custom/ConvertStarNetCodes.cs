@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using static Autodesk.Civil.Custom.StarNetEnums;
 
 namespace Autodesk.Civil.Custom
 {
@@ -190,7 +189,7 @@ namespace Autodesk.Civil.Custom
             rowArray[1] = RowCurrentDAT[1];
             // FBK rows are always written north then east, so an east-north DAT order is swapped
             // here.
-            if (CoordinateOrder == StarNetCoordinateOrder.NE)
+            if (CoordinateOrder == StarNetCoordinateOrder.NorthEast)
             {
                 rowArray[2] = RowCurrentDAT[2];
                 rowArray[3] = RowCurrentDAT[3];
@@ -329,9 +328,9 @@ namespace Autodesk.Civil.Custom
                 if (row[0].ToString() == "SS")
                 {
                     string[] angleStations = SplitAngleDataStationOrder(row[1].ToString());
-                    // Both operands of the OR require FromAtTo, so with any other station order no
-                    // SS row ever matches and no sideshots are written.
-                    if (angleStations[0] == StationCurrent && angleStations[1] == BacksightCurrent && AngleDataStationOrder == StarNetAngleDataStationOrder.FromAtTo || angleStations[0] == BacksightCurrent && angleStations[1] == StationCurrent && AngleDataStationOrder == StarNetAngleDataStationOrder.FromAtTo)
+                    // The stations are read as Convert_M and Convert_A read them: FromAtTo names the
+                    // occupied station first, AtFromTo the backsight first.
+                    if (angleStations[0] == StationCurrent && angleStations[1] == BacksightCurrent && AngleDataStationOrder == StarNetAngleDataStationOrder.FromAtTo || angleStations[0] == BacksightCurrent && angleStations[1] == StationCurrent && AngleDataStationOrder == StarNetAngleDataStationOrder.AtFromTo)
                     {
                         if (AdjustmentType == StarNetAdjustmentType.ThreeD)
                         {
@@ -499,7 +498,7 @@ namespace Autodesk.Civil.Custom
             string returnCode;
             if (AdjustmentType == StarNetAdjustmentType.ThreeD)
             {
-                if (DistVertDataType == StarNetDistVertDataType.ZA)
+                if (DistVertDataType == StarNetDistVertDataType.SlopeDistZenith)
                 {
                     returnCode = "AD VA";
                 }
@@ -525,7 +524,7 @@ namespace Autodesk.Civil.Custom
             string valueZAorVD;
             if (AdjustmentType == StarNetAdjustmentType.ThreeD)
             {
-                if (DistVertDataType == StarNetDistVertDataType.ZA)
+                if (DistVertDataType == StarNetDistVertDataType.SlopeDistZenith)
                 {
                     // A zenith angle uses the same DMS conversion as horizontal angles; a vertical
                     // distance is copied as is.
