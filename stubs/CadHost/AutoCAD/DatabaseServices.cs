@@ -20,7 +20,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A drawing object's identity: the same value in every API and every database.</summary>
-    public struct ObjectId : IEquatable<ObjectId>
+    public partial struct ObjectId : IEquatable<ObjectId>
     {
         private static readonly Dictionary<long, DBObject> s_objects = new Dictionary<long, DBObject>();
         private static long s_next;
@@ -154,11 +154,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
     }
 
-    public class LayerTableRecord : SymbolTableRecord
+    public partial class LayerTableRecord : SymbolTableRecord
     {
     }
 
-    public class BlockTableRecord : SymbolTableRecord, IEnumerable
+    public partial class BlockTableRecord : SymbolTableRecord, IEnumerable
     {
         public const string ModelSpace = "*Model_Space";
 
@@ -305,7 +305,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public static class HostApplicationServices
+    public partial class HostApplicationServices
     {
         public static Database WorkingDatabase => Application.DocumentManager.MdiActiveDocument?.Database;
     }

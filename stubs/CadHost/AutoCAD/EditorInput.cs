@@ -357,10 +357,10 @@ namespace Autodesk.AutoCAD.EditorInput
             }
         }
 
-        /// <summary>Every entity of the drawing.</summary>
+        /// <summary>Every entity of the drawing's model space.</summary>
         public PromptSelectionResult SelectAll()
         {
-            ObjectId[] ids = m_document.Database.m_objects.OfType<Entity>().Where(e => !e.IsErased).Select(e => e.ObjectId).ToArray();
+            ObjectId[] ids = m_document.Database.m_objects.OfType<Entity>().Where(e => !e.IsErased && e.OwnerId == m_document.Database.ModelSpace.ObjectId).Select(e => e.ObjectId).ToArray();
             return new PromptSelectionResult(ids.Length > 0 ? PromptStatus.OK : PromptStatus.Error, SelectionSet.FromObjectIds(ids));
         }
 

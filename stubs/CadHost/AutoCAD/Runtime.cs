@@ -41,7 +41,8 @@ namespace Autodesk.AutoCAD.Runtime
         NullObjectId,
         WasErased,
         InvalidInput,
-        KeyNotFound
+        KeyNotFound,
+        NotApplicable
     }
 
     public class Exception : System.Exception

@@ -16,12 +16,15 @@ namespace CadHost
     public static class DrawingFile
     {
         // Element names that differ from their class's name.
-        private static readonly Dictionary<string, Type> s_aliases = new Dictionary<string, Type> { { "Layer", typeof(LayerTableRecord) } };
+        private static readonly Dictionary<string, Type> s_aliases = new Dictionary<string, Type> { { "Layer", typeof(LayerTableRecord) }, { "Block", typeof(BlockTableRecord) } };
 
-        public static Database Read(string fileName)
+        public static Database Read(string fileName) => Read(fileName, new Database());
+
+        /// <summary>Reads the drawing file into the database.</summary>
+        internal static Database Read(string fileName, Database db)
         {
             XElement root = XDocument.Load(fileName).Root;
-            Database db = new Database { Filename = Path.GetFullPath(fileName) };
+            db.Filename = db.OriginalFileName = Path.GetFullPath(fileName);
             db.SetSystemVariable("DWGTITLED", (short)1);
             foreach (XElement element in root.Elements())
             {
@@ -44,13 +47,13 @@ namespace CadHost
                 }
                 else
                 {
-                    AddObject(db, element);
+                    AddObject(db, element, db.ModelSpace);
                 }
             }
             return db;
         }
 
-        private static void AddObject(Database db, XElement element)
+        private static void AddObject(Database db, XElement element, BlockTableRecord space)
         {
             string name = element.Name.LocalName;
             Type type;
@@ -72,20 +75,27 @@ namespace CadHost
                 property.SetValue(obj, Parse(a.Value, property.PropertyType));
             }
             if (obj is Entity)
-                db.ModelSpace.AppendEntity((Entity)obj);
+                space.AppendEntity((Entity)obj);
             else if (obj is LayerTableRecord)
                 ((LayerTable)db.LayerTableId.Object).Add((LayerTableRecord)obj);
+            else if (obj is BlockTableRecord)
+            {
+                ((BlockTable)db.BlockTableId.Object).Add((BlockTableRecord)obj);
+                foreach (XElement child in element.Elements())
+                    AddObject(db, child, (BlockTableRecord)obj);
+            }
             else
                 db.AddObject(obj, ObjectId.Null);
         }
 
-        public static void Write(Database db, string fileName)
+        public static void Write(Database db, string fileName, string version = null)
         {
-            XElement root = new XElement("Drawing",
+            XElement root = new XElement("Drawing", version == null ? null : new XAttribute("Version", version),
                 new XElement("SystemVariables", db.m_systemVariables.Where(v => v.Key != "DWGTITLED").Select(v => new XAttribute(v.Key, v.Value))),
                 new XElement("AmbientSettings", db.m_settings.GroupBy(s => s.Key.Split('.')[0])
                     .Select(g => new XElement(g.Key, g.Select(s => new XAttribute(s.Key.Split('.')[1], s.Value))))));
-            foreach (DBObject obj in db.m_objects.Where(o => !o.IsErased && !(o is SymbolTable) && !(o is BlockTableRecord)))
+            // Entities of a block are written inside its element.
+            foreach (DBObject obj in db.m_objects.Where(o => !o.IsErased && !(o is SymbolTable) && o != db.ModelSpace && !(o is Entity && o.OwnerId != db.ModelSpace.ObjectId)))
             {
                 if (!(obj is LayerTableRecord && ((LayerTableRecord)obj).Name == "0"))
                     root.Add(ToXml(obj));
@@ -99,7 +109,8 @@ namespace CadHost
             Type type = obj.GetType();
             string name = s_aliases.FirstOrDefault(a => a.Value == type).Key ?? type.Name;
             return new XElement(name, new XAttribute("Handle", obj.Handle.ToString()),
-                Persisted(type).Select(p => new XAttribute(p.Name, Format(p.GetValue(obj)))));
+                Persisted(type).Select(p => new XAttribute(p.Name, Format(p.GetValue(obj)))),
+                (obj as BlockTableRecord)?.Cast<ObjectId>().Select(id => ToXml(id.Object)));
         }
 
         // The public properties that can be set: the ones the file holds.
