@@ -25,19 +25,24 @@ namespace Autodesk.Civil
 
 namespace Autodesk.Civil.DatabaseServices
 {
-    /// <summary>A setting's value, kept in the drawing under its section and name.</summary>
+    /// <summary>
+    /// A setting's value, kept in the drawing under its section and name; an enum value by its
+    /// member's name less the stem, which is empty here.
+    /// </summary>
     public class Property<T>
     {
         private readonly Database m_database;
         private readonly string m_key;
-        private readonly T m_default;
+        private readonly string m_default;
 
-        internal Property(Database database, string key, T defaultValue)
+        internal Property(Database database, string key, string defaultValue)
         {
             m_database = database;
             m_key = key;
             m_default = defaultValue;
         }
+
+        internal virtual string Stem => "";
 
         public T Value
         {
@@ -45,12 +50,15 @@ namespace Autodesk.Civil.DatabaseServices
             {
                 string text;
                 if (!m_database.m_settings.TryGetValue(m_key, out text))
-                    return m_default;
-                return typeof(T).IsEnum ? (T)Enum.Parse(typeof(T), text, true) : (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+                    text = m_default;
+                if (typeof(T).IsEnum)
+                    return (T)Enum.Parse(typeof(T), Stem + text, true);
+                return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
             }
             set
             {
-                m_database.m_settings[m_key] = Convert.ToString(value, CultureInfo.InvariantCulture);
+                string text = Convert.ToString(value, CultureInfo.InvariantCulture);
+                m_database.m_settings[m_key] = typeof(T).IsEnum ? text.Substring(Stem.Length) : text;
             }
         }
     }
@@ -83,8 +91,8 @@ namespace Autodesk.Civil.Settings
     {
         internal SettingsDirection(Database database)
         {
-            Unit = new Property<AngleUnitType>(database, "Direction.Unit", AngleUnitType.Degree);
-            Format = new Property<AngleFormatType>(database, "Direction.Format", AngleFormatType.DegreeMinuteSecond);
+            Unit = new Property<AngleUnitType>(database, "Direction.Unit", "Degree");
+            Format = new Property<AngleFormatType>(database, "Direction.Format", "DegreeMinuteSecond");
         }
 
         public Property<AngleUnitType> Unit { get; }

@@ -1,22 +1,87 @@
-// Stand-in for the CAD host's automation (COM-style) API: the types that the first commit's
-// embedded declarations name and that they don't declare themselves.
+// Stand-in for the CAD host's automation (COM-style) API: the application, document and database
+// objects, and the types that the first commit's embedded declarations name without declaring.
+// One document object answers as the CAD, civil and survey document, as a COM object answers to
+// each of its interfaces.
+using Autodesk.AECC.Interop.Land;
+using Autodesk.AECC.Interop.Survey;
+using Autodesk.AECC.Interop.UiLand;
+using Autodesk.AECC.Interop.UiRoadway;
+using Autodesk.AECC.Interop.UiSurvey;
 using Autodesk.AutoCAD.Interop;
+using Autodesk.AutoCAD.Interop.Common;
+using Document = Autodesk.AutoCAD.ApplicationServices.Document;
+using Core = Autodesk.AutoCAD.ApplicationServices.Core;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public static partial class Application
+    {
+        public static object AcadApplication => Core.Application.AcadApplication;
+    }
+
+    public partial class Document
+    {
+        private AcadDocument m_acadDocument;
+
+        internal AcadDocument AcadDocument => m_acadDocument ?? (m_acadDocument = new AcadDocument(this));
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    public static partial class Application
+    {
+        public static object AcadApplication { get; } = new AcadApplication();
+    }
+}
 
 namespace Autodesk.AutoCAD.Interop
 {
-    public interface AcadApplication : IAcadApplication
+    public class AcadApplication : IAcadApplication
+    {
+        private readonly AeccApplication m_civil;
+
+        internal AcadApplication()
+        {
+            m_civil = new AeccApplication(this);
+        }
+
+        public AcadDocument ActiveDocument
+        {
+            get { return Core.Application.DocumentManager.MdiActiveDocument?.AcadDocument; }
+            set { Core.Application.DocumentManager.MdiActiveDocument = value.Document; }
+        }
+
+        public AcadPreferences Preferences { get; } = new AcadPreferences();
+
+        /// <summary>The civil application, whichever of its programmatic ids is asked for.</summary>
+        public object GetInterfaceObject(string ProgID) => m_civil;
+    }
+
+    public class AcadDocument : IAcadDocument, IAeccSurveyDocument
+    {
+        internal AcadDocument(Document document)
+        {
+            Document = document;
+            CivilDatabase = new AeccDatabase(document.Database);
+        }
+
+        internal Document Document { get; }
+        internal AeccDatabase CivilDatabase { get; }
+
+        public AcadModelSpace ModelSpace { get; } = new AcadModelSpace();
+        public AcadSelectionSets SelectionSets { get; } = new AcadSelectionSets();
+        AcadDatabase IAcadDocument.Database { get; } = new AcadDatabase();
+        public IAeccDatabase Database => CivilDatabase;
+        public AeccSurveyProjects Projects { get; } = new AeccSurveyProjects();
+        public AeccSurveyProject CurrentProject => null;
+    }
+
+    public class AcadPreferences
     {
     }
 
-    public interface AcadDocument : IAcadDocument
-    {
-    }
-
-    public interface AcadPreferences
-    {
-    }
-
-    public interface AcadSelectionSets
+    public class AcadSelectionSets
     {
     }
 }
@@ -27,15 +92,15 @@ namespace Autodesk.AutoCAD.Interop.Common
     {
     }
 
-    public interface AcadDatabase : IAcadDatabase
+    public class AcadDatabase : IAcadDatabase
     {
     }
 
-    public interface AcadModelSpace
+    public class AcadModelSpace
     {
     }
 
-    public interface AcadEntity
+    public class AcadEntity
     {
     }
 }
@@ -44,21 +109,69 @@ namespace Autodesk.AECC.Interop.UiLand
 {
     public interface IAeccApplication
     {
+        AcadDocument ActiveDocument { get; }
+
         void Init(AcadApplication AcadApplicationObject);
     }
 
     public interface IAeccDocument
     {
+        IAeccDatabase Database { get; }
+    }
+
+    /// <summary>The civil application: the land, survey and roadway applications in one.</summary>
+    public class AeccApplication : IAeccSurveyApplication, IAeccRoadwayApplication
+    {
+        private AcadApplication m_acad;
+
+        internal AeccApplication(AcadApplication acad)
+        {
+            m_acad = acad;
+        }
+
+        public AcadDocument ActiveDocument
+        {
+            get { return m_acad.ActiveDocument; }
+            set { m_acad.ActiveDocument = value; }
+        }
+
+        public void Init(AcadApplication AcadApplicationObject)
+        {
+            m_acad = AcadApplicationObject;
+        }
+    }
+}
+
+namespace Autodesk.AECC.Interop.Land
+{
+    public interface IAeccDatabase
+    {
+        AeccSettingsRoot Settings { get; }
+    }
+
+    public class AeccDatabase : IAeccSurveyDatabase
+    {
+        internal AeccDatabase(AutoCAD.DatabaseServices.Database database)
+        {
+            Settings = new AeccSettingsRoot(database);
+        }
+
+        public AeccSettingsRoot Settings { get; }
     }
 }
 
 namespace Autodesk.AECC.Interop.Survey
 {
-    public interface AeccSurveyProjects
+    /// <summary>The survey view of the civil database.</summary>
+    public interface IAeccSurveyDatabase : IAeccDatabase
     {
     }
 
-    public interface AeccSurveyProject
+    public class AeccSurveyProjects
+    {
+    }
+
+    public class AeccSurveyProject
     {
     }
 }

@@ -20,7 +20,7 @@ namespace Autodesk.Civil.Custom.Utilities
         /// </summary>
         internal List<AeccTinSurface> SelectedTinSurfaces = new List<AeccTinSurface>();
 
-        private IAeccDocument doc = Aecc.DotNetData.C3DCOM.AeccDoc;
+        private IAeccDocument doc = C3DCOM.AeccDoc;
 
         public TinSurfaceSelection()
         {
