@@ -37,7 +37,7 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 
 namespace Autodesk.AutoCAD.Interop
 {
-    public class AcadApplication : IAcadApplication
+    public partial class AcadApplication : IAcadApplication
     {
         private readonly AeccApplication m_civil;
 
@@ -58,7 +58,7 @@ namespace Autodesk.AutoCAD.Interop
         public object GetInterfaceObject(string ProgID) => m_civil;
     }
 
-    public class AcadDocument : IAcadDocument, IAeccSurveyDocument
+    public partial class AcadDocument : IAcadDocument, IAeccSurveyDocument
     {
         internal AcadDocument(Document document)
         {
@@ -77,50 +77,50 @@ namespace Autodesk.AutoCAD.Interop
         public AeccSurveyProject CurrentProject => null;
     }
 
-    public class AcadPreferences
+    public partial class AcadPreferences
     {
     }
 
-    public class AcadSelectionSets
+    public partial class AcadSelectionSets
     {
     }
 }
 
 namespace Autodesk.AutoCAD.Interop.Common
 {
-    public interface IAcadDatabase
+    public partial interface IAcadDatabase
     {
     }
 
-    public class AcadDatabase : IAcadDatabase
+    public partial class AcadDatabase : IAcadDatabase
     {
     }
 
-    public class AcadModelSpace
+    public partial class AcadModelSpace
     {
     }
 
-    public class AcadEntity
+    public partial class AcadEntity
     {
     }
 }
 
 namespace Autodesk.AECC.Interop.UiLand
 {
-    public interface IAeccApplication
+    public partial interface IAeccApplication
     {
         AcadDocument ActiveDocument { get; }
 
         void Init(AcadApplication AcadApplicationObject);
     }
 
-    public interface IAeccDocument
+    public partial interface IAeccDocument
     {
         IAeccDatabase Database { get; }
     }
 
     /// <summary>The civil application: the land, survey and roadway applications in one.</summary>
-    public class AeccApplication : IAeccSurveyApplication, IAeccRoadwayApplication
+    public partial class AeccApplication : IAeccSurveyApplication, IAeccRoadwayApplication
     {
         private AcadApplication m_acad;
 
@@ -144,12 +144,12 @@ namespace Autodesk.AECC.Interop.UiLand
 
 namespace Autodesk.AECC.Interop.Land
 {
-    public interface IAeccDatabase
+    public partial interface IAeccDatabase
     {
         AeccSettingsRoot Settings { get; }
     }
 
-    public class AeccDatabase : IAeccSurveyDatabase
+    public partial class AeccDatabase : IAeccSurveyDatabase
     {
         internal AeccDatabase(AutoCAD.DatabaseServices.Database database)
         {
@@ -163,15 +163,15 @@ namespace Autodesk.AECC.Interop.Land
 namespace Autodesk.AECC.Interop.Survey
 {
     /// <summary>The survey view of the civil database.</summary>
-    public interface IAeccSurveyDatabase : IAeccDatabase
+    public partial interface IAeccSurveyDatabase : IAeccDatabase
     {
     }
 
-    public class AeccSurveyProjects
+    public partial class AeccSurveyProjects
     {
     }
 
-    public class AeccSurveyProject
+    public partial class AeccSurveyProject
     {
     }
 }

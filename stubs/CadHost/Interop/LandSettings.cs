@@ -172,7 +172,7 @@ namespace Autodesk.AECC.Interop.Land
     /// The ambient settings. A feature's (points, alignments, profiles) are the drawing's own, as
     /// when no feature overrides them.
     /// </summary>
-    public class AeccSettingsAmbient
+    public partial class AeccSettingsAmbient
     {
         internal AeccSettingsAmbient(Database database)
         {
@@ -192,14 +192,14 @@ namespace Autodesk.AECC.Interop.Land
         public AeccSettingsGradeSlope GradeSlopeSettings { get; }
     }
 
-    public class AeccSettingsFeature
+    public partial class AeccSettingsFeature
     {
         internal AeccSettingsFeature(AeccSettingsAmbient ambient) { AmbientSettings = ambient; }
 
         public AeccSettingsAmbient AmbientSettings { get; }
     }
 
-    public class AeccSettingsRoot
+    public partial class AeccSettingsRoot
     {
         internal AeccSettingsRoot(Database database)
         {
