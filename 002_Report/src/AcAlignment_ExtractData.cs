@@ -4,6 +4,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using Civil = Autodesk.Civil.DatabaseServices;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.Civil.Custom.Utilities;
 namespace Report
 {
 	internal partial class AcAlignment_ExtractData
@@ -97,7 +98,7 @@ namespace Report
 		public static bool ExtractData(AeccAlignment oAlignment, double stationStart, double stationEnd)
 		{
 			AeccAlignmentStations stations = oAlignment.GetStations(AeccStationType.aeccAll, 0.0, 0.0);
-			AeccSettingsStation stationSettings = ReportApplication.AeccXDatabase.Settings.AlignmentSettings.AmbientSettings.StationSettings;
+			AeccSettingsStation stationSettings = C3DCOM.AeccDb.Settings.AlignmentSettings.AmbientSettings.StationSettings;
 			// The shared array is cleared on every call, so only the most recent range survives.
 			// The method returns true in every case, even when no rows were added.
 			AlignDataArr.Clear();
@@ -105,7 +106,7 @@ namespace Report
 			double lastStation = 0.0;
 			foreach (AeccAlignmentStation aeccAlignmentStation in stations)
 			{
-				double station = ReportFormat.RoundDouble(aeccAlignmentStation.Station, stationSettings.Precision.Value, stationSettings.Rounding.Value);
+				double station = FormattingUtilities.RoundDouble(aeccAlignmentStation.Station, stationSettings.Precision.Value, stationSettings.Rounding.Value);
 				// Both range ends are inclusive and are compared against the rounded station. For
 				// example, with a precision of 2 and an end of 100.00, a station of 100.004 still
 				// counts as in range.
@@ -116,7 +117,7 @@ namespace Report
 					// The count-- here cancels the count++ at the bottom, so only kept points
 					// advance count. lastStation is re-rounded here because it holds the unrounded
 					// station.
-					if (count > 0 & ReportFormat.RoundDouble(lastStation, stationSettings.Precision.Value, stationSettings.Rounding.Value) == station)
+					if (count > 0 & FormattingUtilities.RoundDouble(lastStation, stationSettings.Precision.Value, stationSettings.Rounding.Value) == station)
 					{
 						count--;
 					}
@@ -127,7 +128,7 @@ namespace Report
 					else if (aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccBegOfAlign | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccEndOfAlign | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccCPI | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccPI | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccSPI)
 					{
 						object[] row = new object[7];
-						row[0] = ReportUtilities.GetStationStringWithDerived(oAlignment, aeccAlignmentStation2.Station);
+						row[0] = oAlignment.GetStationStringWithEquations(aeccAlignmentStation2.Station);
 						row[1] = FormatCoordSettings(aeccAlignmentStation2.Northing);
 						row[2] = FormatCoordSettings(aeccAlignmentStation2.Easting);
 						row[5] = aeccAlignmentStation.Northing;
@@ -165,11 +166,11 @@ namespace Report
 					}
 					else
 					{
-						row[3] = FormatDistSettings(ReportUtilities.CalcDist(Conversions.ToDouble(row[5]), Conversions.ToDouble(row[6]), prevNorthing, prevEasting));
-						// CalcDirRad's angle is measured from the east axis; subtracting it from
+						row[3] = FormatDistSettings(CalculationUtilities.Distance2D(Conversions.ToDouble(row[5]), Conversions.ToDouble(row[6]), prevNorthing, prevEasting));
+						// GetAngleFromPoints's angle is measured from the east axis; subtracting it from
 						// pi/2 turns it into a bearing measured from north. Example: a result of 0
 						// (due east) becomes pi/2, and a result of pi/2 (due north) becomes 0.
-						row[4] = FormatDirSettings(1.5707963267948966 - ReportUtilities.CalcDirRad(prevNorthing, prevEasting, Conversions.ToDouble(row[5]), Conversions.ToDouble(row[6])));
+						row[4] = FormatDirSettings(1.5707963267948966 - CalculationUtilities.GetAngleFromPoints(new Point3d(prevEasting, prevNorthing, 0.0), new Point3d(Conversions.ToDouble(row[6]), Conversions.ToDouble(row[5]), 0.0)));
 						prevEasting = Conversions.ToDouble(row[6]);
 						prevNorthing = Conversions.ToDouble(row[5]);
 					}
@@ -271,11 +272,11 @@ namespace Report
 		{
 			// The angle format comes from the drawing's ambient settings and is read again on
 			// every call.
-			int precision = ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Precision.Value;
-			int angleUnit = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Unit.Value;
-			int rounding = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Rounding.Value;
-			int format = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Format.Value;
-			int sign = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Sign.Value;
+			int precision = C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Precision.Value;
+			int angleUnit = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Unit.Value;
+			int rounding = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Rounding.Value;
+			int format = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Format.Value;
+			int sign = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Sign.Value;
 			if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(spiral, null, "CurveType", new object[0], null, null, null), Civil.SpiralCurveType.InCurve, false))
 			{
 				sw.WriteLine("************Spiral-In  ****************");
@@ -307,7 +308,7 @@ namespace Report
 			sw.WriteLine("        Spiral Length     " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "Length", new object[0], null, null, null)), ""));
 			// The reported angle is pi minus SPIAngle. For example, an SPIAngle of 2.9 rad is
 			// reported as about 0.2416 rad, then formatted with the drawing's angle settings.
-			sw.WriteLine("        Spiral Angle      " + ReportFormat.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign));
+			sw.WriteLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign));
 			sw.WriteLine("        Xs                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalX", new object[0], null, null, null)), ""));
 			sw.WriteLine("        Ys                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalY", new object[0], null, null, null)), ""));
 			sw.WriteLine("        p                 " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "P", new object[0], null, null, null)), ""));
@@ -320,13 +321,13 @@ namespace Report
 			align.StationOffset(Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(spiral, null, "SPIPoint", new object[0], null, null, null), null, "X", new object[0], null, null, null)), Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(spiral, null, "SPIPoint", new object[0], null, null, null), null, "Y", new object[0], null, null, null)), ref station, ref offset);
 		}
 
-		private static void WriteSpiral_Html(object spiral, Civil.Alignment align, ReportWriter rw)
+		private static void WriteSpiral_Html(object spiral, Civil.Alignment align, HTMLReportWriter rw)
 		{
-			int precision = ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Precision.Value;
-			int angleUnit = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Unit.Value;
-			int rounding = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Rounding.Value;
-			int format = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Format.Value;
-			int sign = (int)ReportApplication.AeccXDatabase.Settings.DrawingSettings.AmbientSettings.AngleSettings.Sign.Value;
+			int precision = C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Precision.Value;
+			int angleUnit = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Unit.Value;
+			int rounding = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Rounding.Value;
+			int format = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Format.Value;
+			int sign = (int)C3DCOM.AeccDb.Settings.DrawingSettings.AmbientSettings.AngleSettings.Sign.Value;
 			if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(spiral, null, "CurveType", new object[0], null, null, null), Civil.SpiralCurveType.InCurve, false))
 			{
 				rw.RenderLine("************Spiral-In  ****************", false);
@@ -356,7 +357,7 @@ namespace Report
 			rw.RenderLine("        Spiral Length     " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "Length", new object[0], null, null, null)), ""), false);
 			// This uses the same pi minus SPIAngle conversion as the text writer, so the two
 			// outputs agree.
-			rw.RenderLine("        Spiral Angle      " + ReportFormat.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign), false);
+			rw.RenderLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign), false);
 			rw.RenderLine("        Xs                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalX", new object[0], null, null, null)), ""), false);
 			rw.RenderLine("        Ys                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalY", new object[0], null, null, null)), ""), false);
 			rw.RenderLine("        p                 " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "P", new object[0], null, null, null)), ""), false);

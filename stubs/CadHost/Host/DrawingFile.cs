@@ -13,6 +13,13 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace CadHost
 {
+    /// <summary>An object whose parts the drawing file holds as child elements of its element.</summary>
+    internal interface IDrawingFileChildren
+    {
+        void Read(XElement element);
+        IEnumerable<XElement> Write();
+    }
+
     public static class DrawingFile
     {
         // Element names that differ from their class's name.
@@ -74,6 +81,7 @@ namespace CadHost
                     throw new FormatException(name + " has no property " + a.Name.LocalName);
                 property.SetValue(obj, Parse(a.Value, property.PropertyType));
             }
+            (obj as IDrawingFileChildren)?.Read(element);
             if (obj is Entity)
                 space.AppendEntity((Entity)obj);
             else if (obj is LayerTableRecord)
@@ -110,7 +118,8 @@ namespace CadHost
             string name = s_aliases.FirstOrDefault(a => a.Value == type).Key ?? type.Name;
             return new XElement(name, new XAttribute("Handle", obj.Handle.ToString()),
                 Persisted(type).Select(p => new XAttribute(p.Name, Format(p.GetValue(obj)))),
-                (obj as BlockTableRecord)?.Cast<ObjectId>().Select(id => ToXml(id.Object)));
+                (obj as BlockTableRecord)?.Cast<ObjectId>().Select(id => ToXml(id.Object)),
+                (obj as IDrawingFileChildren)?.Write());
         }
 
         // The public properties that can be set: the ones the file holds.

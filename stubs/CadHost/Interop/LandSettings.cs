@@ -63,6 +63,15 @@ namespace Autodesk.AECC.Interop.Land
         aeccMeasurementSouthAzimuth
     }
 
+    public enum AeccStationDelimiterCharacterType
+    {
+        aeccStationDelimiterAutomatic,
+        aeccStationDelimiterPlusSign,
+        aeccStationDelimiterMinusSign,
+        aeccStationDelimiterUnderscore,
+        aeccStationDelimiterNone
+    }
+
     public enum AeccGradeSlopeFormatType
     {
         aeccGradeSlopeFormatPercent,
@@ -77,8 +86,19 @@ namespace Autodesk.AECC.Interop.Land
     {
         internal AeccSettingsProperty(Database database, string key, string defaultValue) : base(database, key, defaultValue) { }
 
-        // aeccAngleUnitDegree -> aeccAngleUnit
-        internal override string Stem => "aecc" + typeof(T).Name.Substring(4, typeof(T).Name.Length - 8);
+        // aecc and the type's name less Aecc and Type (aeccAngleUnit for AeccAngleUnitType), or
+        // else what all the members' names begin with (aeccStationDelimiter).
+        internal override string Stem
+        {
+            get
+            {
+                string[] names = System.Enum.GetNames(typeof(T));
+                string stem = "aecc" + typeof(T).Name.Substring(4, typeof(T).Name.Length - 8);
+                while (!System.Array.TrueForAll(names, n => n.StartsWith(stem)))
+                    stem = stem.Substring(0, stem.Length - 1);
+                return stem;
+            }
+        }
     }
 
     /// <summary>Unit, precision, rounding and sign, which every kind of value has.</summary>
@@ -168,6 +188,23 @@ namespace Autodesk.AECC.Interop.Land
         public AeccSettingsProperty<AeccGradeSlopeFormatType> Format { get; }
     }
 
+    public interface IAeccSettingsStation
+    {
+        AeccSettingsProperty<AeccStationDelimiterCharacterType> StationDelimiterCharacter { get; }
+    }
+
+    /// <summary>Stations: a length with the character between its hundreds (thousands in meters) and the rest.</summary>
+    public class AeccSettingsStation : AeccSettingsDistance, IAeccSettingsStation
+    {
+        internal AeccSettingsStation(Database database)
+            : base(database, "Station", "2")
+        {
+            StationDelimiterCharacter = new AeccSettingsProperty<AeccStationDelimiterCharacterType>(database, "Station.StationDelimiterCharacter", "PlusSign");
+        }
+
+        public AeccSettingsProperty<AeccStationDelimiterCharacterType> StationDelimiterCharacter { get; }
+    }
+
     /// <summary>
     /// The ambient settings. A feature's (points, alignments, profiles) are the drawing's own, as
     /// when no feature overrides them.
@@ -182,6 +219,7 @@ namespace Autodesk.AECC.Interop.Land
             AngleSettings = new AeccSettingsAngle(database, "Angle");
             DirectionSettings = new AeccSettingsDirection(database);
             GradeSlopeSettings = new AeccSettingsGradeSlope(database);
+            StationSettings = new AeccSettingsStation(database);
         }
 
         public AeccSettingsDistance DistanceSettings { get; }
@@ -190,6 +228,7 @@ namespace Autodesk.AECC.Interop.Land
         public AeccSettingsAngle AngleSettings { get; }
         public AeccSettingsDirection DirectionSettings { get; }
         public AeccSettingsGradeSlope GradeSlopeSettings { get; }
+        public AeccSettingsStation StationSettings { get; }
     }
 
     public partial class AeccSettingsFeature

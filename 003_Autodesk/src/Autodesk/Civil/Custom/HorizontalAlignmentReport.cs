@@ -9,7 +9,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.Civil.ApplicationServices;
 using Autodesk.Civil.Custom.Controls;
-using Autodesk.Civil.Custom.Customizations;
 using Autodesk.Civil.Custom.Utilities;
 using Autodesk.Civil.DatabaseServices;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
@@ -556,7 +555,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sGridEast = FormattingUtilities.ConvertLatLongToCurrentAmbientSetting(data.GridEasting);
+                                            string sGridEast = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridEasting);
                                             lsValues[alnSets].Add(sGridEast);
                                         }
                                         catch
@@ -568,7 +567,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sGridNorth = FormattingUtilities.ConvertLatLongToCurrentAmbientSetting(data.GridNorthing);
+                                            string sGridNorth = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridNorthing);
                                             lsValues[alnSets].Add(sGridNorth);
                                         }
                                         catch

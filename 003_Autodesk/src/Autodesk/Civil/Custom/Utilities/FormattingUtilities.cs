@@ -151,6 +151,29 @@ namespace Autodesk.Civil.Custom.Utilities
             return QuadrantName(north ? 'N' : 'S', longName, capitalization) + space + angle + space + QuadrantName(east ? 'E' : 'W', longName, capitalization);
         }
 
+        /// <summary>
+        /// A value rounded to the precision: normally (halves away from zero), up away from zero,
+        /// or by truncating.
+        /// </summary>
+        public static double RoundDouble(double value, int precision, AeccRoundingType rounding)
+        {
+            double scale = Math.Pow(10, precision);
+            double magnitude = Math.Abs(value) * scale;
+            switch (rounding)
+            {
+                case AeccRoundingType.aeccRoundingUp:
+                    magnitude = Math.Ceiling(magnitude - 1e-9);
+                    break;
+                case AeccRoundingType.aeccRoundingTruncate:
+                    magnitude = Math.Floor(magnitude + 1e-9);
+                    break;
+                default:
+                    magnitude = Math.Round(magnitude, MidpointRounding.AwayFromZero);
+                    break;
+            }
+            return Math.Sign(value) * magnitude / scale;
+        }
+
         #endregion
 
         #region Private Members
@@ -177,26 +200,12 @@ namespace Autodesk.Civil.Custom.Utilities
         }
 
         /// <summary>
-        /// Rounds to the precision (normally, up away from zero, or by truncating) and writes the
-        /// sign as asked: for negatives only, always, or never.
+        /// Rounds to the precision and writes the sign as asked: for negatives only, always, or
+        /// never.
         /// </summary>
         private static string FormatNumber(double value, int precision, AeccRoundingType rounding, AeccSignType sign)
         {
-            double scale = Math.Pow(10, precision);
-            double magnitude = Math.Abs(value) * scale;
-            switch (rounding)
-            {
-                case AeccRoundingType.aeccRoundingUp:
-                    magnitude = Math.Ceiling(magnitude - 1e-9);
-                    break;
-                case AeccRoundingType.aeccRoundingTruncate:
-                    magnitude = Math.Floor(magnitude + 1e-9);
-                    break;
-                default:
-                    magnitude = Math.Round(magnitude, MidpointRounding.AwayFromZero);
-                    break;
-            }
-            double rounded = magnitude / scale;
+            double rounded = Math.Abs(RoundDouble(value, precision, rounding));
             return (rounded == 0 ? "" : SignOf(value, sign)) + rounded.ToString("F" + Math.Max(0, precision), System.Globalization.CultureInfo.InvariantCulture);
         }
 

@@ -4,8 +4,6 @@ using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Interop.Common;
 
-using Autodesk.Civil.Report.Code;
-
 
 namespace Autodesk.Civil.Custom.Utilities
 {
@@ -97,7 +95,7 @@ namespace Autodesk.Civil.Custom.Utilities
         /// </summary>
         /// <param name="msg">The message.</param>
         /// <param name="title">The title.</param>
-        public static void ACADMsgBox(string msg, string title)
+        public static void ACADMsgBox(string msg, string title = null)
         {
             // If title is not provided, use default text
             title ??= LocalizedStrings.ReportUtilities_Msg_Title;
