@@ -79,7 +79,7 @@ namespace CadHost
                 PropertyInfo property = Persisted(type).FirstOrDefault(p => p.Name == a.Name.LocalName);
                 if (property == null)
                     throw new FormatException(name + " has no property " + a.Name.LocalName);
-                property.SetValue(obj, Parse(a.Value, property.PropertyType));
+                property.SetValue(obj, Parse(a.Value, property.PropertyType, db));
             }
             (obj as IDrawingFileChildren)?.Read(element);
             if (obj is Entity)
@@ -128,10 +128,18 @@ namespace CadHost
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetSetMethod() != null && p.GetIndexParameters().Length == 0);
         }
 
-        private static object Parse(string text, Type type)
+        private static object Parse(string text, Type type, Database db)
         {
             if (type == typeof(string))
                 return text;
+            // An object is named by its handle; it stands earlier in the file.
+            if (type == typeof(ObjectId))
+            {
+                DBObject target = db.GetObject(text);
+                if (target == null)
+                    throw new FormatException("No object before this one has the handle " + text);
+                return target.ObjectId;
+            }
             if (type.IsEnum)
                 return Enum.Parse(type, text, true);
             if (type == typeof(Point3d) || type == typeof(Point2d))
@@ -144,6 +152,8 @@ namespace CadHost
 
         private static string Format(object value)
         {
+            if (value is ObjectId)
+                return ((ObjectId)value).Handle.ToString();
             if (value is Point3d)
             {
                 Point3d p = (Point3d)value;
