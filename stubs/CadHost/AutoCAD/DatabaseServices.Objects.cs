@@ -32,13 +32,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
 namespace Autodesk.AutoCAD.Runtime
 {
-    /// <summary>The class of a drawing object: the stand-in's class name, and in capitals as in a DXF file.</summary>
+    /// <summary>The class of a drawing object: the stand-in's class name, and its DXF name (the name in capitals unless the class gives one).</summary>
     public class RXClass
     {
         internal RXClass(Type type)
         {
             Name = type.Name;
-            DxfName = type.Name.ToUpperInvariant();
+            DxfName = ((DatabaseServices.DxfNameAttribute)Attribute.GetCustomAttribute(type, typeof(DatabaseServices.DxfNameAttribute)))?.Name ?? type.Name.ToUpperInvariant();
         }
 
         public string Name { get; }

@@ -214,7 +214,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public class TransactionManager : IDisposable
+    public partial class TransactionManager : IDisposable
     {
         internal readonly List<Transaction> m_open = new List<Transaction>();
 

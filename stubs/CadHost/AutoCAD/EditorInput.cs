@@ -110,7 +110,7 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
-    public class PromptPointOptions : PromptOptions
+    public partial class PromptPointOptions : PromptOptions
     {
         public PromptPointOptions(string message) : base(message) { }
         public PromptPointOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
@@ -149,7 +149,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptKeywordOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
     }
 
-    public class PromptSelectionOptions : PromptOptions
+    public partial class PromptSelectionOptions : PromptOptions
     {
         public PromptSelectionOptions() : base("Select objects") { }
     }
@@ -328,34 +328,18 @@ namespace Autodesk.AutoCAD.EditorInput
             }, (status, text) => new PromptIntegerResult(status, text, 0));
         }
 
+        /// <summary>A keyword asked for is the answer's value: its status is OK.</summary>
         public PromptResult GetKeywords(PromptKeywordOptions options)
         {
             return Ask(options, answer =>
             {
                 WriteMessage("\nInvalid option keyword.");
                 return (PromptResult)null;
-            }, (status, text) => new PromptResult(status, text));
+            }, (status, text) => new PromptResult(status == PromptStatus.Keyword ? PromptStatus.OK : status, text));
         }
 
         /// <summary>The objects whose handles the answer lists, or ALL of them.</summary>
-        public PromptSelectionResult GetSelection()
-        {
-            while (true)
-            {
-                string answer = CommandLine.Current.Read(new PromptSelectionOptions().Prompt);
-                if (answer == null)
-                    return new PromptSelectionResult(PromptStatus.Cancel, null);
-                if (answer.Length == 0)
-                    return new PromptSelectionResult(PromptStatus.Error, null);
-                if (string.Equals(answer, "ALL", StringComparison.OrdinalIgnoreCase))
-                    return SelectAll();
-                List<Entity> picked = answer.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries)
-                    .Select(h => m_document.Database.GetObject(h) as Entity).ToList();
-                if (picked.Count > 0 && picked.All(e => e != null))
-                    return new PromptSelectionResult(PromptStatus.OK, SelectionSet.FromObjectIds(picked.Select(e => e.ObjectId).ToArray()));
-                WriteMessage("\n*Invalid selection*");
-            }
-        }
+        public PromptSelectionResult GetSelection() => GetSelection(new PromptSelectionOptions());
 
         /// <summary>Every entity of the drawing's model space.</summary>
         public PromptSelectionResult SelectAll()

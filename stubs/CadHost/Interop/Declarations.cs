@@ -151,8 +151,11 @@ namespace Autodesk.AECC.Interop.Land
 
     public partial class AeccDatabase : IAeccSurveyDatabase
     {
+        internal readonly AutoCAD.DatabaseServices.Database m_database;
+
         internal AeccDatabase(AutoCAD.DatabaseServices.Database database)
         {
+            m_database = database;
             Settings = new AeccSettingsRoot(database);
         }
 

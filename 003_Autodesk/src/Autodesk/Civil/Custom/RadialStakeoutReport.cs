@@ -715,7 +715,7 @@ namespace Autodesk.Civil.Custom
                 }
                 catch
                 {
-                    strPointList = strPointList + "-" + nEnd.ToString();
+                    strPointList = strPointList + "-" + PointList[PointList.Length - 1].ToString();
                 }
             }
             return strPointList;
