@@ -42,8 +42,13 @@ namespace Tests
             return writer;
         }
 
-        /// <summary>A folder of the tests' own files, made anew for each run.</summary>
+        /// <summary>A folder of the tests' own files, made anew for each run; the user profile is kept there too.</summary>
         public static string Folder { get; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CustomToolsTests", Path.GetRandomFileName())).FullName;
+
+        static Host()
+        {
+            Autodesk.AutoCAD.ApplicationServices.UserConfigurationManager.FileName = Path.Combine(Folder, "profile.xml");
+        }
 
         /// <summary>Writes the text to a file of the tests' folder and gives its path.</summary>
         public static string Write(string name, string text)

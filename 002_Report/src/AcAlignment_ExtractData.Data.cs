@@ -72,7 +72,12 @@ namespace Report
 			{
 				return;
 			}
-			ExtractData((AeccAlignment)alignment.AcadObject, alignment.StartingStation, alignment.EndingStation);
+			// ExtractData compares stations rounded to the station precision, so the ends of the
+			// range are rounded the same way.
+			AeccSettingsStation stationSettings = C3DCOM.AeccDb.Settings.AlignmentSettings.AmbientSettings.StationSettings;
+			ExtractData((AeccAlignment)alignment.AcadObject,
+				FormattingUtilities.RoundDouble(alignment.StartingStation, stationSettings.Precision.Value, stationSettings.Rounding.Value),
+				FormattingUtilities.RoundDouble(alignment.EndingStation, stationSettings.Precision.Value, stationSettings.Rounding.Value));
 
 			HTMLReportWriter writer = new HTMLReportWriter(file.StringResult);
 			writer.HtmlBegin();

@@ -20,7 +20,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
         }
 
-        internal static string FileName => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cadhost", "profile.xml");
+        internal static string FileName { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cadhost", "profile.xml");
 
         public IConfigurationSection OpenCurrentProfile() => new ConfigurationSection("");
     }

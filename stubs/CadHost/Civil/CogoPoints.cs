@@ -14,7 +14,7 @@ using Autodesk.Civil.DatabaseServices;
 namespace Autodesk.Civil.DatabaseServices
 {
     [DxfName("AECC_COGO_POINT")]
-    public class CogoPoint : Entity
+    public partial class CogoPoint : Entity
     {
         /// <summary>The elevation of a point that has none.</summary>
         internal const double NullElevation = -1E+20;
@@ -119,5 +119,22 @@ namespace Autodesk.Civil.ApplicationServices
                 ids.Add(point.ObjectId);
             return ids;
         }
+    }
+}
+
+namespace Autodesk.Civil.DatabaseServices
+{
+    public partial class CogoPoint
+    {
+        /// <summary>The first of the drawing's groups that holds the point; the all-points group comes last.</summary>
+        public ObjectId PrimaryPointGroupId => PointGroup.All(Database).First(g => g.Contains(PointNumber)).ObjectId;
+    }
+}
+
+namespace Autodesk.Civil.ApplicationServices
+{
+    public partial class CivilDocument
+    {
+        public ObjectIdCollection CogoPoints => GetAllPointIds();
     }
 }

@@ -225,16 +225,18 @@ namespace Autodesk.AECC.Interop.Land
             m_classification = classification;
         }
 
-        public IEnumerator GetEnumerator() => m_classification.PropertyNames.Select(n => new AeccUserDefinedProperty(n)).ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => m_classification.PropertyNames.Select(n => new AeccUserDefinedProperty(n, m_classification)).ToList().GetEnumerator();
     }
 
     public class AeccUserDefinedProperty : IAeccUserDefinedProperty
     {
-        internal AeccUserDefinedProperty(string name)
+        internal AeccUserDefinedProperty(string name, UserDefinedPropertyClassification classification)
         {
             Name = name;
+            Classification = new AeccUserDefinedPropertyClassification(classification);
         }
 
         public string Name { get; }
+        public IAeccUserDefinedPropertyClassification Classification { get; }
     }
 }
