@@ -1,5 +1,5 @@
-// Stand-in for the CAD host's geometry library (Autodesk.AutoCAD.Geometry): plain points, vectors
-// and planes with the members the plug-in calls.
+// Stand-in for the CAD host's geometry library (Autodesk.AutoCAD.Geometry): plain points, vectors,
+// planes and the tolerance, with the members the plug-in calls.
 using System;
 using System.Globalization;
 
@@ -108,5 +108,12 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector3d Normal { get; }
         internal Vector3d UAxis { get; }
         internal Vector3d VAxis { get; }
+    }
+
+    /// <summary>The host's tolerance: how near two points are to be the same point.</summary>
+    public class Tolerance
+    {
+        public static Tolerance Global { get; } = new Tolerance();
+        public double EqualPoint => 1e-10;
     }
 }

@@ -66,9 +66,9 @@ namespace Autodesk.Civil.DatabaseServices
 
 namespace Autodesk.Civil.Settings
 {
-    public class SettingsRoot
+    public partial class SettingsRoot
     {
-        internal SettingsRoot(Database database) { DrawingSettings = new SettingsDrawing(database); }
+        internal SettingsRoot(Database database) { m_database = database; DrawingSettings = new SettingsDrawing(database); }
 
         public SettingsDrawing DrawingSettings { get; }
     }

@@ -194,10 +194,13 @@ namespace Autodesk.Civil.Custom
             {
                 DataGridViewCheckBoxCell isIncludedCell = (DataGridViewCheckBoxCell)this.GridViewProfiles.Rows[e.RowIndex].Cells["Include"];
                 DataGridViewTextBoxCell profileNameCell = (DataGridViewTextBoxCell)this.GridViewProfiles.Rows[e.RowIndex].Cells["ProfileName"];
-                // Rows are matched to items by profile name, and Find returns the first item with
-                // that name. Null is not handled, so a name absent from the list throws on the
-                // next line.
-                ProfileItem profileItem = profileItems.Find(profileItem => profileItem.Name == profileNameCell.Value.ToString());
+                DataGridViewTextBoxCell alignmentNameCell = (DataGridViewTextBoxCell)this.GridViewProfiles.Rows[e.RowIndex].Cells["AlignmentName"];
+                // Rows are matched to items by profile and alignment name, as profiles of two
+                // alignments may share a name. A row whose names are not filled in yet matches no
+                // item.
+                ProfileItem profileItem = profileItems.Find(profileItem => profileItem.Name == (string)profileNameCell.Value && profileItem.AlignmentName == (string)alignmentNameCell.Value);
+                if (profileItem == null)
+                    return;
                 if ((bool)isIncludedCell.Value == false)
                     profileItem.Include = false;
                 else
@@ -214,7 +217,8 @@ namespace Autodesk.Civil.Custom
         private void GridViewProfiles_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             DataGridViewTextBoxCell profileNameCell = (DataGridViewTextBoxCell)this.GridViewProfiles.Rows[e.RowIndex].Cells["ProfileName"];
-            ProfileItem profileItem = profileItems.Find(profileItem => profileItem.Name == profileNameCell.Value.ToString());
+            DataGridViewTextBoxCell alignmentNameCell = (DataGridViewTextBoxCell)this.GridViewProfiles.Rows[e.RowIndex].Cells["AlignmentName"];
+            ProfileItem profileItem = profileItems.Find(profileItem => profileItem.Name == profileNameCell.Value.ToString() && profileItem.AlignmentName == alignmentNameCell.Value.ToString());
 
             DataGridViewColumn column = GridViewProfiles.Columns[e.ColumnIndex];
 
