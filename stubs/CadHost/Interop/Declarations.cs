@@ -64,6 +64,7 @@ namespace Autodesk.AutoCAD.Interop
         {
             Document = document;
             CivilDatabase = new AeccDatabase(document.Database);
+            Database = new AcadDatabase(document.Database);
         }
 
         internal Document Document { get; }
@@ -71,10 +72,8 @@ namespace Autodesk.AutoCAD.Interop
 
         public AcadModelSpace ModelSpace { get; } = new AcadModelSpace();
         public AcadSelectionSets SelectionSets { get; } = new AcadSelectionSets();
-        AcadDatabase IAcadDocument.Database { get; } = new AcadDatabase();
-        public IAeccDatabase Database => CivilDatabase;
-        public AeccSurveyProjects Projects { get; } = new AeccSurveyProjects();
-        public AeccSurveyProject CurrentProject => null;
+        public AcadDatabase Database { get; }
+        IAeccDatabase IAeccDocument.Database => CivilDatabase;
     }
 
     public partial class AcadPreferences

@@ -243,7 +243,7 @@ namespace Autodesk.AECC.Interop.Land
         internal AeccSettingsRoot(Database database)
         {
             AeccSettingsAmbient ambient = new AeccSettingsAmbient(database);
-            DrawingSettings = new AeccSettingsFeature(ambient);
+            DrawingSettings = new AeccSettingsFeature(ambient) { UnitZoneSettings = new AeccSettingsUnitZone(database) };
             PointSettings = DrawingSettings;
             AlignmentSettings = DrawingSettings;
             ProfileSettings = DrawingSettings;

@@ -109,7 +109,7 @@ namespace Autodesk.Civil.Custom
 
 			foreach (SurveyPointXPropertyInfo item in m_svptXmlColl)
 			{
-				if (item.DisplayName != null || item.DisplayName != string.Empty)
+				if (item.DisplayName != null && item.DisplayName != string.Empty)
 				{
 					m_sUdpColNames.Add(item.DisplayName);
 					m_svXmlProps.Add(item.DisplayName);
@@ -124,7 +124,7 @@ namespace Autodesk.Civil.Custom
 
 			foreach (SurveyPointXPropertyInfo item in m_svptUdpColl)
 			{
-				if (item.DisplayName != null || item.DisplayName != string.Empty)
+				if (item.DisplayName != null && item.DisplayName != string.Empty)
 				{
 					m_sUdpColNames.Add(item.DisplayName);
 					m_svUdpProps.Add(item.DisplayName);
@@ -460,7 +460,7 @@ namespace Autodesk.Civil.Custom
 								}
 								catch
 								{
-									colPtList[iListPointNumbers].Add(sLatitude);
+									colPtList[iListPointNumbers].Add(" ");
 									continue;
 								}
 
@@ -475,7 +475,7 @@ namespace Autodesk.Civil.Custom
 								}
 								catch
 								{
-									colPtList[iListPointNumbers].Add(sLongitude);
+									colPtList[iListPointNumbers].Add(" ");
 									continue;
 								}
 
@@ -513,16 +513,21 @@ namespace Autodesk.Civil.Custom
 							}
 							else
 							{
+								int iCells = colPtList[iListPointNumbers].Count;
 								foreach (SurveyPointXPropertyInfo xPropX in svPtNE.SvXProps)
 								{
-									// Extra properties are matched to the column by display name,
-									// and the first match wins.
-									if (pair.Key == xPropX.DisplayName)
+									// Extra properties are matched to the column by the name its row
+									// was added under (the display name, else the XML name, with "_"
+									// for spaces), and the first match wins. A point without the
+									// property gets an empty cell, so later cells keep their column.
+									if (pair.Key == (string.IsNullOrEmpty(xPropX.DisplayName) ? xPropX.XmlName : xPropX.DisplayName).Replace(" ", "_"))
 									{
 										colPtList[iListPointNumbers].Add(xPropX.Value);
 										break;
 									}
 								}
+								if (colPtList[iListPointNumbers].Count == iCells)
+									colPtList[iListPointNumbers].Add(string.Empty);
 							}
 
 						}

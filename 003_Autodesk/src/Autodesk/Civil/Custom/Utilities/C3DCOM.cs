@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Autodesk.AutoCAD.Interop;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AECC.Interop.Survey;
@@ -45,6 +46,44 @@ namespace Autodesk.Civil.Custom.Utilities
         public static IAeccSurveyDatabase AeccSurveyDb
         {
             get { return (IAeccSurveyDatabase)AeccSurveyDoc.Database; }
+        }
+
+        /// <summary>
+        /// The LandXML point properties the open survey project defines; empty when none is open.
+        /// </summary>
+        public static List<SurveyPointXPropertyInfo> getSvPtLandXmlPropertyInfos()
+        {
+            return getSvPtPropertyInfos(false);
+        }
+
+        /// <summary>
+        /// The user-defined point properties the open survey project defines; empty when none is
+        /// open.
+        /// </summary>
+        public static List<SurveyPointXPropertyInfo> getSvPtUserDefinedPropertyInfos()
+        {
+            return getSvPtPropertyInfos(true);
+        }
+
+        private static List<SurveyPointXPropertyInfo> getSvPtPropertyInfos(bool bUserDefined)
+        {
+            List<SurveyPointXPropertyInfo> infos = new List<SurveyPointXPropertyInfo>();
+            AeccSurveyProject project = AeccSurveyDoc.CurrentProject;
+            if (project == null)
+                return infos;
+
+            foreach (AeccSurveyXPropertyDefinition definition in project.PointXPropertyDefinitions)
+            {
+                if (definition.IsUserDefined == bUserDefined)
+                {
+                    SurveyPointXPropertyInfo info = new SurveyPointXPropertyInfo();
+                    info.XmlName = definition.Name;
+                    info.DisplayName = definition.DisplayName;
+                    info.Type = bUserDefined ? SvXPropType.UserDefined : SvXPropType.LandXml;
+                    infos.Add(info);
+                }
+            }
+            return infos;
         }
 
         /// <summary>
