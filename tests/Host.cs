@@ -23,6 +23,7 @@ namespace Tests
         /// </summary>
         public static XDocument Run(string drawing, out string output, params string[] lines)
         {
+            File.Delete(Profile);
             string saved = Path.Combine(Folder, "saved.xml");
             StringWriter writer = new StringWriter();
             CadHost.Program.Run(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true,
@@ -37,17 +38,21 @@ namespace Tests
         /// </summary>
         public static StringWriter Open(string drawing, params string[] lines)
         {
+            File.Delete(Profile);
             StringWriter writer = new StringWriter();
             CadHost.Program.Open(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true);
             return writer;
         }
 
-        /// <summary>A folder of the tests' own files, made anew for each run; the user profile is kept there too.</summary>
+        /// <summary>A folder of the tests' own files, made anew for each run.</summary>
         public static string Folder { get; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CustomToolsTests", Path.GetRandomFileName())).FullName;
+
+        // Each session starts as a new user would, with an empty profile.
+        static readonly string Profile = Path.Combine(Folder, "profile.xml");
 
         static Host()
         {
-            Autodesk.AutoCAD.ApplicationServices.UserConfigurationManager.FileName = Path.Combine(Folder, "profile.xml");
+            Autodesk.AutoCAD.ApplicationServices.UserConfigurationManager.FileName = Profile;
         }
 
         /// <summary>Writes the text to a file of the tests' folder and gives its path.</summary>
