@@ -22,7 +22,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A lightweight polyline: its vertices as x,y pairs separated by spaces; Closed joins the last to the first.</summary>
-    public class Polyline : Curve
+    public partial class Polyline : Curve
     {
         public string Vertices { get; set; } = string.Empty;
         public bool Closed { get; set; }
@@ -42,7 +42,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A 3D polyline: its vertices as x,y,z triples separated by spaces.</summary>
-    public class Polyline3d : Curve
+    public partial class Polyline3d : Curve
     {
         public string Vertices { get; set; } = string.Empty;
     }

@@ -58,7 +58,7 @@ namespace Autodesk.Civil.DatabaseServices
     /// A group of points: the points whose numbers its IncludeNumbers query lists (numbers and
     /// ranges, "1-10,12"); the all-points group has every point.
     /// </summary>
-    public class PointGroup : DBObject
+    public partial class PointGroup : DBObject
     {
         internal const string AllPoints = "_All Points";
 

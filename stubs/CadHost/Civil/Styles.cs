@@ -25,7 +25,7 @@ namespace Autodesk.Civil.DatabaseServices.Styles
     {
     }
 
-    public abstract class StyleCollectionBase
+    public abstract partial class StyleCollectionBase
     {
         private readonly List<ObjectId> m_ids;
 
@@ -46,7 +46,7 @@ namespace Autodesk.Civil.DatabaseServices.Styles
         }
     }
 
-    public class StylesRoot : TreeOidWrapper
+    public partial class StylesRoot : TreeOidWrapper
     {
         private readonly Database m_database;
 

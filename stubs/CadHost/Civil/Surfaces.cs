@@ -1,6 +1,6 @@
-// Stand-in for the civil host's TIN surfaces and corridors (Autodesk.Civil.DatabaseServices): the
-// declarations the surface selection names, objects of the drawing by name; their content comes
-// with the surface and corridor issues.
+// Stand-in for the civil host's corridors (Autodesk.Civil.DatabaseServices): the declarations the
+// surface selection names, objects of the drawing by name; their content comes with the corridor
+// issue. TIN surfaces are in TinSurfaces.cs.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -8,12 +8,6 @@ using Autodesk.Civil.DatabaseServices;
 
 namespace Autodesk.Civil.DatabaseServices
 {
-    public partial class TinSurface : Entity
-    {
-        public string Name { get; set; } = string.Empty;
-        public string Description { get; set; } = string.Empty;
-    }
-
     public class CorridorSurface
     {
         public ObjectId SurfaceId { get; internal set; }

@@ -111,13 +111,13 @@ namespace CadHost
             new XDocument(root).Save(fileName);
         }
 
-        /// <summary>The element that stands for the object in the drawing file.</summary>
+        /// <summary>The element that stands for the object in the drawing file; an id that names no object is left out.</summary>
         public static XElement ToXml(DBObject obj)
         {
             Type type = obj.GetType();
             string name = s_aliases.FirstOrDefault(a => a.Value == type).Key ?? type.Name;
             return new XElement(name, new XAttribute("Handle", obj.Handle.ToString()),
-                Persisted(type).Select(p => new XAttribute(p.Name, Format(p.GetValue(obj)))),
+                Persisted(type).Where(p => !ObjectId.Null.Equals(p.GetValue(obj))).Select(p => new XAttribute(p.Name, Format(p.GetValue(obj)))),
                 (obj as BlockTableRecord)?.Cast<ObjectId>().Select(id => ToXml(id.Object)),
                 (obj as IDrawingFileChildren)?.Write());
         }

@@ -12,8 +12,6 @@ using AeccPointGroup = Autodesk.AECC.Interop.Land.AeccPointGroup;
 using Autodesk.AutoCAD.Geometry;
 
 using Autodesk.AECC.Interop.UiLand;
-using CivilDocument = Autodesk.Civil.ApplicationServices.Document;
-using Autodesk.AECC.Interop.Roadway;
 using Autodesk.Civil.Settings;
 using DBPoint = Autodesk.AutoCAD.DatabaseServices.DBPoint;
 using Point2d = Autodesk.AutoCAD.Geometry.Point2d;
@@ -23,13 +21,6 @@ namespace Autodesk.Civil.Custom
 {
     internal partial class SurfaceHighLowPoints
     {
-        /// <summary>
-        /// Class IDs used to create the COM creation-data objects through Activator, because the
-        /// interop types cannot be constructed directly.
-        /// </summary>
-        private static readonly Guid tinCreationDataClsid = new Guid("E93200C2-008B-4186-8DF9-3D5372B7DC57");
-        private static readonly Guid tinVolumeCreationDataClsid = new Guid("E93200C3-008B-4186-8DF9-3D5372B7DC57");
-
         /// <summary>
         /// Per-call working objects. Each CreateHighLowPoints call reassigns them, so they only
         /// hold the objects for the surface and point type currently being processed.
@@ -226,13 +217,8 @@ namespace Autodesk.Civil.Custom
 
                             if (noneBoundary) outerBoundary.Erase();
                         }
-
-                        // Layers and style are shared by all surfaces, so they are removed once,
-                        // after the loop.
-                        EraseWatershedLayer();
-                        EraseWatershedStyle();
                     }
-                    catch { return; }
+                    catch { }
                     finally
                     {
                         tr.Commit();
@@ -240,6 +226,11 @@ namespace Autodesk.Civil.Custom
                         tM.Dispose();
                     }
                 }
+
+                // Layers and style are shared by all surfaces, so they are removed once, after the
+                // loop, also when a surface failed.
+                EraseWatershedLayer();
+                EraseWatershedStyle();
             }
         }
 
@@ -386,14 +377,14 @@ namespace Autodesk.Civil.Custom
             CivilDocument civilDocument = CivilApplication.ActiveDocument;
             AutoCAD.DatabaseServices.DBObjectCollection dbObjectCollection = null;
 
-            AeccTinCreationData tinCreationData = (AeccTinCreationData)Activator.CreateInstance(Type.GetTypeFromCLSID(tinCreationDataClsid));
+            AeccTinCreationData tinCreationData = new AeccTinCreationData();
             AutoCAD.Interop.Common.AcadEntity[] entities = new AutoCAD.Interop.Common.AcadEntity[1];
             // The 3D polyline serves as both the breakline and the outer boundary of the flat
             // surface, so the flat surface covers exactly the boundary area.
             acad3DBoundary = Utilities.GeneralFunctions.PolylineToAcad3dPolyline(boundaryPolyline);
             entities[0] = (AutoCAD.Interop.Common.AcadEntity)acad3DBoundary;
 
-            AeccTinCreationData data = (AeccTinCreationData)Activator.CreateInstance(Type.GetTypeFromCLSID(tinCreationDataClsid));
+            AeccTinCreationData data = new AeccTinCreationData();
             data.Name = "tempHighSurface";
             data.Layer = "tempHighSurface";
             data.BaseLayer = "tempHighSurface";
@@ -409,7 +400,7 @@ namespace Autodesk.Civil.Custom
             // surface's low points.
             if (pointType == "Low")
             {
-                AeccTinVolumeCreationData volumeData = (AeccTinVolumeCreationData)Activator.CreateInstance(Type.GetTypeFromCLSID(tinVolumeCreationDataClsid));
+                AeccTinVolumeCreationData volumeData = new AeccTinVolumeCreationData();
                 volumeData.Name = "tempLowPointVolumeSurface";
                 volumeData.BaseLayer = "tempLowSurface";
                 volumeData.Layer = "tempLowSurface";
@@ -423,7 +414,7 @@ namespace Autodesk.Civil.Custom
             }
             else if (pointType == "High")
             {
-                AeccTinVolumeCreationData volumeData = (AeccTinVolumeCreationData)Activator.CreateInstance(Type.GetTypeFromCLSID(tinVolumeCreationDataClsid));
+                AeccTinVolumeCreationData volumeData = new AeccTinVolumeCreationData();
                 volumeData.Name = "tempHighPointVolumeSurface";
                 volumeData.BaseLayer = "tempHighSurface";
                 volumeData.Layer = "tempHighSurface";

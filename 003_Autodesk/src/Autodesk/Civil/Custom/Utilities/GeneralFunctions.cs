@@ -87,7 +87,7 @@ namespace Autodesk.Civil.Custom.Utilities
 
         #region - Determine if point resides inside a polyline
         /// <summary>
-        /// Parity test: a vertical line through (x, y) is intersected with the boundary, and an odd
+        /// Parity test: a vertical ray up from (x, y) is intersected with the boundary, and an odd
         /// number of intersection points means inside. Only Polyline, SurveyFigure and
         /// ParcelSegment are tried, in that order. Any other type, or a throwing intersection,
         /// leaves no points and returns false. Z plays no part.
@@ -106,7 +106,7 @@ namespace Autodesk.Civil.Custom.Utilities
                 // type.
                 Polyline poly = (Polyline)Obj;
 
-                locationLine.IntersectWith(poly, Intersect.ExtendBoth, oPoints, intPtrRes, intPtrRes);
+                locationLine.IntersectWith(poly, Intersect.OnBothOperands, oPoints, intPtrRes, intPtrRes);
             }
             catch
             {
@@ -114,7 +114,7 @@ namespace Autodesk.Civil.Custom.Utilities
                 {
                     Autodesk.Civil.DatabaseServices.SurveyFigure poly = (Autodesk.Civil.DatabaseServices.SurveyFigure)Obj;
 
-                    locationLine.IntersectWith(poly, Intersect.ExtendBoth, oPoints, intPtrRes, intPtrRes);
+                    locationLine.IntersectWith(poly, Intersect.OnBothOperands, oPoints, intPtrRes, intPtrRes);
                 }
                 catch
                 {
@@ -122,7 +122,7 @@ namespace Autodesk.Civil.Custom.Utilities
                     {
                         Autodesk.Civil.DatabaseServices.ParcelSegment poly = (Autodesk.Civil.DatabaseServices.ParcelSegment)Obj;
 
-                        locationLine.IntersectWith(poly, Intersect.ExtendBoth, oPoints, intPtrRes, intPtrRes);
+                        locationLine.IntersectWith(poly, Intersect.OnBothOperands, oPoints, intPtrRes, intPtrRes);
                     }
                     catch { }
                 }

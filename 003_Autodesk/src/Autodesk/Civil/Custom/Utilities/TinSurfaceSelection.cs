@@ -65,9 +65,10 @@ namespace Autodesk.Civil.Custom.Utilities
                     InclCell.Value = false;
                     // The COM ObjectID becomes a managed ObjectId so it can be compared with the
                     // corridor ids. Corridor wins over shortcut, and shortcut wins over plain TIN.
-                    IconCell.Value = corSurfIds.Contains(new ObjectId((IntPtr)(sur as AeccTinSurface).ObjectID)) ?
+                    // The image column holds images, so the icon goes in as its bitmap.
+                    IconCell.Value = (corSurfIds.Contains(new ObjectId((IntPtr)(sur as AeccTinSurface).ObjectID)) ?
                         LocalizedStrings.surface_corridor : sur.IsReferenceObject() ?
-                        LocalizedStrings.surface_shortcut : LocalizedStrings.surface_tin;
+                        LocalizedStrings.surface_shortcut : LocalizedStrings.surface_tin).ToBitmap();
                     NameCell.Value = sur.Name;
                     DescriptionCell.Value = sur.Description;
                 }

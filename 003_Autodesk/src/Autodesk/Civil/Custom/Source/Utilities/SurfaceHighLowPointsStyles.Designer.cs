@@ -91,7 +91,7 @@ namespace Autodesk.Civil.Custom.Source.Utilities
                     foreach (global::Autodesk.AutoCAD.DatabaseServices.ObjectId item in pointStyles)
                     {
                         global::Autodesk.Civil.DatabaseServices.Styles.PointStyle pointStyle = val.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.PointStyle;
-                        list.Add(((global::Autodesk.Civil.DatabaseServices.DBObject)pointStyle).Name);
+                        list.Add(pointStyle.Name);
                     }
                 }
             }
@@ -109,7 +109,7 @@ namespace Autodesk.Civil.Custom.Source.Utilities
                     foreach (global::Autodesk.AutoCAD.DatabaseServices.ObjectId item in labelStyles)
                     {
                         global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle labelStyle = val.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle;
-                        list.Add(((global::Autodesk.Civil.DatabaseServices.DBObject)labelStyle).Name);
+                        list.Add(labelStyle.Name);
                     }
                 }
             }
