@@ -87,7 +87,7 @@ namespace Autodesk.Civil.Custom.Utilities
 
         #region - Determine if point resides inside a polyline
         /// <summary>
-        /// Parity test: a line from (x, y) straight up is intersected with the boundary, and an odd
+        /// Parity test: a vertical ray up from (x, y) is intersected with the boundary, and an odd
         /// number of intersection points means inside. Only Polyline, SurveyFigure and
         /// ParcelSegment are tried, in that order. Any other type, or a throwing intersection,
         /// leaves no points and returns false. Z plays no part.
