@@ -123,6 +123,9 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         public PromptDoubleOptions(string message) : base(message) { }
         public PromptDoubleOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
+
+        public bool AllowZero { get; set; } = true;
+        public bool AllowNegative { get; set; } = true;
     }
 
     public class PromptDistanceOptions : PromptOptions
@@ -283,9 +286,12 @@ namespace Autodesk.AutoCAD.EditorInput
             return Ask(options, answer =>
             {
                 double value;
-                if (double.TryParse(answer, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                if (!double.TryParse(answer, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                    WriteMessage("\nRequires numeric value.");
+                else if (value == 0 && !options.AllowZero || value < 0 && !options.AllowNegative)
+                    WriteMessage(value < 0 ? "\nValue must be positive." : "\nValue must be nonzero.");
+                else
                     return new PromptDoubleResult(PromptStatus.OK, null, value);
-                WriteMessage("\nRequires numeric value.");
                 return null;
             }, (status, text) => new PromptDoubleResult(status, text, 0));
         }

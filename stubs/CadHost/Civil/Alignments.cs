@@ -125,7 +125,7 @@ namespace Autodesk.Civil.DatabaseServices
             new XAttribute("CenterPoint", Alignment.Format(CenterPoint)), new XAttribute("Clockwise", Clockwise));
     }
 
-    public class AlignmentEntityCollection : IEnumerable
+    public partial class AlignmentEntityCollection : IEnumerable
     {
         internal readonly List<AlignmentEntity> m_entities = new List<AlignmentEntity>();
 

@@ -44,10 +44,10 @@ namespace Autodesk.Civil.Custom.Utilities
                 ComboBandStyleSet.Items.Add(item);
             }
 
-            // Set default values
-            ComboSectionStyle.SelectedIndex = 0;
-            ComboSectionViewStyle.SelectedIndex = 0;
-            ComboBandStyleSet.SelectedIndex = 0;
+            // Set default values: the first name of each list that has one
+            if (ComboSectionStyle.Items.Count > 0) ComboSectionStyle.SelectedIndex = 0;
+            if (ComboSectionViewStyle.Items.Count > 0) ComboSectionViewStyle.SelectedIndex = 0;
+            if (ComboBandStyleSet.Items.Count > 0) ComboBandStyleSet.SelectedIndex = 0;
 
         }
 
@@ -81,9 +81,8 @@ namespace Autodesk.Civil.Custom.Utilities
             }
             else
             {
-                // With no styles in the drawing, this returns a one-element array whose entry is
-                // null, not an empty array.
-                myList = new string[1];
+                // With no styles in the drawing, this returns an empty array.
+                myList = new string[0];
             }
 
             return myList;
@@ -114,7 +113,7 @@ namespace Autodesk.Civil.Custom.Utilities
             }
             else
             {
-                myList = new string[1];
+                myList = new string[0];
             }
 
             return myList;
@@ -145,7 +144,7 @@ namespace Autodesk.Civil.Custom.Utilities
             }
             else
             {
-                myList = new string[1];
+                myList = new string[0];
             }
 
             return myList;
@@ -154,11 +153,11 @@ namespace Autodesk.Civil.Custom.Utilities
         // OK button
         private void ButtonOK_Click(object sender, EventArgs e)
         {
-            // The choices are copied into the public fields before canceled is cleared. Callers
-            // read them after the form closes.
-            sectionStyle = ComboSectionStyle.SelectedItem.ToString();
-            sectionViewStyle = ComboSectionViewStyle.SelectedItem.ToString();
-            sectionViewBandStyleSet = ComboBandStyleSet.SelectedItem.ToString();
+            // The choices, picked from the lists or typed in, are copied into the public fields
+            // before canceled is cleared. Callers read them after the form closes.
+            sectionStyle = ComboSectionStyle.Text;
+            sectionViewStyle = ComboSectionViewStyle.Text;
+            sectionViewBandStyleSet = ComboBandStyleSet.Text;
             canceled = false;
             this.Close();
         }
