@@ -81,6 +81,8 @@ namespace CadHost
                     throw new FormatException(name + " has no property " + a.Name.LocalName);
                 property.SetValue(obj, Parse(a.Value, property.PropertyType, db));
             }
+            // Its children may name objects earlier in the file by handle.
+            obj.Database = db;
             (obj as IDrawingFileChildren)?.Read(element);
             if (obj is Entity)
                 space.AppendEntity((Entity)obj);
@@ -128,7 +130,7 @@ namespace CadHost
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetSetMethod() != null && p.GetIndexParameters().Length == 0);
         }
 
-        private static object Parse(string text, Type type, Database db)
+        internal static object Parse(string text, Type type, Database db)
         {
             if (type == typeof(string))
                 return text;

@@ -12,7 +12,6 @@ using CivilApplication = Autodesk.Civil.ApplicationServices;
 using CivilDatabase = Autodesk.Civil.DatabaseServices;
 using CivilGeometry = Autodesk.Civil.Geometry;
 using General = Autodesk.Civil.Settings;
-using RootGeneral = Autodesk.Civil.ApplicationServices.Application;
 using Autodesk.Civil.DatabaseServices;
 
 namespace Autodesk.Civil.Custom.Utilities
