@@ -116,7 +116,7 @@ namespace Autodesk.Civil.Custom.Utilities
         internal static double PickPointOnAlignment(Alignment aln)
         {
             Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptPointResult result = ed.GetPoint("\nPick a point on the alignment");
+            PromptPointResult result = ed.GetPoint("\n" + LocalizedStrings.GeneralFunctions_Prompt_SelectPointAlignment);
             if (result.Status != PromptStatus.OK)
             {
                 return -1;
@@ -128,6 +128,7 @@ namespace Autodesk.Civil.Custom.Utilities
             }
             catch (Exception)
             {
+                ed.WriteMessage("\n" + LocalizedStrings.GeneralFunctions_Msg_SelectPointNotOnAlignment);
                 return -1;
             }
             return station;
