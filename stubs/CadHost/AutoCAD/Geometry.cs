@@ -34,6 +34,7 @@ namespace Autodesk.AutoCAD.Geometry
 
         public Vector3d GetVectorTo(Point3d point) => new Vector3d(point.X - X, point.Y - Y, point.Z - Z);
         public double DistanceTo(Point3d point) => GetVectorTo(point).Length;
+        public double[] ToArray() => new[] { X, Y, Z };
 
         /// <summary>The plane coordinates of this point projected onto the plane.</summary>
         public Point2d Convert2d(Plane plane)

@@ -1144,9 +1144,13 @@ namespace Autodesk.Civil.Custom
 									}
 									else
 									{
-										foreach (SurveyPointXPropertyInfo sp in i_pndata.SvXProps)
+										// A survey point holds only the properties it has: each
+										// value goes under the column named after its property,
+										// and a column the point has none of gets an empty cell.
+										foreach (string sColName in this.m_sUdpColNames)
 										{
-											RowDataCol.Add(sp.Value);
+											SurveyPointXPropertyInfo sp = i_pndata.SvXProps.Find(x => (string.IsNullOrEmpty(x.DisplayName) ? x.XmlName : x.DisplayName) == sColName);
+											RowDataCol.Add(sp == null ? string.Empty : sp.Value);
 										}
 									}
 									RowData = RowDataCol.ToArray();
@@ -1463,11 +1467,11 @@ namespace Autodesk.Civil.Custom
 						string PointFilterClass = this.m_cbUDP_Name.Text;
 						string PointFilterValue = this.m_txtUDP_Value.Text;
 						// The property filter applies only to drawing points. The grid column is
-						// looked up by the selected property name, so property columns must be
-						// named exactly after the properties.
+						// looked up by the selected property name with "_" for spaces, as
+						// AddPropertyRows named it.
 						if ((m_chkUDP_Classes.Checked) && (radioDrawingPoints.Checked) && PointFilterClass != "" && PointFilterValue != "")
 						{
-							string PointFilterString = selectedRow.Cells[PointFilterClass].Value.ToString();
+							string PointFilterString = selectedRow.Cells[PointFilterClass.Replace(" ", "_")].Value.ToString();
 							rw.addFilter(new Utilities.PointUDPFilter(PointFilterString, PointFilterValue));
 						}
 						// Area filter

@@ -6,23 +6,12 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Colors;
 using Civil = Autodesk.Civil;
 using CivilApplication = Autodesk.Civil.ApplicationServices;
 using CivilDatabase = Autodesk.Civil.DatabaseServices;
-using CivilGeometry = Autodesk.Civil.Geometry;
 using General = Autodesk.Civil.Settings;
-using RootGeneral = Autodesk.Civil.ApplicationServices.Application;
-using CivilLayout = Autodesk.Civil.ApplicationServices.Layout;
-using CivilInterface = Autodesk.Civil.UserInterface;
 using System.ComponentModel.Design;
 using System.Resources;
-using Autodesk.AutoCAD.PointCloud;
-using Autodesk.Aec.ApplicationServices;
-using Autodesk.Aec.PropertyData.DatabaseServices;
-using Autodesk.AutoCAD.LayerManager;
-using Autodesk.AutoCAD.BoundaryRepresentation;
-using Autodesk.Civil.GraphicsInterface;
 
 namespace Autodesk.Civil.Custom.Utilities
 {
