@@ -24,13 +24,6 @@ namespace Autodesk.AeccUi
     }
 }
 
-namespace Autodesk.AutoCAD.Windows
-{
-    internal static class Marker
-    {
-    }
-}
-
 namespace Autodesk.AutoCAD.GraphicsInterface
 {
     internal static class Marker

@@ -17,7 +17,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Unresolved
     }
 
-    public class ObjectIdCollection : Collection<ObjectId>
+    public partial class ObjectIdCollection : Collection<ObjectId>
     {
     }
 

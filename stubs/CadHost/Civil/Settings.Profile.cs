@@ -2,6 +2,8 @@
 // the headlight angle that profiles' sight distances are taken with, kept in the drawing file's
 // <AmbientSettings> as <ProfilesCreation .../>; by default the design-guide values in the drawing's
 // distance unit.
+using System;
+using System.Reflection;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.Civil.DatabaseServices;
@@ -12,8 +14,8 @@ namespace Autodesk.Civil.Settings
     {
         private readonly Database m_database;
 
-        /// <summary>The settings of a kind of object; the profiles' are the only kind here.</summary>
-        public T GetSettings<T>() where T : class => new SettingsProfile(m_database) as T;
+        /// <summary>The settings of a kind of object or of a command, read from the drawing.</summary>
+        public T GetSettings<T>() where T : class => (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { m_database }, null);
     }
 
     public class SettingsProfile

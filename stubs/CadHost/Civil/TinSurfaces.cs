@@ -81,7 +81,7 @@ namespace Autodesk.Civil.DatabaseServices
         internal readonly List<Point3d[]> m_breaklines = new List<Point3d[]>();
         internal readonly List<Point3d[]> m_outerBoundaries = new List<Point3d[]>();
 
-        internal override Triangulation Build() => Triangulation.Build(m_points, m_breaklines, m_outerBoundaries);
+        internal override Triangulation Build() => BuildOptions.Build(m_points, m_breaklines, m_outerBoundaries);
 
         /// <summary>The vertices of an entity that gives a surface a breakline or boundary: a 3D polyline.</summary>
         internal static Point3d[] Vertices(Entity entity) => Polyline.Parse(((Polyline3d)entity).Vertices);
@@ -101,6 +101,9 @@ namespace Autodesk.Civil.DatabaseServices
                     case "Boundary":
                         m_outerBoundaries.Add(Polyline.Parse((string)child.Attribute("Vertices")));
                         break;
+                    case "BuildOptions":
+                        BuildOptions.Read(child);
+                        break;
                     default:
                         throw new FormatException("A TIN surface holds no " + child.Name.LocalName);
                 }
@@ -111,7 +114,8 @@ namespace Autodesk.Civil.DatabaseServices
         {
             return m_points.Select(p => new XElement("Point", new XAttribute("Location", Format(p))))
                 .Concat(m_breaklines.Select(l => new XElement("Breakline", new XAttribute("Vertices", string.Join(" ", l.Select(Format))))))
-                .Concat(m_outerBoundaries.Select(b => new XElement("Boundary", new XAttribute("Vertices", string.Join(" ", b.Select(Format))))));
+                .Concat(m_outerBoundaries.Select(b => new XElement("Boundary", new XAttribute("Vertices", string.Join(" ", b.Select(Format))))))
+                .Concat(BuildOptions.Write());
         }
 
         private static string Format(Point3d p) => string.Join(",", new[] { p.X, p.Y, p.Z }.Select(c => c.ToString("R", CultureInfo.InvariantCulture)));

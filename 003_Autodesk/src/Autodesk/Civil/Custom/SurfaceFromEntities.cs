@@ -159,11 +159,11 @@ namespace Autodesk.Civil.Custom
 			showWait.Refresh();
 			getPolyline3dObjects();
 
-			showWait.prompt = LocalizedStrings.SurfaceFromEntities_LoadingPoints;
+			showWait.prompt = LocalizedStrings.SurfaceFromEntities_LoadingLines;
 			showWait.Refresh();
 			getLineObjects();
 
-			showWait.prompt = LocalizedStrings.SurfaceFromEntities_LoadingLines;
+			showWait.prompt = LocalizedStrings.SurfaceFromEntities_LoadingPoints;
 			showWait.Refresh();
 			getDBTextObjects();
 
@@ -538,6 +538,15 @@ namespace Autodesk.Civil.Custom
 			this.tableLayoutPanel1.Controls.Add(this.panel2, 0, 7);
 			this.tableLayoutPanel1.Controls.Add(this.m_chkCreatePointFiles, 0, 3);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
+			this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 35F));
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 250F));
+			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
 			// 
 			// m_dgvLinework
 			// 
@@ -1062,13 +1071,13 @@ namespace Autodesk.Civil.Custom
 			this.lblprogress.Text = "";
 
 			//Create the default path to get the working folder and format for the query
-			string [] sdefaultPath = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Name.Split('\\');
+			string [] sdefaultPath = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Name.Split(Path.DirectorySeparatorChar);
 
-			// Rebuilds the drawing's folder with a trailing backslash, so "C:\Jobs\Site.dwg" gives
-			// "C:\Jobs\". A name with no backslash leaves the path empty, and files then resolve
+			// Rebuilds the drawing's folder with a trailing separator, so "C:\Jobs\Site.dwg" gives
+			// "C:\Jobs\". A name with no folder leaves the path empty, and files then resolve
 			// against the current directory.
 			for(int i=0; i< sdefaultPath.Count()-1; i++)
-				m_sDefaultPath+= sdefaultPath[i] + "\\";
+				m_sDefaultPath+= sdefaultPath[i] + Path.DirectorySeparatorChar;
 
 			#region SurfaceQueryData
 
@@ -1277,7 +1286,7 @@ namespace Autodesk.Civil.Custom
 								showWait.prompt = LocalizedStrings.SurfaceFromEntities_Msg_CreatingSurface;
 
 								// The name is checked against the surfaces listed in the combo,
-								// which gets the drawing's surfaces added again after each build.
+								// which is filled again with the drawing's surfaces after each build.
 								if (cmb_Existing.Items.Contains(txt_Create.Text))
 								{
 									MessageBox.Show(this, LocalizedStrings.SurfaceFromEntities_Msg_SurfaceNameExisting, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1629,6 +1638,7 @@ namespace Autodesk.Civil.Custom
 							// is refused by the check above.
 							if (surfaceList[0] != null)
 							{
+								cmb_Existing.Items.Clear();
 								for (int j = 0; j < surfaceList.Length; j++)
 									cmb_Existing.Items.Add(surfaceList[j]);			
 
