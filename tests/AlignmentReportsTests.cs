@@ -27,7 +27,7 @@ namespace Tests
   <CogoPoint PointNumber='6' Easting='60' Northing='40' Elevation='15' RawDescription='F' />";
 
         /// <summary>
-        /// Opens the points-on-alignment dialog as its command does, runs the action on it and
+        /// Opens the points-on-alignment dialog through its command, runs the action on it and
         /// gives back the text report's lines; the output file is answered at the file prompt.
         /// </summary>
         static string[] Report(string drawing, Action<HorizontalAlignmentReport, DataGridView> action)
@@ -44,7 +44,7 @@ namespace Tests
                 ((Button)dialog.Controls.Find("btnCreateReport", true)[0]).PerformClick();
                 dialog.Close();
             });
-            new HorizontalAlignmentReport().ShowDialog();
+            Host.Command("AeccReportAlignPoints");
             return File.Exists(path) ? File.ReadAllLines(path) : null;
         }
 
@@ -93,7 +93,8 @@ namespace Tests
         public void AStationTypedAsEquatedIsKeptAndAToleranceBelowZeroIsRefused()
         {
             string equation = "<Alignment Handle='1A' Name='Main'><Line StartPoint='0,0' EndPoint='300,0' />" +
-                "<StationEquation RawStationBack='100' StationBack='100' StationAhead='1000' EquationType='Increasing' /></Alignment>";
+                "<StationEquation RawStationBack='100' StationBack='100' StationAhead='1000' EquationType='Increasing' /></Alignment>" +
+                "<CogoPoint PointNumber='1' Easting='50' Northing='5' />";
             string cell = null, message = null;
             Host.Open("<Drawing>" + equation + "</Drawing>");
             Host.OnForm<HorizontalAlignmentReport>(dialog =>
@@ -108,7 +109,7 @@ namespace Tests
                 ((TextBox)dialog.Controls.Find("txtTolerance", true)[0]).Text = "-5";
                 dialog.Close();
             });
-            new HorizontalAlignmentReport().ShowDialog();
+            Host.Command("AeccReportAlignPoints");
 
             Assert.Equal("10+50.00", cell);
             Assert.Equal(LocalizedStrings.MsgForm_Err_PositveNumber, message);

@@ -64,7 +64,7 @@ namespace Tests
                 Click(form, "btnCreateReport");
                 form.Close();
             });
-            new RadialStakeOutReport().ShowDialog();
+            Host.Command("AeccReportRadialConsecutiveInv");
             return File.Exists(path) ? Report(path) : null;
         }
 
@@ -175,7 +175,7 @@ namespace Tests
                 text = Find(form, "txtPointNumbers").Text;
                 form.Close();
             });
-            new RadialStakeOutReport().ShowDialog();
+            Host.Command("AeccReportRadialConsecutiveInv");
 
             Assert.Equal(listed, text);
         }
@@ -211,7 +211,7 @@ namespace Tests
                 Click(form, "btnCreateReport");
                 form.Close();
             });
-            new CogoReporting().ShowDialog();
+            Host.Command("AeccReportCogoPoint");
 
             string[] report = Report(path);
             string[][] tables = string.Join("\n", report).Split(new[] { "Property Name\tProperty Value\n" }, StringSplitOptions.None).Skip(1)
@@ -236,23 +236,23 @@ namespace Tests
             File.Delete(path);
             Host.Open(Drawing, path, path);
 
-            Assert.Equal("No Cogopoints are selected. ", CreateMessage(new CogoReporting()));
-            Assert.Equal("No Points Present in drawing", CreateMessage(new RadialStakeOutReport()));
+            Assert.Equal("No Cogopoints are selected. ", CreateMessage<CogoReporting>("AeccReportCogoPoint"));
+            Assert.Equal("No Points Present in drawing", CreateMessage<RadialStakeOutReport>("AeccReportRadialConsecutiveInv"));
             Assert.False(File.Exists(path));
         }
 
         /// <summary>The message that Create shows in the dialog, the report file picked first.</summary>
-        static string CreateMessage(Form dialog)
+        static string CreateMessage<T>(string command) where T : Form
         {
             string message = null;
-            Host.OnForm(f => f == dialog, form =>
+            Host.OnForm<T>(form =>
             {
                 Host.OnForm(f => f.GetType().Name == "MessageBoxForm", box => { message = Host.MessageText(box); box.Close(); });
                 Click(form, "btnOpen");
                 Click(form, "btnCreateReport");
                 form.Close();
             });
-            dialog.ShowDialog();
+            Host.Command(command);
             return message;
         }
     }

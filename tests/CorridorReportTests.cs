@@ -51,7 +51,7 @@ namespace Tests
                 ((Button)Find(form, "btnCreateReport")).PerformClick();
                 form.Close();
             });
-            new BridgeDeckSurfaceGeometry().ShowDialog();
+            Host.Command("AeccReportCorridorPoints");
             return File.ReadAllLines(path).SkipWhile(l => !l.StartsWith("Station")).ToArray();
         }
 

@@ -33,16 +33,21 @@ namespace Tests
         }
 
         /// <summary>
-        /// Opens the drawing with the lines as the command line's input, for a test that then starts
-        /// a job itself, as its command does; the writer gets what the command line shows.
+        /// Opens the drawing with the plug-in loaded and the lines as the command line's input, for a
+        /// test that then runs a command itself (Command) and drives its dialog; the writer gets what
+        /// the command line shows.
         /// </summary>
         public static StringWriter Open(string drawing, params string[] lines)
         {
             File.Delete(Profile);
             StringWriter writer = new StringWriter();
-            CadHost.Program.Open(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true);
+            CadHost.Program.Open(Write("drawing.xml", drawing), new StringReader(string.Join("\n", lines) + "\n"), writer, true)
+                .Load(typeof(ExtraTransparentCommands).Assembly);
             return writer;
         }
+
+        /// <summary>Runs the command through the host's command dispatcher, as if typed at Command:.</summary>
+        public static void Command(string name) => CadHost.CommandLine.Current.Execute(name, false);
 
         /// <summary>A folder of the tests' own files, made anew for each run.</summary>
         public static string Folder { get; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CustomToolsTests", Path.GetRandomFileName())).FullName;

@@ -52,7 +52,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the dialog as its command does, picks the report file with the output panel's
+        /// Starts the dialog through its command, picks the report file with the output panel's
         /// ... button, runs the action, clicks Create and Close, and gives the report's lines, cells
         /// tab-separated. The lines answer the command line's prompts after the file's.
         /// </summary>
@@ -68,7 +68,7 @@ namespace Tests
                 Click(form, "btnCreateReport");
                 Click(form, "btnClose");
             });
-            new PointSearch().ShowDialog();
+            Host.Command("AeccReportPointProx");
             return WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(File.ReadAllText(path), @"</t[hd]>\s*", "\t"), "<[^>]+>", "")).Split('\n')
                 .Select(l => Regex.Replace(l.TrimEnd('\r'), "\t$", "")).Where(l => l.Contains("\t")).ToArray();
         }

@@ -33,7 +33,7 @@ namespace Tests
         static DataGridView Grid(Form form) => (DataGridView)Find(form, "GridViewProfiles");
 
         /// <summary>
-        /// Starts the dialog as its command does, runs the set-up on it, picks the output file with
+        /// Starts the dialog through its command, runs the set-up on it, picks the output file with
         /// the ... button and creates the report; gives the file's lines, cells tab-separated and
         /// highlighted cells in brackets.
         /// </summary>
@@ -49,7 +49,7 @@ namespace Tests
                 Click(form, "btnCreateReport");
                 Click(form, "btnDone");
             });
-            new ProfileReport().ShowDialog();
+            Host.Command("AeccReportProfGeom");
             string html = Regex.Replace(File.ReadAllText(path), @"<th[^>]*>(.*?)</th>\s*", "[$1]\t");
             html = Regex.Replace(html, @"</td>\s*", "\t");
             return Regex.Replace(html, "<[^>]+>", "").Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();

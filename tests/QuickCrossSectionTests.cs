@@ -30,13 +30,13 @@ namespace Tests
         static readonly string Surfaces = Surface("D1", "EG", Plane) + Surface("D2", "FG", (x, y) => 90);
 
         /// <summary>
-        /// Runs the job as its command does after its check for surfaces, the lines answering its
+        /// Runs the job through its command (after its check for surfaces), the lines answering its
         /// prompts; gives the drawing as it is saved afterwards and what the command line showed.
         /// </summary>
         static XDocument Run(string drawing, out string output, params string[] lines)
         {
             StringWriter writer = Host.Open(drawing, lines);
-            new QuickCrossSection().CreateQuickCrossSection();
+            Host.Command("AeccCreateQuickCrossSection");
             string saved = Path.Combine(Host.Folder, "quick.xml");
             CadHost.DrawingFile.Write(AcadApp.DocumentManager.MdiActiveDocument.Database, saved);
             output = writer.ToString();

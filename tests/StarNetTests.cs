@@ -27,7 +27,7 @@ namespace Tests
                 Click(form, "btnFBKFileLocation");
                 Click(form, "btnOK");
             });
-            new ConvertStarNetDATtoFBK().ShowDialog();
+            Host.Command("AeccConvertStarNetDATtoFBK");
             return File.ReadAllLines(fbk);
         }
 
@@ -139,7 +139,7 @@ namespace Tests
                 Click(form, "btnOK");
                 form.Close();
             });
-            new ConvertStarNetDATtoFBK().ShowDialog();
+            Host.Command("AeccConvertStarNetDATtoFBK");
 
             Assert.Equal("DAT File is invalid", message);
             Assert.False(File.Exists(fbk));

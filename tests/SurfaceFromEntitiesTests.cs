@@ -55,8 +55,7 @@ namespace Tests
                 after?.Invoke(form);
                 form.Close();
             });
-            Assert.True(C3DCOM.InitCivil3D());
-            new SurfaceFromEntities().ShowDialog();
+            Host.Command("AeccCreateSurfaceFromEntities");
             open = false;
             message = shown;
             string saved = Path.Combine(Host.Folder, "surface.xml");

@@ -29,13 +29,13 @@ namespace Tests
         static readonly string EG = Grid("D1", "EG", 2, 3, 6, 5);
 
         /// <summary>
-        /// Runs the job as its command does after its check for surfaces, the lines answering its
+        /// Runs the job through its command (after its check for surfaces), the lines answering its
         /// prompts; gives the drawing as it is saved afterwards.
         /// </summary>
         static XDocument Run(string drawing, params string[] lines)
         {
             Host.Open(drawing, lines);
-            new SurfaceHighLowPoints().DrawHighLowPoints();
+            Host.Command("AeccDrawSurfaceHighLowPoints");
             string saved = Path.Combine(Host.Folder, "highlow.xml");
             CadHost.DrawingFile.Write(AcadApp.DocumentManager.MdiActiveDocument.Database, saved);
             return XDocument.Load(saved);

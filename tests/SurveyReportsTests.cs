@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using Autodesk.Civil.Custom;
 using Autodesk.Civil.Custom.Controls;
 using Autodesk.Civil.Custom.Utilities;
@@ -29,20 +28,13 @@ namespace Tests
         static void Check(Form form, string name) => ((CheckBox)Find(form, name)).Checked = true;
 
         /// <summary>
-        /// Starts the dialog as its command does (its columns as they come, the profile forgetting
-        /// the last run's), runs the action on it, picks the report file with the output panel's
-        /// ... button, clicks Create and Done, and gives the report's lines, cells tab-separated.
+        /// Starts the dialog through its command (its columns as they come), runs the action on it,
+        /// picks the report file with the output panel's ... button, clicks Create and Done, and
+        /// gives the report's lines, cells tab-separated.
         /// The lines are the command line's answers after the file's.
         /// </summary>
-        static string[] Report<T>(Func<T> dialog, Action<T> setUp, string drawing = null, params string[] lines) where T : Form
+        static string[] Report<T>(string command, Action<T> setUp, string drawing = null, params string[] lines) where T : Form
         {
-            string profile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cadhost", "profile.xml");
-            if (File.Exists(profile))
-            {
-                XElement sections = XElement.Load(profile);
-                sections.Elements("Section").Where(s => (string)s.Attribute("Name") == @"Dialogs\" + typeof(T).Name).Remove();
-                sections.Save(profile);
-            }
             string path = Path.Combine(Host.Folder, "survey.html");
             File.Delete(path);
             Host.Open(drawing ?? Drawing(), new[] { path }.Concat(lines).ToArray());
@@ -53,7 +45,7 @@ namespace Tests
                 Click(form, "btnCreateReport");
                 Click(form, "btnDone");
             });
-            dialog().ShowDialog();
+            Host.Command(command);
             if (!File.Exists(path))
                 return null;
             string html = Regex.Replace(File.ReadAllText(path), @"</t[hd]>\s*", "\t");
@@ -76,7 +68,7 @@ namespace Tests
         public void SurveyPointReportWritesEveryPointOfTheCurrentProject()
         {
             string[] projects = null;
-            string[] report = Report(() => new SurveyPointReport(), form =>
+            string[] report = Report<SurveyPointReport>("AeccReportSurveyPoints", form =>
             {
                 ComboBox combo = (ComboBox)Find(form, "cmbSurveyDatabase");
                 projects = combo.Items.Cast<string>().Concat(new[] { (string)combo.SelectedItem }).ToArray();
@@ -100,7 +92,7 @@ namespace Tests
         [Fact]
         public void SurveyFiguresWritesTheNodesOfEachFigure()
         {
-            string[] report = Report(() => new SurveyFigures(), form => { });
+            string[] report = Report<SurveyFigures>("AeccReportSurveyFigureNode", form => { });
 
             Assert.Equal(new[]
             {
@@ -124,7 +116,7 @@ namespace Tests
         [Fact]
         public void SurveyFigureReportWritesARowPerFigure()
         {
-            string[] report = Report(() => new SurveyFigureReport(), form => Tick(form, "state", "Owner"));
+            string[] report = Report<SurveyFigureReport>("AeccReportSurveyFigure", form => Tick(form, "state", "Owner"));
 
             Assert.Equal(new[]
             {
@@ -142,7 +134,7 @@ namespace Tests
         [Fact]
         public void APointWithoutAValueGetsAnEmptyCell()
         {
-            string[] report = Report(() => new SurveyPointReport(), form => Tick(form, "Latitude", "Survey Type", "state", "Crew Chief"));
+            string[] report = Report<SurveyPointReport>("AeccReportSurveyPoints", form => Tick(form, "Latitude", "Survey Type", "state", "Crew Chief"));
 
             string[] table = Table(report, "Number");
             Assert.Equal("Number\tNorthing\tEasting\tElevation\tDescription\tLatitude\tSurvey Type\tstate\tCrew Chief", table[0]);
@@ -154,15 +146,15 @@ namespace Tests
         [Fact]
         public void DoneClosesTheProjectTheDialogOpenedAndReopensTheOneOpenBefore()
         {
-            Report(() => new SurveyPointReport(), form => ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Site", Drawing(project: ""));
+            Report<SurveyPointReport>("AeccReportSurveyPoints", form => ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Site", Drawing(project: ""));
             Assert.Null(C3DCOM.AeccSurveyDoc.CurrentProject);
 
-            Report(() => new SurveyFigureReport(), form => ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Boundary");
+            Report<SurveyFigureReport>("AeccReportSurveyFigure", form => ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Boundary");
             Assert.Equal("Site", C3DCOM.AeccSurveyDoc.CurrentProject.Name);
         }
 
         static string[] Figures(Action<SurveyFigures> setUp, string drawing = null, params string[] lines) =>
-            Report(() => new SurveyFigures(), setUp, drawing, lines).Where(l => l.StartsWith("Figure Name")).Select(l => l.Substring(14)).ToArray();
+            Report<SurveyFigures>("AeccReportSurveyFigureNode", setUp, drawing, lines).Where(l => l.StartsWith("Figure Name")).Select(l => l.Substring(14)).ToArray();
 
         [Fact]
         public void FigureFiltersNarrowTheNodeReport()
@@ -215,7 +207,7 @@ namespace Tests
         [Fact]
         public void SurveyFigureReportKeepsTheFiguresThatPassTheTickedFilters()
         {
-            string[] report = Report(() => new SurveyFigureReport(), form =>
+            string[] report = Report<SurveyFigureReport>("AeccReportSurveyFigure", form =>
             {
                 Check(form, "chkFilterSite");
                 Find(form, "txtFigureSites").Text = "site 1";
@@ -233,7 +225,7 @@ namespace Tests
         public void TheNodesFilterTakesAPositiveWholeNumber(string nodes, string figure)
         {
             string message = null;
-            string[] report = Report(() => new SurveyFigureReport(), form =>
+            string[] report = Report<SurveyFigureReport>("AeccReportSurveyFigure", form =>
             {
                 Check(form, "chkFilterNodes");
                 Find(form, "txtNodes").Text = nodes;

@@ -313,6 +313,19 @@ namespace Autodesk.Civil.Custom
             SHLP.DrawHighLowPoints();
         }
         #endregion
+        #region Surface From Entities
+
+        [CommandMethod("AeccCreateSurfaceFromEntities")]
+        public static void cmd_CreateSurfaceFromEntities()
+        {
+            if (C3DCOM.InitCivil3D() == false)
+            {
+                return;
+            }
+            SurfaceFromEntities dlg = new SurfaceFromEntities();
+            dlg.ShowDialog();
+        }
+        #endregion
 
         #region Project Summary
 
