@@ -17,12 +17,14 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 
         /// <summary>
         /// CMDNAMES is the stack of running commands joined by apostrophes (LINE'GDD); the others
-        /// are the active drawing's, with their defaults.
+        /// are the active drawing's, with their defaults (DWGTITLED is 0 with none open).
         /// </summary>
         public static object GetSystemVariable(string name)
         {
             if (string.Equals(name, "CMDNAMES", StringComparison.OrdinalIgnoreCase))
                 return CommandLine.Current?.CommandNames ?? string.Empty;
+            if (string.Equals(name, "DWGTITLED", StringComparison.OrdinalIgnoreCase) && DocumentManager.MdiActiveDocument == null)
+                return (short)0;
             return DocumentManager.MdiActiveDocument.Database.GetSystemVariable(name);
         }
 

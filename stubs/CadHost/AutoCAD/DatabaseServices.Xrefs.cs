@@ -1,7 +1,9 @@
 // Stand-in for the CAD host's external references (Autodesk.AutoCAD.DatabaseServices): a block
 // with a PathName is an xref to that drawing file (beside the drawing when the path is relative).
 // Resolving reads the file; binding copies its model space into the block; detaching erases the
-// block and its references. The stand-in resolves no xrefs nested in an xref.
+// block and its references. An xref whose file isn't there, one set unloaded (IsUnloaded) and one
+// that no block reference inserts have that status. The stand-in resolves no xrefs nested in an
+// xref.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -14,7 +16,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         NotAnXref,
         Resolved,
-        Unresolved
+        Unresolved,
+        FileNotFound,
+        Unloaded,
+        Unreferenced
     }
 
     public class ObjectIdCollection : Collection<ObjectId>
@@ -24,10 +29,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public partial class BlockTableRecord
     {
         internal Database m_xrefDatabase;
+        internal bool m_fileNotFound;
 
         public string PathName { get; set; } = string.Empty;
+        public bool IsUnloaded { get; set; }
 
-        public XrefStatus XrefStatus => PathName.Length == 0 ? XrefStatus.NotAnXref : m_xrefDatabase != null ? XrefStatus.Resolved : XrefStatus.Unresolved;
+        public XrefStatus XrefStatus => PathName.Length == 0 ? XrefStatus.NotAnXref : IsUnloaded ? XrefStatus.Unloaded
+            : m_xrefDatabase != null ? (Database.m_objects.OfType<BlockReference>().Any(r => !r.IsErased && string.Equals(r.Name, Name, System.StringComparison.OrdinalIgnoreCase)) ? XrefStatus.Resolved : XrefStatus.Unreferenced)
+            : m_fileNotFound ? XrefStatus.FileNotFound : XrefStatus.Unresolved;
 
         /// <summary>The xref's drawing once resolved; unresolved, an empty drawing under its path if asked for.</summary>
         public Database GetXrefDatabase(bool includeUnresolved) =>
@@ -77,6 +86,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 string path = Filename.Length == 0 ? xref.PathName : Path.Combine(Path.GetDirectoryName(Filename), xref.PathName);
                 xref.m_xrefDatabase = File.Exists(path) ? DrawingFile.Read(path) : null;
+                xref.m_fileNotFound = xref.m_xrefDatabase == null;
             }
         }
 

@@ -37,13 +37,13 @@ namespace Autodesk.Civil.DatabaseServices
         public AppliedSubassembly[] GetAppliedSubassemblies() => m_subassemblies.ToArray();
     }
 
-    public class BaselineRegion
+    public partial class BaselineRegion
     {
         public List<AppliedAssembly> AppliedAssemblies { get; } = new List<AppliedAssembly>();
     }
 
     /// <summary>A baseline: its alignment, and that alignment's profile.</summary>
-    public class Baseline
+    public partial class Baseline
     {
         public ObjectId AlignmentId { get; internal set; }
         public ObjectId ProfileId { get; internal set; }
@@ -87,10 +87,17 @@ namespace Autodesk.Civil.DatabaseServices
                 }
                 if (child.Name.LocalName != "Baseline")
                     throw new FormatException("A Corridor holds no " + child.Name.LocalName);
-                Baseline baseline = new Baseline { AlignmentId = Id("AlignmentId"), ProfileId = Id("ProfileId") };
+                Baseline baseline = new Baseline { AlignmentId = Id("AlignmentId"), ProfileId = Id("ProfileId"), m_featureLineBased = (bool?)child.Attribute("FeatureLineBased") ?? false };
+                Alignment alignment = (Alignment)baseline.AlignmentId.Object;
                 foreach (XElement r in Children(child, "BaselineRegion"))
                 {
-                    BaselineRegion region = new BaselineRegion();
+                    BaselineRegion region = new BaselineRegion
+                    {
+                        Name = (string)r.Attribute("Name") ?? string.Empty,
+                        StartStation = (double?)r.Attribute("StartStation") ?? alignment.StartingStation,
+                        EndStation = (double?)r.Attribute("EndStation") ?? alignment.EndingStation,
+                        AssemblyId = r.Attribute("AssemblyId") == null ? ObjectId.Null : (ObjectId)DrawingFile.Parse((string)r.Attribute("AssemblyId"), typeof(ObjectId), Database)
+                    };
                     foreach (XElement a in Children(r, "AppliedAssembly"))
                     {
                         AppliedAssembly assembly = new AppliedAssembly();
@@ -119,7 +126,9 @@ namespace Autodesk.Civil.DatabaseServices
             Func<Point3d, string> format = p => string.Join(",", new[] { p.X, p.Y, p.Z }.Select(v => v.ToString("R", CultureInfo.InvariantCulture)));
             return CorridorSurfaces.Select(c => new XElement("CorridorSurface", new XAttribute("SurfaceId", c.SurfaceId.Handle.ToString()))).Concat(
                 Baselines.Select(b => new XElement("Baseline", new XAttribute("AlignmentId", b.AlignmentId.Handle.ToString()), new XAttribute("ProfileId", b.ProfileId.Handle.ToString()),
-                b.BaselineRegions.Select(r => new XElement("BaselineRegion", r.AppliedAssemblies.Select(a => new XElement("AppliedAssembly",
+                b.m_featureLineBased ? new XAttribute("FeatureLineBased", true) : null,
+                b.BaselineRegions.Select(r => new XElement("BaselineRegion", new XAttribute("Name", r.Name), new XAttribute("StartStation", r.StartStation), new XAttribute("EndStation", r.EndStation),
+                    r.AssemblyId.IsNull ? null : new XAttribute("AssemblyId", r.AssemblyId.Handle.ToString()), r.AppliedAssemblies.Select(a => new XElement("AppliedAssembly",
                     a.m_subassemblies.Select(s => new XElement("AppliedSubassembly", s.Points.Select(p => new XElement("CalculatedPoint",
                         new XAttribute("CorridorCodes", string.Join(",", p.CorridorCodes)),
                         new XAttribute("StationOffsetElevationToBaseline", format(p.StationOffsetElevationToBaseline)))))))))))));

@@ -16,7 +16,12 @@ namespace Autodesk.Civil.DatabaseServices
     public enum ProfileType
     {
         EG,
-        FG
+        FG,
+        File,
+        OffsetProfile,
+        Superimposed,
+        CorridorFeature,
+        CurbReturnProfile
     }
 
     public enum PVIType

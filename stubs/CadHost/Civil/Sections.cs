@@ -58,7 +58,7 @@ namespace Autodesk.Civil.DatabaseServices
     /// The sample lines of an alignment. Its sources are the drawing's surfaces; the sampled ones
     /// (<SectionSource SourceId="handle" StyleId="handle" /> in the file) give each new sample line a section.
     /// </summary>
-    public class SampleLineGroup : DBObject, IDrawingFileChildren
+    public partial class SampleLineGroup : DBObject, IDrawingFileChildren
     {
         private SectionSourceCollection m_sources;
         private List<XElement> m_sampled = new List<XElement>();

@@ -73,9 +73,9 @@ namespace Autodesk.Civil.Settings
         public SettingsDrawing DrawingSettings { get; }
     }
 
-    public class SettingsDrawing
+    public partial class SettingsDrawing
     {
-        internal SettingsDrawing(Database database) { AmbientSettings = new SettingsAmbient(database); }
+        internal SettingsDrawing(Database database) { AmbientSettings = new SettingsAmbient(database); UnitZoneSettings = new SettingsUnitZone(database); }
 
         public SettingsAmbient AmbientSettings { get; }
     }

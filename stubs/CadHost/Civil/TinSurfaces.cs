@@ -22,7 +22,7 @@ using Surface = Autodesk.Civil.DatabaseServices.Surface;
 namespace Autodesk.Civil.DatabaseServices
 {
     /// <summary>A surface of the drawing: its triangles are built from its data when first needed after the data changes.</summary>
-    public abstract class Surface : Entity
+    public abstract partial class Surface : Entity
     {
         private Triangulation m_triangulation;
         private List<(Point3d Location, bool OnBoundary)> m_drainTargets = new List<(Point3d, bool)>();

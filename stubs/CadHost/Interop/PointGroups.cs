@@ -46,7 +46,7 @@ namespace Autodesk.AECC.Interop.Land
     }
 
     /// <summary>The group's query: the numbers it includes (numbers and ranges, separated by commas).</summary>
-    public class AeccPointGroupQueryBuilder
+    public partial class AeccPointGroupQueryBuilder
     {
         private readonly PointGroup m_group;
 

@@ -16,7 +16,7 @@ namespace Autodesk.AECC.Interop.Land
         public AeccPointGroups PointGroups => new AeccPointGroups(m_database);
     }
 
-    public interface IAeccPoint
+    public partial interface IAeccPoint
     {
         object GetUserDefinedPropertyValue(string Name);
     }
@@ -25,7 +25,7 @@ namespace Autodesk.AECC.Interop.Land
     {
     }
 
-    public interface IAeccPointGroup
+    public partial interface IAeccPointGroup
     {
         IAeccUserDefinedPropertyClassification GetUserDefinedPropertyClassification(out AeccUDPClassificationApplyWay pApplyWay);
         void SetUserDefinedPropertyClassification(AeccUDPClassificationApplyWay ApplyWay, IAeccUserDefinedPropertyClassification pClassification);

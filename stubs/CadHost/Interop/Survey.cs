@@ -177,9 +177,9 @@ namespace Autodesk.AECC.Interop.Survey
             m_folder = folder;
         }
 
-        private XElement Root => m_root ?? (m_root = XDocument.Load(Path.Combine(m_folder, AeccSurveyProjects.ProjectFile)).Root);
+        private XElement Root => m_root ?? (m_root = XDocument.Load(System.IO.Path.Combine(m_folder, AeccSurveyProjects.ProjectFile)).Root);
 
-        public string Name => Path.GetFileName(m_folder);
+        public string Name => System.IO.Path.GetFileName(m_folder);
 
         public void Open()
         {
@@ -205,9 +205,9 @@ namespace Autodesk.AECC.Interop.Survey
             return new AeccSurveyPoint(point);
         }
 
-        public AeccSurveyNetwork[] Networks => Root.Elements("Network").Select(n => new AeccSurveyNetwork(n)).ToArray();
+        public AeccSurveyNetworks Networks => new AeccSurveyNetworks(Root.Elements("Network").Select(n => new AeccSurveyNetwork(n)));
 
-        public AeccSurveyFigure[] Figures => Root.Elements("Figure").Select(f => new AeccSurveyFigure(this, f)).ToArray();
+        public AeccSurveyFigures Figures => new AeccSurveyFigures(Root.Elements("Figure").Select(f => new AeccSurveyFigure(this, f)));
 
         /// <summary>The point XProperties the project defines (PointProperties), LandXML ones then user-defined ones.</summary>
         public AeccSurveyXPropertyDefinition[] PointXPropertyDefinitions =>
@@ -229,19 +229,20 @@ namespace Autodesk.AECC.Interop.Survey
         public string DisplayName { get; }
     }
 
-    public interface IAeccSurveyProjectSettings
+    public partial interface IAeccSurveyProjectSettings
     {
         double ConvertMetricToUi(double value);
         double ConvertUiToMetric(double value);
     }
 
     /// <summary>The project's distance unit: Meter (the default), Foot or USFoot.</summary>
-    public class AeccSurveyProjectSettings : IAeccSurveyProjectSettings
+    public partial class AeccSurveyProjectSettings : IAeccSurveyProjectSettings
     {
         private readonly double m_metresPerUnit;
 
         internal AeccSurveyProjectSettings(XElement settings)
         {
+            m_settings = settings;
             switch ((string)settings?.Attribute("DistanceUnit") ?? "Meter")
             {
                 case "Foot":
@@ -386,17 +387,19 @@ namespace Autodesk.AECC.Interop.Survey
         {
             ID = (int)network.Attribute("ID");
             Name = (string)network.Attribute("Name") ?? "";
+            Description = (string)network.Attribute("Description") ?? "";
         }
 
         public int ID { get; }
         public string Name { get; }
+        public string Description { get; }
     }
 
     /// <summary>
     /// A figure of the project. It is in a drawing when the drawing holds a SurveyFigure of the
     /// same Name and Project.
     /// </summary>
-    public class AeccSurveyFigure
+    public partial class AeccSurveyFigure
     {
         private readonly AeccSurveyProject m_project;
         private readonly XElement m_figure;

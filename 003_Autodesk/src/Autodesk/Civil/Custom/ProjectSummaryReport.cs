@@ -29,7 +29,6 @@ using Autodesk.AECC.Interop.UiLand;
 using Autodesk.AECC.Interop.UiSurvey;
 using Autodesk.AECC.Interop.Survey;
 using Autodesk.AECC.Interop.Land;
-using Autodesk.AECC.Interop.LandUi;
 
 using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
@@ -428,7 +427,7 @@ namespace Autodesk.Civil.Custom
                             // loop trims to "C:\Work\Survey\", and the last Remove drops the
                             // backslash to give "C:\Work\Survey".
                             string surveyDir = Path.GetDirectoryName(db);
-                            for (; !surveyDir.EndsWith(@"\", StringComparison.Ordinal); surveyDir = surveyDir.Remove(surveyDir.Length - 1)) ;
+                            for (; !surveyDir.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal); surveyDir = surveyDir.Remove(surveyDir.Length - 1)) ;
                             surveyDir = surveyDir.Remove(surveyDir.Length - 1);
                             IAeccSurveyDocument aeccSurveyDoc = C3DCOM.AeccSurveyDoc;
                             // The working folder is changed only when it differs, so several
@@ -1267,13 +1266,12 @@ namespace Autodesk.Civil.Custom
 
                                                     Corridor corridor = (Corridor)m_tr.GetObject(corridorid, OpenMode.ForRead);
 
-                                                    // The first referenced corridor ends the corridor
-                                                    // loop, so corridors after it in the collection are
-                                                    // not listed.
+                                                    // A referenced corridor is skipped; the corridors
+                                                    // after it are still listed.
                                                     if (corridor.IsReferenceObject)
                                                     {
                                                         Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n" + LocalizedStrings.SKIP_REFERENCED_CORRIDORS + "\n");
-                                                        break;
+                                                        continue;
                                                     }
 
                                                     ProjectInfo.CorridorInfo corridorInfo = new ProjectInfo.CorridorInfo(ref xmlDoc, corridor.Name, corridor.Description, corridor.StyleName, dwg);
