@@ -33,7 +33,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the report as its command does, ticks the features, the Road folder, the survey
+        /// Starts the report through its command, ticks the features, the Road folder, the survey
         /// database Site when asked and every shortcut file, writes the summary with OK, then
         /// cancels the dialog; gives the XML. Message boxes (the host can't open the HTML) are
         /// closed.
@@ -63,7 +63,7 @@ namespace Tests
             System.Windows.Forms.Application.Idle += close;
             try
             {
-                new ProjectSummaryReport().run();
+                Host.Command("AeccReportProjectSummary");
             }
             finally
             {
