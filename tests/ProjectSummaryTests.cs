@@ -114,6 +114,8 @@ namespace Tests
 
             string html = File.ReadAllText(Path.Combine(Host.Folder, "summary.html"));
             Assert.Contains("<h2>" + Path.Combine(Road, "a.dwg") + " - PipeNetworks (1)</h2>", html);
+            Assert.Contains(" - PointGroups (", html);
+            Assert.DoesNotContain(" - PointGroup (", html);
         }
 
         // ---- The rules ----
