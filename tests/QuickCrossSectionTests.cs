@@ -121,20 +121,21 @@ namespace Tests
             Assert.Equal(new[] { "200,300,0", "290,300,0", "380,300,0" }, drawing.Root.Elements("SectionView").Select(v => (string)v.Attribute("Location")));
         }
 
-        // A drawing without section styles: the dialog opens with empty lists, and Cancel ends
-        // the command before anything is made.
+        // A drawing without section styles: the dialog opens with empty lists, and OK names the
+        // missing style and ends the command before anything is made.
         [Fact]
-        public void CancelInTheStylesDialogMakesNothing()
+        public void StylesTheDrawingLacksMakeNothing()
         {
             string[] listed = null;
             Host.OnForm<SelectSectionViewStyles>(form =>
             {
                 listed = new[] { "ComboSectionStyle", "ComboSectionViewStyle", "ComboBandStyleSet" }.SelectMany(c => Combo(form, c).Items.Cast<string>()).ToArray();
-                Click(form, "ButtonCancel");
+                Click(form, "ButtonOK");
             });
             XDocument drawing = Run("<Drawing>" + Surfaces + "</Drawing>", out string output, "Mode2", "10,20", "50,50", "90,20", "D1", "D1", "10", "");
 
             Assert.Empty(listed);
+            Assert.Contains(": NOT FOUND", output);
             Assert.Empty(drawing.Root.Elements().Where(e => new[] { "Alignment", "SampleLineGroup", "SampleLine", "Section", "SectionView" }.Contains(e.Name.LocalName)));
         }
 

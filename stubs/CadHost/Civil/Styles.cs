@@ -37,6 +37,7 @@ namespace Autodesk.Civil.DatabaseServices.Styles
         public int Count => m_ids.Count;
         public ObjectId this[int index] => m_ids[index];
         public ObjectId this[string value] => m_ids.First(id => ((StyleBase)id.Object).Name == value);
+        public bool Contains(string value) => m_ids.Any(id => ((StyleBase)id.Object).Name == value);
     }
 
     public class PointStyleCollection : StyleCollectionBase

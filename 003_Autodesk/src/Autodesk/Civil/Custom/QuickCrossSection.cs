@@ -69,6 +69,18 @@ namespace Autodesk.Civil.Custom
             styles.ShowDialog();
             if (styles.canceled) return;
 
+            // A style name that the drawing lacks (typed, or none in an empty list) is named and
+            // the command ends before anything is created.
+            CivilDocument civilDoc = CivilApplication.ActiveDocument;
+            string missingStyle = !civilDoc.Styles.SectionStyles.Contains(styles.sectionStyle) ? styles.sectionStyle
+                                : !civilDoc.Styles.SectionViewStyles.Contains(styles.sectionViewStyle) ? styles.sectionViewStyle
+                                : !civilDoc.Styles.SectionViewBandSetStyles.Contains(styles.sectionViewBandStyleSet) ? styles.sectionViewBandStyleSet : null;
+            if (missingStyle != null)
+            {
+                ed.WriteMessage("\n" + missingStyle + ": " + LocalizedStrings.NOT_FOUND);
+                return;
+            }
+
             // Enter puts the views beside the fence.
             var insertionOptions = new PromptPointOptions("\n" + LocalizedStrings.QuickCrossSectionInsertionPoint);
             insertionOptions.AllowNone = true;
@@ -84,12 +96,11 @@ namespace Autodesk.Civil.Custom
             Point3d insertion = insertionResult.Status == PromptStatus.OK ? insertionResult.Value
                                                                           : new Point3d(fence.Max(p => p.X) + leftSwath + rightSwath, fence.Min(p => p.Y), 0);
 
-            CivilDocument civilDoc = CivilApplication.ActiveDocument;
             using (AcadApp.DocumentManager.MdiActiveDocument.LockDocument())
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
-                    // The styles are found by name before anything is created.
+                    // The styles are found by name, all of them there, before anything is created.
                     ObjectId sectionStyleId = civilDoc.Styles.SectionStyles[styles.sectionStyle];
                     ObjectId sectionViewStyleId = civilDoc.Styles.SectionViewStyles[styles.sectionViewStyle];
                     ObjectId bandSetId = civilDoc.Styles.SectionViewBandSetStyles[styles.sectionViewBandStyleSet];
