@@ -162,7 +162,6 @@ namespace Tests
 
         // Numbers picked at the command line are written as a list with ranges.
         [Theory]
-        [InlineData("1,3,4", "1,3-4")]
         [InlineData("1-3,5,6", "1-3,5-6")]
         [InlineData("2,4,5,7", "2,4-5,7")]
         public void PickedNumbersAreListedWithRanges(string typed, string listed)

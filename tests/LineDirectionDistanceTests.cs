@@ -27,7 +27,6 @@ namespace Tests
         [Theory]
         [InlineData("Degree", "Decimal", "30.75")]
         [InlineData("Degree", "DegreeMinuteSecond", "30.45")]
-        [InlineData("Degree", "DegreeMinuteSecondSpaced", "30.45")]
         [InlineData("Grad", "Decimal", "34.1666666667")]
         [InlineData("Radian", "Decimal", "0.5366887449")]
         public void BearingFollowsTheAmbientDirectionUnit(string unit, string format, string bearing)

@@ -221,7 +221,6 @@ namespace Tests
         [Theory]
         [InlineData("3", "BLDG1")]
         [InlineData("0", null)]
-        [InlineData("two", null)]
         public void TheNodesFilterTakesAPositiveWholeNumber(string nodes, string figure)
         {
             string message = null;

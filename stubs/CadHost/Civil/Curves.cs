@@ -1,5 +1,5 @@
 // Stand-in for the civil host's survey figures and parcel segments (Autodesk.Civil.DatabaseServices):
-// curves through their vertices, as polylines are; the survey issue gives figures their survey data.
+// curves through their vertices, as polylines are; Survey.cs gives figures their survey data.
 using Autodesk.AutoCAD.DatabaseServices;
 
 namespace Autodesk.Civil.DatabaseServices

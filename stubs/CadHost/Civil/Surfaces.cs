@@ -1,6 +1,6 @@
-// Stand-in for the civil host's corridors (Autodesk.Civil.DatabaseServices): the declarations the
-// surface selection names, objects of the drawing by name; their content comes with the corridor
-// issue. TIN surfaces are in TinSurfaces.cs.
+// Stand-in for the civil host's corridor surfaces (Autodesk.Civil.DatabaseServices): the surfaces of
+// a corridor, which the surface selection names, and the drawing's collection of corridors. The
+// rest of a corridor is in Corridors.cs; TIN surfaces are in TinSurfaces.cs.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -13,7 +13,7 @@ namespace Autodesk.Civil.DatabaseServices
         public ObjectId SurfaceId { get; internal set; }
     }
 
-    /// <summary>A corridor; the corridor issue gives it its surfaces.</summary>
+    /// <summary>A corridor with its surfaces, as the drawing file gives them (Corridors.cs).</summary>
     public partial class Corridor : Entity
     {
         public List<CorridorSurface> CorridorSurfaces { get; } = new List<CorridorSurface>();

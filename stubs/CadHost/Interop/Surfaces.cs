@@ -122,8 +122,8 @@ namespace Autodesk.AECC.Interop.Land
 
         public AeccSurfaceAnalysis SurfaceAnalysis => new AeccSurfaceAnalysis(m_surface);
 
-        /// <summary>Whether the surface is a data shortcut's reference; the drawing's own surfaces are not.</summary>
-        public bool IsReferenceObject() => false;
+        /// <summary>Whether the surface is a data shortcut's reference, as the drawing file says.</summary>
+        public bool IsReferenceObject() => m_surface.IsReferenceObject;
 
         /// <summary>The lowest and highest x, y, z of the surface's points (double[3] each); a surface without points has none.</summary>
         public void GetBoundingBox(out object pMinPoint, out object pMaxPoint)
