@@ -10,11 +10,13 @@ namespace Tests
     {
         // A corridor on a 100 ft baseline running east on a flat profile at 100, with an assembly
         // at stations 0, 50 and 100: an ETW point 3.6 left of it, 0.072 down, and an EOP point 4.2
-        // right, 0.084 down. The other alignment runs beside it 10 ft to the north, from 10+00.
+        // right, 0.084 down. The other alignment runs beside it 10 ft to the north, from 10+00,
+        // its raw 10+75 equated to 50+00.
         static readonly string Drawing = "<Drawing>" +
             "<Alignment Handle='10' Name='Centerline'><Line StartPoint='1000,2000' EndPoint='1100,2000' /></Alignment>" +
             "<Profile Handle='11' AlignmentId='10' Name='FG'><PVI Station='0' Elevation='100' /><PVI Station='100' Elevation='100' /></Profile>" +
-            "<Alignment Handle='12' Name='Offset line' StartingStation='1000'><Line StartPoint='1000,2010' EndPoint='1100,2010' /></Alignment>" +
+            "<Alignment Handle='12' Name='Offset line' StartingStation='1000'><Line StartPoint='1000,2010' EndPoint='1100,2010' />" +
+            "<StationEquation RawStationBack='1075' StationBack='1075' StationAhead='5000' EquationType='Increasing' /></Alignment>" +
             "<Corridor Name='Road'><Baseline AlignmentId='10' ProfileId='11'><BaselineRegion>" +
             string.Concat(new[] { 0, 50, 100 }.Select(station => "<AppliedAssembly><AppliedSubassembly>" +
                 "<CalculatedPoint CorridorCodes='ETW' StationOffsetElevationToBaseline='" + station + ",-3.6,-0.072' />" +
@@ -76,7 +78,7 @@ namespace Tests
         [InlineData("range", "0+50.00\t-3.600\t2003.6000\t1050.0000\t99.928\tETW|0+50.00\t4.200\t1995.8000\t1050.0000\t99.916\tEOP")]
         [InlineData("reference", "10+00.00\t6.400\t2003.6000\t1000.0000\t99.928\tETW|10+00.00\t14.200\t1995.8000\t1000.0000\t99.916\tEOP|" +
             "10+50.00\t6.400\t2003.6000\t1050.0000\t99.928\tETW|10+50.00\t14.200\t1995.8000\t1050.0000\t99.916\tEOP|" +
-            "11+00.00\t6.400\t2003.6000\t1100.0000\t99.928\tETW|11+00.00\t14.200\t1995.8000\t1100.0000\t99.916\tEOP")]
+            "50+25.00\t6.400\t2003.6000\t1100.0000\t99.928\tETW|50+25.00\t14.200\t1995.8000\t1100.0000\t99.916\tEOP")]
         public void CodesStationRangeAndReferenceAlignmentChooseTheRows(string rule, string rows)
         {
             string[] report = rule == "codes" ? Report(codes: new[] { "ETW" })

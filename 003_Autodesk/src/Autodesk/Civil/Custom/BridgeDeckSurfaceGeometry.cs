@@ -590,7 +590,7 @@ namespace Autodesk.Civil.Custom
        string formattedStation = string.Empty;
        if(sta == aPoint.Station)
        {
-        formattedStation = align.GetStationStringWithEquations(aPoint.Station);
+        formattedStation = align.GetStationStringWithEquations(aPoint.InternalStation);
         hr.RenderTd(formattedStation, false, "right", null, null, null, null);
        }
        else
