@@ -56,7 +56,16 @@ namespace Tests
         [Fact]
         public void PointsBesideTheAlignmentAreListedWithStationAndOffset()
         {
-            string[] report = Report("<Drawing>" + Alignment + Points + "</Drawing>", (d, grid) => grid.Rows[0].Cells[0].Value = true);
+            // Raw 1+00 = 10+00 on the second; its points stand at 10+50 and 12+25, after the typed start.
+            string equated = "<Alignment Handle='2A' Name='Equated'><Line StartPoint='0,500' EndPoint='400,500' />" +
+                "<StationEquation RawStationBack='100' StationBack='100' StationAhead='1000' EquationType='Increasing' /></Alignment>" +
+                "<CogoPoint PointNumber='7' Easting='150' Northing='502' Elevation='1' RawDescription='G' />" +
+                "<CogoPoint PointNumber='8' Easting='325' Northing='500' Elevation='2' RawDescription='H' />";
+            string[] report = Report("<Drawing>" + Alignment + Points + equated + "</Drawing>", (d, grid) =>
+            {
+                grid.Rows[0].Cells[0].Value = grid.Rows[1].Cells[0].Value = true;
+                grid.Rows[1].Cells["StartingStation"].Value = "10+20.00";
+            });
 
             Assert.Contains("Alignment:  Main", report);
             Assert.Contains("Station range: 0+00.00 to 3+04.72", report);
@@ -66,7 +75,10 @@ namespace Tests
                 "0+50.00\t-5.000\t1\t5.0000\t50.0000\t10.000\tA",
                 "0+50.00\t3.000\t2\t-3.0000\t50.0000\t11.000\tB",
                 "1+52.36\t5.000\t3\t1.9852\t153.0579\t12.000\tC",
-                "2+60.62\t3.172\t4\t52.0000\t250.0000\t13.000\tD"
+                "2+60.62\t3.172\t4\t52.0000\t250.0000\t13.000\tD",
+                "Station\tStation Offset\tPoint Number\tNorthing\tEasting\tElevation\tDescription",
+                "10+50.00\t-2.000\t7\t502.0000\t150.0000\t1.000\tG",
+                "12+25.00\t0.000\t8\t500.0000\t325.0000\t2.000\tH"
             }, Rows(report));
         }
 

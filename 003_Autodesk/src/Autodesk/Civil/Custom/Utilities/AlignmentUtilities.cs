@@ -73,9 +73,10 @@ namespace Autodesk.Civil.Custom.Utilities
         }
 
         /// <summary>
-        /// Finds the point's station and offset on the alignment. True when the station lies
-        /// from startSta to endSta and the offset, to either side, is no more than the tolerance;
-        /// a point beyond both ends of the alignment is never on it.
+        /// Finds the point's station and offset on the alignment. True when the station, read
+        /// back from its equated string, lies from startSta to endSta (equated stations, as the
+        /// dialog's cells show them) and the offset, to either side, is no more than the
+        /// tolerance; a point beyond both ends of the alignment is never on it.
         /// </summary>
         internal static bool IsPointOnAlignment(Alignment aln, CogoPoint pt, double startSta, double endSta, out double station, out double offset, double tolerance)
         {
@@ -89,7 +90,8 @@ namespace Autodesk.Civil.Custom.Utilities
             {
                 return false;
             }
-            return station >= startSta && station <= endSta && Math.Abs(offset) <= tolerance;
+            double equated = Convert.ToDouble(aln.GetStationStringWithEquations(station).Replace("+", ""));
+            return equated >= startSta && equated <= endSta && Math.Abs(offset) <= tolerance;
         }
 
         /// <summary>
