@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Autodesk.AECC.Interop.Land;
@@ -53,11 +54,11 @@ namespace Tests
                 w.TableBegin("1", "100%");
                 w.TrBegin();
                 w.RenderTd("Number", true, "center");
-                w.RenderTd("Northing", true, "center", null, null, null, null);
+                w.RenderTd("Direction", true, "center", null, null, null, null);
                 w.TrEnd();
                 w.TrBegin();
                 w.RenderTd("17", false, "right", null);
-                w.RenderTd("5000.125", false, "right");
+                w.RenderTd("N45°30'15\"E", false, "right");
                 w.TrEnd();
                 w.TableEnd();
                 w.BodyEnd();
@@ -66,8 +67,8 @@ namespace Tests
                 rs.GenerateReport();
             });
 
-            Assert.Contains("17\t5000.125", Text(path));
-            Assert.Contains("Number\tNorthing", Text(path));
+            Assert.Contains("17\tN45°30'15\"E", Text(path));
+            Assert.Contains("Number\tDirection", Text(path));
         }
 
         /// <summary>The report's rows as the file type holds them, cells tab-separated.</summary>
@@ -88,7 +89,7 @@ namespace Tests
                         return string.Join("\n", pdf.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text)).Replace("\n", "\t");
                     }
                 case ".html":
-                    return Regex.Replace(Regex.Replace(File.ReadAllText(path), @"</t[hd]>\s*", "\t"), "<[^>]+>", "");
+                    return WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(File.ReadAllText(path), @"</t[hd]>\s*", "\t"), "<[^>]+>", ""));
                 default:
                     return File.ReadAllText(path);
             }

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using UglyToad.PdfPig.Content;
 using UglyToad.PdfPig.Core;
 using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Graphics.Operations.TextState;
 using UglyToad.PdfPig.Writer;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -69,6 +70,7 @@ namespace Autodesk.Civil.Custom.Utilities
             const double fontSize = 8, lineHeight = 10, margin = 40;
             PdfDocumentBuilder builder = new PdfDocumentBuilder();
             PdfDocumentBuilder.AddedFont font = builder.AddStandard14Font(Standard14Font.Courier);
+            PdfDocumentBuilder.AddedFont symbol = builder.AddStandard14Font(Standard14Font.Symbol);
             PdfPageBuilder page = null;
             double y = 0;
             foreach (string line in lines)
@@ -78,7 +80,22 @@ namespace Autodesk.Civil.Custom.Utilities
                     page = builder.AddPage(PageSize.A4);
                     y = page.PageSize.Height - margin;
                 }
-                page.AddText(line.Replace("\t", "  "), fontSize, new PdfPoint(margin, y), font);
+                // Courier is written in the standard encoding, which has no degree sign: Symbol's
+                // stands in its place, stretched to the width of a Courier letter (0.6 of the size
+                // against 0.4), so the columns stay in line and the text reads on without a gap.
+                string[] parts = line.Replace("\t", "  ").Split('°');
+                int column = 0;
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    if (i > 0)
+                    {
+                        page.CurrentStream.Operations.Add(new SetHorizontalScaling(150));
+                        page.AddText("°", fontSize, new PdfPoint(margin + column++ * 0.6 * fontSize, y), symbol);
+                        page.CurrentStream.Operations.Add(new SetHorizontalScaling(100));
+                    }
+                    page.AddText(parts[i], fontSize, new PdfPoint(margin + column * 0.6 * fontSize, y), font);
+                    column += parts[i].Length;
+                }
                 y -= lineHeight;
             }
             if (page == null)
