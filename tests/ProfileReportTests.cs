@@ -11,16 +11,17 @@ namespace Tests
     public class ProfileReportTests
     {
         // A 1000 m alignment; its design profile rises at 3%, falls at 2% and rises at 2% again,
-        // with a 200 m crest at 300 that meets its criteria and an 80 m sag at 600 that is too short.
+        // with a 200 m crest at 300 that meets its passing but not its stopping sight criterion and
+        // an 80 m sag at 600 that is too short.
         const string Main =
             "<Alignment Handle='A1' Name='Main' StartingStation='0'><Line StartPoint='0,0' EndPoint='1000,0' /></Alignment>" +
             "<Profile AlignmentId='A1' Name='Design' Description='Finished grade'>" +
             "<PVI Station='0' Elevation='100' />" +
-            "<PVI Station='300' Elevation='109' CurveLength='200' HighestDesignSpeed='80' MinimumKValuePSD='35' MinimumKValueSSD='26' />" +
+            "<PVI Station='300' Elevation='109' CurveLength='200' HighestDesignSpeed='80' MinimumKValuePSD='35' MinimumKValueSSD='45' />" +
             "<PVI Station='600' Elevation='103' CurveLength='80' HighestDesignSpeed='80' MinimumKValueHSD='30' />" +
             "<PVI Station='1000' Elevation='111' /></Profile>";
 
-        const string Crest = "0+300.00\t80\t3.00%\t-2.00%\t-5.00%\tCrest\t200.000\t175.000\t\t\t185.903\t173.897\t162.234\t130.799\t40.000\t\t35.000\t26.000\tNo";
+        const string Crest = "0+300.00\t80\t3.00%\t-2.00%\t-5.00%\tCrest\t200.000\t[225.000]\t\t\t185.903\t173.897\t162.234\t[172.075]\t40.000\t\t35.000\t[45.000]\t[Yes]";
         const string Sag = "0+600.00\t80\t-2.00%\t2.00%\t4.00%\tSag\t80.000\t[120.000]\t97.583\t[133.068]\t\t\t\t\t20.000\t[30.000]\t\t\t[Yes]";
 
         static string Drawing(params string[] objects) =>

@@ -169,7 +169,7 @@ namespace Autodesk.Civil.Custom
                         {
                             continue;
                         }
-                        this.GridViewProfiles.Rows.Add(new object[] { item.Include.ToString(), item.Name, profile.Description,
+                        this.GridViewProfiles.Rows.Add(new object[] { item.Include, item.Name, profile.Description,
                             startingFixedStation, endingFixedStation, item.AlignmentName});
                     }
                 }
@@ -579,11 +579,10 @@ namespace Autodesk.Civil.Custom
                                     break;
                             }
                         }
-                        // On crest curves the SSD status is consulted only when the PSD status
-                        // left the cell empty. That happens when PSD is not among the chosen
-                        // columns or its code is outside 0 to 2. A PSD "No" or "Yes" is shown in
-                        // place of any SSD status.
-                        if (value == false.ToString() || value == "")
+                        // On crest curves the SSD status is shown when the PSD status left the
+                        // cell empty or found no criteria, and in place of a PSD "No" when SSD is
+                        // violated, so either violated criterion gives "Yes".
+                        if (value == "" || value == LocalizedStrings.Profile_NoCriteriaSpecified || profileCurveItem.ViolationSSD == 2)
                         {
                             if (checkSSD)
                             {
