@@ -126,6 +126,39 @@ namespace Tests
         }
 
         [Fact]
+        public void DescriptionsOfLinesNarrowerThanALaterLineAreKept()
+        {
+            string[] fbk = Convert(
+                "C 100 2000.000 3000.000 250.000 'IRON\n" +
+                "C 101 2150.000 3000.000 251.500 'IRON\n" +
+                "P 102 45-30-15.5 122-10-05 75.250 'GPS\n" +
+                "M 100-101-201 47-12-30 120.55 91-02-10 5.2/5.0 'PIN\n");
+
+            Assert.Equal(new[]
+            {
+                "NEZ 100 2000.000 3000.000 250.000 IRON",
+                "NEZ 101 2150.000 3000.000 251.500 IRON",
+                "LAT LONG 102 45.30155 122.1005 0 GPS",
+                "MOD ELEV 102 75.250",
+                "STN 101 5.2",
+                "PRISM 5.0",
+                "BS 100",
+                "AD VA 201 47.1230 120.55 91.0210 PIN",
+            }, fbk.Skip(2));
+        }
+
+        [Fact]
+        public void FileWithoutDescriptionsConverts()
+        {
+            string[] fbk = Convert(
+                "C 1 5000.00 10000.00 100.00\n" +
+                "C 2 5100.00 10000.00 101.00\n" +
+                "M 1-2-3 90-00-00 100.00 89-00-00\n");
+
+            Assert.Equal(new[] { "NEZ 1 5000.00 10000.00 100.00", "NEZ 2 5100.00 10000.00 101.00", "STN 2 0", "PRISM 0", "BS 1", "AD VA 3 90.0000 100.00 89.0000" }, fbk.Skip(2));
+        }
+
+        [Fact]
         public void EmptyFileShowsTheErrorAndWritesNoFile()
         {
             string fbk = Path.Combine(Host.Folder, "empty.fbk");

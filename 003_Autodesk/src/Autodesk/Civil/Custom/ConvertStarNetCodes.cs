@@ -550,11 +550,13 @@ namespace Autodesk.Civil.Custom
         {
             string returnStr;
             string descriptor = null;
-            // The descriptor is always read from the last DAT column and only kept when it starts
-            // with a single or double quote, which is dropped; otherwise null is returned.
-            if (row[DATDataTable.Columns.Count - 1] != null)
+            // The descriptor is read from the row's last filled cell, since a line's description sits
+            // in the last column of the table as it was when the line was read. It is only kept when
+            // it starts with a single or double quote, which is dropped; otherwise null is returned.
+            object lastCell = System.Array.FindLast(row.ItemArray, cell => cell != System.DBNull.Value);
+            if (lastCell != null)
             {
-                returnStr = row[DATDataTable.Columns.Count - 1].ToString();
+                returnStr = lastCell.ToString();
                 if (returnStr.StartsWith("'", System.StringComparison.Ordinal) || returnStr.StartsWith("\"", System.StringComparison.Ordinal))
                 {
                     descriptor = returnStr.Substring(1);

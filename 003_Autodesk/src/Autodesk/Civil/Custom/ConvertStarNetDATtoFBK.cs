@@ -273,16 +273,10 @@ namespace Autodesk.Civil.Custom
 
         tableLineSplit = lineString.Split(delimiters, System.StringSplitOptions.RemoveEmptyEntries);
 
-        int columnCount;
-        if (comment != null)
-        {
-          columnCount = tableLineSplit.Count() + 1;
-        }
-        else
-        {
-          columnCount = tableLineSplit.Count();
-        }
-        // Columns only ever grow, so the table is as wide as the widest line seen so far.
+        // Every line counts a cell for its description, with or without one, so a converted row,
+        // sized to the table, has room for a descriptor after the line's items. Columns only ever
+        // grow, so the table is one wider than the widest line seen so far.
+        int columnCount = tableLineSplit.Count() + 1;
         while (DATDataTable.Columns.Count < columnCount)
         {
           DATDataTable.Columns.Add();
@@ -297,7 +291,7 @@ namespace Autodesk.Civil.Custom
         {
           // The comment always goes in the table's current last column, not right after its own
           // tokens. For example, if an earlier line had 5 tokens and this one has 2 tokens plus a
-          // comment, the comment lands in column 4 and columns 2–3 stay empty.
+          // comment, the comment lands in column 5 and columns 2–4 stay empty.
           row[DATDataTable.Columns.Count - 1] = comment;
         }
         DATDataTable.Rows.Add(row);
