@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -71,6 +72,23 @@ namespace Tests
             XDocument drawing = XDocument.Load(file);
             Assert.Equal(new[] { "other" }, drawing.Root.Elements("BlockReference").Select(r => (string)r.Attribute("Name")));
             Assert.Equal(new[] { new double[] { 10, 0, 0, 11, 0, 0 }, new double[] { 20, 0, 0, 20, 1, 0 } }, Host.Lines(drawing));
+        }
+
+        // Detach passes an xref that is no .dwg file and detaches the drawing after it; a detach
+        // that never ends is stopped after ten seconds.
+        [Fact]
+        public void DetachXrefsDetachesTheDwgXrefsOnly()
+        {
+            Host.Open("<Drawing><Block Name='plan' PathName='plan.dxf' /><Block Name='site' PathName='site.dwg' />" +
+                "<BlockReference Name='plan' /><BlockReference Name='site' /></Drawing>");
+
+            Thread detach = new Thread(() => Utils.HandleXrefs(ViewModelEnum.XREFOption.Detach));
+            detach.Start();
+            if (!detach.Join(10000))
+                detach.Abort();
+
+            XrefGraph graph = Application.DocumentManager.MdiActiveDocument.Database.GetHostDwgXrefGraph(true);
+            Assert.Equal(new[] { "plan" }, Enumerable.Range(1, graph.NumNodes - 1).Select(i => graph.GetXrefNode(i).Name));
         }
     }
 }

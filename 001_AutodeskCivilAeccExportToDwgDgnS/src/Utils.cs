@@ -425,21 +425,25 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
                     XrefGraph xg = db.GetHostDwgXrefGraph(true);
                     int numXrefs = xg.NumNodes;
+                    int nodeIndex = 1;
                     // Node 0 of the xref graph is the host drawing itself, so the loop runs while
-                    // any real xref remains. The graph is rebuilt after every pass because
-                    // detaching changes the node order.
-                    while (numXrefs > 1)
+                    // any real xref remains that has not been skipped. The graph is rebuilt after
+                    // every pass because detaching changes the node order.
+                    while (numXrefs > nodeIndex)
                     {
-                        // Only node 1 is examined each pass. If that node is not a .dwg xref it is
-                        // not detached, the node count stays the same, and the loop repeats with
-                        // the same node.
-                        XrefGraphNode xNode = xg.GetXrefNode(1);
+                        // Only the node at nodeIndex is examined each pass. If that node is not a
+                        // .dwg xref it is not detached, and the index moves on to the next node.
+                        XrefGraphNode xNode = xg.GetXrefNode(nodeIndex);
                         string name = xNode.Name;
                         if (((BlockTableRecord)tr.GetObject(xNode.BlockTableRecordId,
                             OpenMode.ForRead)).GetXrefDatabase(true).Filename.ToLower().EndsWith(Source.Utils.DwgFileSuffix))
                         {
                             ObjectId recordId = xNode.BlockTableRecordId;
                             db.DetachXref(recordId);
+                        }
+                        else
+                        {
+                            nodeIndex++;
                         }
                         xg = db.GetHostDwgXrefGraph(true);
                         numXrefs = xg.NumNodes;
@@ -465,7 +469,6 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             Database db = doc.Database;
             Transaction tr = db.TransactionManager.StartTransaction();
             using (doc.LockDocument())
-            using (db)
             using (tr)
             {
                 BlockTable bt = (BlockTable)tr.GetObject(
@@ -1081,14 +1084,16 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                     object obj = subKey.GetValue(microProductKeyName);
                     if (obj != null && obj.ToString().Contains(microProductKeyValue))
                     {
-                        // When no install path is recorded, the path is blank and DirectoryInfo
-                        // throws. There is no catch here, so the exception reaches the caller.
+                        // When no install path is recorded, the path is blank and the entry is
+                        // skipped.
                         string sMicroInstall = "  ";
                         object objInstallPath = subKey.GetValue(installKeyName);
                         if (objInstallPath != null)
                         {
                             sMicroInstall = objInstallPath.ToString();
                         }
+                        if (string.IsNullOrWhiteSpace(sMicroInstall))
+                            continue;
                         DirectoryInfo di = new DirectoryInfo(sMicroInstall);
                         // The whole install folder is searched recursively, so this can be slow on
                         // large installations.
@@ -1333,6 +1338,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                             }
                         }
                     }
+                    tr.Commit();
                 }
             }
             catch (System.Exception)
