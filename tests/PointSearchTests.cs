@@ -161,6 +161,30 @@ namespace Tests
             Assert.Equal(new[] { "1-2", "3-4", "1-2", "", "1-2", "3-4" }, shown);
         }
 
+        // A drawing's property row moved up in the report settings is taken out with the others
+        // when a survey project's properties take their place.
+        [Fact]
+        public void PropertyRowsMovedUpAreReplacedByTheSurveyProjects()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Host.Folder, "Surveys", "Crews")).FullName;
+            File.WriteAllText(Path.Combine(folder, "project.xml"), "<SurveyProject><PointProperties><UserDefined Name='Crew' /></PointProperties></SurveyProject>");
+            string[] before = null, after = null;
+            Run(Drawing.Replace("</Drawing>", "<AmbientSettings><Survey WorkingFolder='" + Path.GetDirectoryName(folder) + "' /></AmbientSettings></Drawing>"), form =>
+            {
+                DataGridView settings = ((ReportSettings)Find(form, "m_rs")).Dgv;
+                settings.ClearSelection();
+                settings.Rows[settings.Rows.Count - 1].Selected = true;
+                Click(form, "btnMoveUp");
+                before = settings.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value).ToArray();
+                ((RadioButton)Find(form, "radioSurveyDatabasePoints")).Checked = true;
+                ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Crews";
+                after = settings.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value).ToArray();
+            });
+
+            Assert.Equal(new[] { "Field Crew", "Owner" }, before.Skip(before.Length - 2));
+            Assert.Equal(before.Take(before.Length - 2).Concat(new[] { "Crew" }), after);
+        }
+
         // A project in feet: the tolerance is in feet (point 3 lies 20 feet from 1), coordinates are
         // shown in feet, and each property in its column, whichever the point holds. Close closes
         // the project again, as none was open.

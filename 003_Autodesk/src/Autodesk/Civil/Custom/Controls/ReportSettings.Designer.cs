@@ -170,7 +170,7 @@ namespace Autodesk.Civil.Custom.Controls
                 oidxColl.Add(dgvr.Index);
             }
 
-            oidxColl.Reverse();
+            oidxColl.Sort((a, b) => b.CompareTo(a));
             for (int i = 0; i < oidxColl.Count; i++)
             {
                 rs.Dgv.Rows.RemoveAt(oidxColl[i]);
@@ -193,7 +193,7 @@ namespace Autodesk.Civil.Custom.Controls
                 oidxColl.Add(dgvr.Index);
             }
 
-            oidxColl.Reverse();
+            oidxColl.Sort((a, b) => b.CompareTo(a));
             for (int i = 0; i < oidxColl.Count; i++)
             {
                 rs.Dgv.Rows.RemoveAt(oidxColl[i]);
