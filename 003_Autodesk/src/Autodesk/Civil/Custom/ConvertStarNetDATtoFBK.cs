@@ -228,8 +228,10 @@ namespace Autodesk.Civil.Custom
                         cmbLinearUnits.SelectedIndex == 1 ? StarNetLinearUnit.FeetInt :
                         StarNetLinearUnit.Meters;
 
-      // The scale factor is passed as raw text. The Leave handler is what keeps it from being
-      // empty or a bare separator.
+      // The scale factor is passed as raw text. The Leave handler, also run here since Enter can
+      // accept the dialog without focus leaving the box, keeps it from being empty or a bare
+      // separator.
+      txtScaleFactor_Leave(txtScaleFactor, EventArgs.Empty);
       ConvertStarNetCodes ConvertCodes = new ConvertStarNetCodes(DATDataTable, adjustmentType, coordinateOrder, angleDataStationOrder, distVertDataType, linearUnit, angularUnit, txtScaleFactor.Text);
       FBKDataTable = ConvertCodes.FBKDataTable;
     }
