@@ -133,6 +133,7 @@ namespace Tests
                 Check(form, "chkPointName");
                 shown.Add(Shown(form));
                 Check(form, "chkPointName", false);
+                shown.Add(Shown(form));
 
                 Find(form, "txtDescription").Text = "ip";
                 Check(form, "chkDescription");
@@ -158,7 +159,26 @@ namespace Tests
                 shown.Add(Shown(form));
             }, "1F");
 
-            Assert.Equal(new[] { "1-2", "3-4", "1-2", "", "1-2", "3-4" }, shown);
+            Assert.Equal(new[] { "1-2", "1-2 3-4", "3-4", "1-2", "", "1-2", "3-4" }, shown);
+        }
+
+        // Points 7 and 8 have no elevation, so their row's cell is empty: the range is filled from
+        // the other rows and leaves it out.
+        [Fact]
+        public void RowsWithoutElevationAreLeftOutOfTheElevationRange()
+        {
+            string range = null, shown = null;
+            Run(Drawing.Replace("</Drawing>", "<CogoPoint PointNumber='7' Easting='1200' Northing='1000' /><CogoPoint PointNumber='8' Easting='1200.01' Northing='1000' /></Drawing>"), form =>
+            {
+                Search(form, "0.05");
+                ((TabControl)Find(form, "tabControl1")).SelectedIndex = 1;
+                Check(form, "chkelevationRange");
+                range = Find(form, "txtStartElevation").Text + " " + Find(form, "txtEndElevation").Text;
+                shown = Shown(form);
+            });
+
+            Assert.Equal("100.000 101.000", range);
+            Assert.Equal("1-2 3-4", shown);
         }
 
         // A drawing's property row moved up in the report settings is taken out with the others

@@ -414,6 +414,10 @@ namespace Autodesk.Civil.Custom
 					ApplyPointFilters();
 				}
 			}
+			else
+			{
+				ApplyPointFilters();
+			}
 		}
 
 		private void txtPointName_Leave(object sender, EventArgs e)
@@ -472,7 +476,11 @@ namespace Autodesk.Civil.Custom
 				{
 					for (int i = 0; i < m_dgv.Rows.Count; i++)
 					{
-						double Elevation = Convert.ToDouble(m_dgv.Rows[i].Cells[LocalizedStrings.PointReport_Property_Elevation].Value);
+						double Elevation;
+						if (!double.TryParse(Convert.ToString(m_dgv.Rows[i].Cells[LocalizedStrings.PointReport_Property_Elevation].Value), out Elevation))
+						{
+							continue;
+						}
 						if (Elevation < MinElevation)
 						{
 							MinElevation = Elevation;
@@ -492,7 +500,11 @@ namespace Autodesk.Civil.Custom
 				{
 					for (int i = 0; i < m_dgv.Rows.Count; i++)
 					{
-						double Elevation = Convert.ToDouble(m_dgv.Rows[i].Cells[LocalizedStrings.PointReport_Property_Elevation].Value);
+						double Elevation;
+						if (!double.TryParse(Convert.ToString(m_dgv.Rows[i].Cells[LocalizedStrings.PointReport_Property_Elevation].Value), out Elevation))
+						{
+							continue;
+						}
 						if (Elevation > MaxElevation)
 						{
 							MaxElevation = Elevation;
@@ -636,11 +648,11 @@ namespace Autodesk.Civil.Custom
 			switch (sColTag)
 			{
 				case "Numeric":
-					if (double.Parse(e.CellValue1.ToString()) > double.Parse(e.CellValue2.ToString()))
+					if (ParseSortValue(e.CellValue1) > ParseSortValue(e.CellValue2))
 					{
 						e.SortResult = 1;
 					}
-					else if (double.Parse(e.CellValue1.ToString()) < double.Parse(e.CellValue2.ToString()))
+					else if (ParseSortValue(e.CellValue1) < ParseSortValue(e.CellValue2))
 					{
 						e.SortResult = -1;
 					}
@@ -653,6 +665,16 @@ namespace Autodesk.Civil.Custom
 				case "Mixed":
 					break;
 			}
+		}
+
+		private static double ParseSortValue(object oValue)
+		{
+			double dValue;
+			if (double.TryParse(Convert.ToString(oValue), out dValue))
+			{
+				return dValue;
+			}
+			return double.MinValue;
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)
