@@ -2132,15 +2132,17 @@ namespace Autodesk.Civil.Custom
 		#endregion Min Max Limits
 
 		/// <summary>
-		/// Lets through minus, dot and the digits 0 to 9; any other key is marked handled and never
-		/// reaches the box. Position and count are not checked, so text like "1-2" can be typed and
-		/// is rejected by the parse in TextChanged and at import.
+		/// Lets through minus, dot, backspace and the digits 0 to 9; any other key is marked handled
+		/// and never reaches the box. Position and count are not checked, so text like "1-2" can be
+		/// typed and is rejected by the parse in TextChanged and at import.
 		/// </summary>
 		private void checkKeyPressForRealNumber(KeyPressEventArgs e)
 		{
 			if (e.KeyChar.ToString() == "-")
 				return;
 			if (e.KeyChar.ToString() == ".")
+				return;
+			if (e.KeyChar == '\b')
 				return;
 			try
 			{
