@@ -48,8 +48,8 @@ namespace Autodesk.Civil.Custom.Utilities
                         // gathered before it are still returned.
                         foreach (ObjectId id in cDoc.CorridorCollection)
                         {
-                            // Opened for write though only the name is read.
-                            Corridor corr = (Corridor)tr.GetObject(id, OpenMode.ForWrite);
+                            // Opened for read; only the name is read.
+                            Corridor corr = (Corridor)tr.GetObject(id, OpenMode.ForRead);
                             corrNames.Add(corr.Name.ToString());
                         }
                     }
@@ -107,7 +107,7 @@ namespace Autodesk.Civil.Custom.Utilities
                         for (int i = 0; i < corrBaselines.Count; i++)
                         {
                             ObjectId trackedAlignmentId = corrBaselines[i].AlignmentId;
-                            CivilDatabase.Alignment alignment = (CivilDatabase.Alignment)tr.GetObject(trackedAlignmentId, OpenMode.ForWrite);
+                            CivilDatabase.Alignment alignment = (CivilDatabase.Alignment)tr.GetObject(trackedAlignmentId, OpenMode.ForRead);
                             baselineNames.Add(alignment.Name.ToString());
                         }
                     }
