@@ -35,11 +35,11 @@ namespace Autodesk.Civil.Custom.Utilities
             opt.AddAllowedClass(objectType, true);
 
             PromptEntityResult res = ed.GetEntity(opt);
-            // The status is not read again inside the loop. Any status other than OK or Cancel
-            // therefore never leaves it.
+            // Any status other than OK or Cancel prompts the user again.
             while (res.Status != PromptStatus.OK)
             {
                 if (res.Status == PromptStatus.Cancel) return ObjectId.Null;
+                res = ed.GetEntity(opt);
             }
             return res.ObjectId;
         }
@@ -487,9 +487,8 @@ namespace Autodesk.Civil.Custom.Utilities
                 using (doc.LockDocument())
                 {
                     db = doc.Database;
-                    // Disposing the active document's Database at the end of this block is risky,
-                    // because the document still uses it.
-                    using (db)
+                    // The active document's Database is not disposed here, because the document
+                    // still uses it.
                     {
                         tr = db.TransactionManager.StartTransaction();
                         using (tr)
@@ -812,7 +811,7 @@ namespace Autodesk.Civil.Custom.Utilities
             opt.AddAllowedClass(typeof(TinSurface), true);
 
             PromptEntityResult res = axEd.GetEntity(opt);
-            // The status is not read again inside this loop. Only OK, Cancel and None leave it:
+            // Any other status prompts the user again. Only OK, Cancel and None leave it:
             // Cancel gives an empty list, and None opens the surface list dialog.
             while (res.Status != PromptStatus.OK)
             {
@@ -831,6 +830,7 @@ namespace Autodesk.Civil.Custom.Utilities
                     }
                     return ids;
                 }
+                res = axEd.GetEntity(opt);
             }
             return new List<Autodesk.AutoCAD.DatabaseServices.ObjectId> { res.ObjectId };
         }
