@@ -24,6 +24,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             copy.OwnerId = ObjectId.Null;
             return copy;
         }
+
+        /// <summary>A copy that belongs to no drawing, so it stays readable when its transaction ends.</summary>
+        public object Clone() => Copy();
     }
 
     public abstract partial class Entity

@@ -416,7 +416,8 @@ namespace Autodesk.Civil.Custom.Utilities
 
         /// <summary>
         /// Prompts for one polyline, survey figure or parcel segment. Returns null if the prompt
-        /// was cancelled or failed. The entity is returned after its transaction has ended.
+        /// was cancelled or failed. A copy of the entity is returned, so it stays readable after
+        /// its transaction has ended.
         /// </summary>
         private object SelectAreaEntity()
         {
@@ -444,7 +445,7 @@ namespace Autodesk.Civil.Custom.Utilities
                         }
                         else
                         {
-                            returnObj = (Autodesk.AutoCAD.DatabaseServices.Entity)tr.GetObject(entOutRes.ObjectId, OpenMode.ForRead, false);
+                            returnObj = ((Autodesk.AutoCAD.DatabaseServices.Entity)tr.GetObject(entOutRes.ObjectId, OpenMode.ForRead, false)).Clone();
                         }
 
                         tr.Commit();
