@@ -394,7 +394,8 @@ namespace Autodesk.Civil.Custom.Utilities
 
                         foreach (ObjectId id in ids)
                         {
-                            obj = (Entity)tr.GetObject(id, OpenMode.ForRead);
+                            // A copy, so it stays readable after the transaction ends.
+                            obj = ((Entity)tr.GetObject(id, OpenMode.ForRead)).Clone();
                             break;
                         }
                     }
