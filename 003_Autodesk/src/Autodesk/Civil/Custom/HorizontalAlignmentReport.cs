@@ -363,7 +363,8 @@ namespace Autodesk.Civil.Custom
             Transaction acTrans = db.TransactionManager.StartTransaction();
             using (docLock)
             {
-                using (db)
+                // The active document's Database is not disposed here, because the document
+                // still uses it.
                 {
                     using (acTrans)
                     {
