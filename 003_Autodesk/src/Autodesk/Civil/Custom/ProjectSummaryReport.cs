@@ -1601,7 +1601,7 @@ namespace Autodesk.Civil.Custom
                                                     {
                                                         if (subassemblyid.IsValid)
                                                         {
-                                                            Autodesk.Civil.DatabaseServices.Subassembly subassembly = (Autodesk.Civil.DatabaseServices.Subassembly)m_tr.GetObject(subassemblyid, OpenMode.ForWrite);
+                                                            Autodesk.Civil.DatabaseServices.Subassembly subassembly = (Autodesk.Civil.DatabaseServices.Subassembly)m_tr.GetObject(subassemblyid, OpenMode.ForRead);
                                                             string sSubassemStyle = "";
                                                             try
                                                             {
