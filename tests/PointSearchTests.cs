@@ -133,6 +133,7 @@ namespace Tests
                 Check(form, "chkPointName");
                 shown.Add(Shown(form));
                 Check(form, "chkPointName", false);
+                shown.Add(Shown(form));
 
                 Find(form, "txtDescription").Text = "ip";
                 Check(form, "chkDescription");
@@ -158,7 +159,50 @@ namespace Tests
                 shown.Add(Shown(form));
             }, "1F");
 
-            Assert.Equal(new[] { "1-2", "3-4", "1-2", "", "1-2", "3-4" }, shown);
+            Assert.Equal(new[] { "1-2", "1-2 3-4", "3-4", "1-2", "", "1-2", "3-4" }, shown);
+        }
+
+        // Points 7 and 8 have no elevation, so their row's cell is empty: the range is filled from
+        // the other rows and leaves it out.
+        [Fact]
+        public void RowsWithoutElevationAreLeftOutOfTheElevationRange()
+        {
+            string range = null, shown = null;
+            Run(Drawing.Replace("</Drawing>", "<CogoPoint PointNumber='7' Easting='1200' Northing='1000' /><CogoPoint PointNumber='8' Easting='1200.01' Northing='1000' /></Drawing>"), form =>
+            {
+                Search(form, "0.05");
+                ((TabControl)Find(form, "tabControl1")).SelectedIndex = 1;
+                Check(form, "chkelevationRange");
+                range = Find(form, "txtStartElevation").Text + " " + Find(form, "txtEndElevation").Text;
+                shown = Shown(form);
+            });
+
+            Assert.Equal("100.000 101.000", range);
+            Assert.Equal("1-2 3-4", shown);
+        }
+
+        // A drawing's property row moved up in the report settings is taken out with the others
+        // when a survey project's properties take their place.
+        [Fact]
+        public void PropertyRowsMovedUpAreReplacedByTheSurveyProjects()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Host.Folder, "Surveys", "Crews")).FullName;
+            File.WriteAllText(Path.Combine(folder, "project.xml"), "<SurveyProject><PointProperties><UserDefined Name='Crew' /></PointProperties></SurveyProject>");
+            string[] before = null, after = null;
+            Run(Drawing.Replace("</Drawing>", "<AmbientSettings><Survey WorkingFolder='" + Path.GetDirectoryName(folder) + "' /></AmbientSettings></Drawing>"), form =>
+            {
+                DataGridView settings = ((ReportSettings)Find(form, "m_rs")).Dgv;
+                settings.ClearSelection();
+                settings.Rows[settings.Rows.Count - 1].Selected = true;
+                Click(form, "btnMoveUp");
+                before = settings.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value).ToArray();
+                ((RadioButton)Find(form, "radioSurveyDatabasePoints")).Checked = true;
+                ((ComboBox)Find(form, "cmbSurveyDatabase")).SelectedItem = "Crews";
+                after = settings.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value).ToArray();
+            });
+
+            Assert.Equal(new[] { "Field Crew", "Owner" }, before.Skip(before.Length - 2));
+            Assert.Equal(before.Take(before.Length - 2).Concat(new[] { "Crew" }), after);
         }
 
         // A project in feet: the tolerance is in feet (point 3 lies 20 feet from 1), coordinates are
