@@ -834,8 +834,8 @@ namespace Autodesk.Civil.Custom
                                                     // only those have a loaded xref database.
                                                     if (xNode.XrefStatus == XrefStatus.Resolved)
                                                     {
-                                                        BlockTableRecord modelSpace = (BlockTableRecord)tr.GetObject(xNode.BlockTableRecordId, OpenMode.ForRead);
-                                                        incDwg.File = modelSpace.GetXrefDatabase(false).Filename;
+                                                        BlockTableRecord xrefBlock = (BlockTableRecord)tr.GetObject(xNode.BlockTableRecordId, OpenMode.ForRead);
+                                                        incDwg.File = xrefBlock.GetXrefDatabase(false).Filename;
                                                     }
 
                                                     m_xrefs.Add(incDwg);
@@ -1281,7 +1281,7 @@ namespace Autodesk.Civil.Custom
 
                                                     List<ProjectInfo.BaselineInfo> baselineInfos = new List<ProjectInfo.BaselineInfo>();
 
-                                                    bool bFound = false;
+                                                    bool bSkippedFeatureLineBaseline = false;
 
                                                     foreach (Baseline baseline in baselines)
                                                     {
@@ -1290,7 +1290,7 @@ namespace Autodesk.Civil.Custom
                                                         // once per baseline.
                                                         if (baseline.IsFeatureLineBased())
                                                         {
-                                                            bFound = true;
+                                                            bSkippedFeatureLineBaseline = true;
                                                             continue;
                                                         }
 
@@ -1321,7 +1321,7 @@ namespace Autodesk.Civil.Custom
                                                         baselineInfos.Add(baselineInfo);
                                                     }
 
-                                                    if (bFound)
+                                                    if (bSkippedFeatureLineBaseline)
                                                     {
                                                         Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n" + LocalizedStrings.SKIP_FEATURELINE_BASED_BASELINES + "\n");
                                                     }
@@ -1632,7 +1632,7 @@ namespace Autodesk.Civil.Custom
                                                             foreach (Autodesk.Civil.DatabaseServices.Point point in points)
                                                             {
                                                                 CodeCollection codes = point.Codes;
-                                                                string sci = "";
+                                                                string sCodes = "";
                                                                 // Codes are joined with commas. Example: codes
                                                                 // "Crown" and "ETW" give "Crown,ETW"; no codes give
                                                                 // "".
@@ -1640,50 +1640,50 @@ namespace Autodesk.Civil.Custom
                                                                 {
                                                                     if (i == 0)
                                                                     {
-                                                                        sci = codes[i];
+                                                                        sCodes = codes[i];
                                                                     }
                                                                     else
                                                                     {
-                                                                        sci = sci + "," + codes[i];
+                                                                        sCodes = sCodes + "," + codes[i];
                                                                     }
                                                                 }
-                                                                subassemblyinfoPointlist.Add(sci);
+                                                                subassemblyinfoPointlist.Add(sCodes);
                                                             }
 
                                                             foreach (Autodesk.Civil.DatabaseServices.Link link in links)
                                                             {
                                                                 CodeCollection codes = link.Codes;
-                                                                string sci = "";
+                                                                string sCodes = "";
                                                                 for (int i = 0; i < codes.Count; i++)
                                                                 {
                                                                     if (i == 0)
                                                                     {
-                                                                        sci = codes[i];
+                                                                        sCodes = codes[i];
                                                                     }
                                                                     else
                                                                     {
-                                                                        sci = sci + "," + codes[i];
+                                                                        sCodes = sCodes + "," + codes[i];
                                                                     }
                                                                 }
-                                                                subassemblyinfoLinklist.Add(sci);
+                                                                subassemblyinfoLinklist.Add(sCodes);
                                                             }
 
                                                             foreach (Autodesk.Civil.DatabaseServices.Shape shape in shapes)
                                                             {
                                                                 CodeCollection codes = shape.Codes;
-                                                                string sci = "";
+                                                                string sCodes = "";
                                                                 for (int i = 0; i < codes.Count; i++)
                                                                 {
                                                                     if (i == 0)
                                                                     {
-                                                                        sci = codes[i];
+                                                                        sCodes = codes[i];
                                                                     }
                                                                     else
                                                                     {
-                                                                        sci = sci + "," + codes[i];
+                                                                        sCodes = sCodes + "," + codes[i];
                                                                     }
                                                                 }
-                                                                subassemblyinfoShapelist.Add(sci);
+                                                                subassemblyinfoShapelist.Add(sCodes);
                                                             }
 
                                                             subassemblyInfo.Points = subassemblyinfoPointlist;
@@ -1957,10 +1957,10 @@ namespace Autodesk.Civil.Custom
                                     surfaceInfos.Add(surInfo);
                                     break;
                                 case "AeccDbNetwork":
-                                    ProjectInfo.ShortcutPipeNetworkInfo pipeInfo = new ProjectInfo.ShortcutPipeNetworkInfo(ref xmlDoc);
-                                    pipeInfo.setXmlData(ref shortcutXmlDoc, ref node, sShortcutProjectFolderName);
-                                    sci = pipeInfo;
-                                    pipenetInfos.Add(pipeInfo);
+                                    ProjectInfo.ShortcutPipeNetworkInfo pipeNetworkInfo = new ProjectInfo.ShortcutPipeNetworkInfo(ref xmlDoc);
+                                    pipeNetworkInfo.setXmlData(ref shortcutXmlDoc, ref node, sShortcutProjectFolderName);
+                                    sci = pipeNetworkInfo;
+                                    pipenetInfos.Add(pipeNetworkInfo);
                                     break;
                                 case "AeccDbViewFrameGroup":
                                     ProjectInfo.ShortcutViewFrameGroupInfo vfg = new ProjectInfo.ShortcutViewFrameGroupInfo(ref xmlDoc);
