@@ -2382,10 +2382,9 @@ namespace Autodesk.Civil.Custom
             m_ps.OwnerState     = m_rus.GetSettingValue(LocalizedStrings.OWNER,  LocalizedStrings.STATE);
             m_ps.OwnerZip       = m_rus.GetSettingValue(LocalizedStrings.OWNER,  LocalizedStrings.ZIP);
 
-            DateTime dt = System.DateTime.Now;
             // The timestamp uses the current culture's default format inside the localized date
             // text.
-            m_ps.DateTime = string.Format(LocalizedStrings.Common_Html_Date, dt.ToString());
+            m_ps.DateTime = string.Format(LocalizedStrings.Common_Html_Date, System.DateTime.Now.ToString());
             
             // The report is built only after every stage finished without a cancel.
             CreateHtmlFile();
