@@ -404,9 +404,9 @@ namespace Autodesk.Civil.Custom
             {
                 // A selection that is not a CogoPoint fails the cast and lands in the catch, which
                 // clears the box.
-                Autodesk.Civil.DatabaseServices.CogoPoint s = (Autodesk.Civil.DatabaseServices.CogoPoint)oSelectedPoint;
+                Autodesk.Civil.DatabaseServices.CogoPoint cogoPoint = (Autodesk.Civil.DatabaseServices.CogoPoint)oSelectedPoint;
 
-                AeccPoint p = PointUtilities.GetPointObjectByNumber(System.Convert.ToInt32(s.PointNumber));
+                AeccPoint p = PointUtilities.GetPointObjectByNumber(System.Convert.ToInt32(cogoPoint.PointNumber));
                 // The box shows the point's name when it has one, otherwise its number.
                 // WriteReport resolves either form.
                 if (p.Name != "")
@@ -415,7 +415,7 @@ namespace Autodesk.Civil.Custom
                 }
                 else
                 {
-                    txtBasePointNumber.Text = s.PointNumber.ToString();
+                    txtBasePointNumber.Text = cogoPoint.PointNumber.ToString();
                 }
             }
             catch
@@ -431,9 +431,9 @@ namespace Autodesk.Civil.Custom
             oSelectedPoint = SelectionUtilities.SelectSingleObject(LocalizedStrings.RadialStakeoutReport_Prompt_SelectBacksightPoint);
             try
             {
-                Autodesk.Civil.DatabaseServices.CogoPoint s = (Autodesk.Civil.DatabaseServices.CogoPoint)oSelectedPoint;
+                Autodesk.Civil.DatabaseServices.CogoPoint cogoPoint = (Autodesk.Civil.DatabaseServices.CogoPoint)oSelectedPoint;
 
-                AeccPoint p = PointUtilities.GetPointObjectByNumber(System.Convert.ToInt32(s.PointNumber));
+                AeccPoint p = PointUtilities.GetPointObjectByNumber(System.Convert.ToInt32(cogoPoint.PointNumber));
                 // The box shows the point's name when it has one, otherwise its number.
                 // WriteReport resolves either form.
                 if (p.Name != "")
@@ -442,7 +442,7 @@ namespace Autodesk.Civil.Custom
                 }
                 else
                 {
-                    txtBacksightPointNumber.Text = s.PointNumber.ToString();
+                    txtBacksightPointNumber.Text = cogoPoint.PointNumber.ToString();
                 }
             }
             catch
@@ -946,29 +946,29 @@ namespace Autodesk.Civil.Custom
 
 
             //Table Headers
-            List<string> rowReportSetting = new List<string>();  // All the report settings value
-            List<string> rowReportHeader = new List<string>();   // All the report setting headers
+            List<string> columnTitles = new List<string>();   // The column titles (the settings' values)
+            List<string> propertyNames = new List<string>();  // The property names (the settings' keys)
             // The key is the property name used for matching, and the value is the column title
             // shown in the table and in the export header. Both lists keep the same order.
             foreach (KeyValuePair<string, string> kvp in reportSettings.GetReportSettings())
             {
-                rowReportSetting.Add(kvp.Value.ToString());
-                rowReportHeader.Add(kvp.Key.ToString());
+                columnTitles.Add(kvp.Value.ToString());
+                propertyNames.Add(kvp.Key.ToString());
 
             }
 
             //1.1 Create our perimeter HEADER as String
             string ssHeader = string.Empty;  // We save all the headers including Units. 
             // The column titles are joined with tabs. For example, A, B and C give "A\tB\tC".
-            for (int i = 0; i < rowReportSetting.Count; i++)
+            for (int i = 0; i < columnTitles.Count; i++)
             {
                 if (i == 0)
                 {
-                    ssHeader = rowReportSetting[i];
+                    ssHeader = columnTitles[i];
                 }
                 else
                 {
-                    ssHeader = ssHeader + "\t" + rowReportSetting[i];
+                    ssHeader = ssHeader + "\t" + columnTitles[i];
                 }
             }
             // 2. We Render the header for CSV report.
@@ -977,11 +977,11 @@ namespace Autodesk.Civil.Custom
             m_rows = new List<string>();
             if (radioRadial.Checked)
             {
-                rows = RadialStakeout(pts_radial, rowReportHeader, ptOcc, ptBS, _ptBSRef);
+                rows = RadialStakeout(pts_radial, propertyNames, ptOcc, ptBS, _ptBSRef);
             }
             else
             {
-                rows = ConsecutiveReport(pts_consecutive, rowReportHeader);
+                rows = ConsecutiveReport(pts_consecutive, propertyNames);
             }
             if (rows == null)
             {
@@ -1098,7 +1098,7 @@ namespace Autodesk.Civil.Custom
                     //Table Headers
                     writer.TableBegin("1", "100%");
                     writer.TrBegin();
-                    foreach (string sHeader in rowReportSetting)
+                    foreach (string sHeader in columnTitles)
                     {
                         writer.RenderTd((string)sHeader, true, "center");
                     }
@@ -1145,7 +1145,7 @@ namespace Autodesk.Civil.Custom
             }  // rows != null
         }
 
-        private List<string>[] RadialStakeout(List<string> pts, List<string> rowReportHeader, AeccPoint ptOcc, AeccPoint ptBS, Point2d ptBSRef)
+        private List<string>[] RadialStakeout(List<string> pts, List<string> propertyNames, AeccPoint ptOcc, AeccPoint ptBS, Point2d ptBSRef)
         {
             // The array is sized for every listed entry. When the occupied or backsight point
             // appears in the list it is skipped without advancing iRow, so the trailing entries
@@ -1166,10 +1166,10 @@ namespace Autodesk.Civil.Custom
             double dDistSlopeCum = 0;
             double dVertCum = 0;
 
-            foreach (string Id in pts)
+            foreach (string sEntry in pts)
             {
                 int id = 0;
-                int.TryParse(Id, out id);
+                int.TryParse(sEntry, out id);
                 if (id != 0)
                 {
                     ptEntry = oCivDoc.Points.Find(id);
@@ -1195,7 +1195,7 @@ namespace Autodesk.Civil.Custom
                 }
                 else
                 {
-                    ptEntry = PointUtilities.GetPointObjectByName(Id);
+                    ptEntry = PointUtilities.GetPointObjectByName(sEntry);
                     if (ptEntry.Name == ptOcc.Name)
                     {
                         continue; // If we have selected from the point list the occupied point we skip it.                    
@@ -1271,22 +1271,22 @@ namespace Autodesk.Civil.Custom
                     dDistSlopeCum += dDist3D;
                 }
 
-                for (int i = 0; i < rowReportHeader.Count; i++)
+                for (int i = 0; i < propertyNames.Count; i++)
                 {
                     try
                     {
                         // Report setting keys are compared with the property names after spaces
-                        // become underscores. Cells are added in the order of rowReportHeader,
+                        // become underscores. Cells are added in the order of propertyNames,
                         // which is also the column order of the header row. Every matched branch
                         // must add exactly one cell, even a blank one on failure, or every later
                         // column shifts under the wrong title.
-                        string sReportrow = rowReportHeader[i].Replace(" ", "_");
+                        string sPropertyName = propertyNames[i].Replace(" ", "_");
                         // Angle Turned or the Deflection.
-                        if (sReportrow == LocalizedStrings.PointReport_Property_PointNumber)
+                        if (sPropertyName == LocalizedStrings.PointReport_Property_PointNumber)
                         {
                             rows[iRow].Add(ptEntry.Number.ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Angle)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Angle)
                         {
                             // The occupied point is the vertex and _ptBSRef is the reference
                             // direction, which is the same in both backsight modes.
@@ -1295,11 +1295,11 @@ namespace Autodesk.Civil.Custom
                             Point2d pt2 = new Point2d(ptEntry.Easting, ptEntry.Northing);
                             string sAngle = string.Empty;
                             // Settings from the drawing
-                            AeccSettingsAngle iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.AngleSettings;
+                            AeccSettingsAngle angleSettings;
+                            angleSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.AngleSettings;
                             try
                             {
-                                sAngle = FormattingUtilities.FormatAngle(Calc.AngleRadians(pt0, pt1, pt2, uAngleType), iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Format.Value, iustats.Sign.Value);
+                                sAngle = FormattingUtilities.FormatAngle(Calc.AngleRadians(pt0, pt1, pt2, uAngleType), angleSettings.Unit.Value, angleSettings.Precision.Value, angleSettings.Rounding.Value, angleSettings.Format.Value, angleSettings.Sign.Value);
                             }
                             catch
                             {
@@ -1307,7 +1307,7 @@ namespace Autodesk.Civil.Custom
                             }
                             rows[iRow].Add(sAngle);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_PointName)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_PointName)
                         {
                             if (ptEntry.Name.Trim() != "")
                             {
@@ -1318,19 +1318,19 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(" ");
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_PointGroup)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_PointGroup)
                         {
                             rows[iRow].Add(PointUtilities.GetPointGroup(ptEntry.Number));
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Northing)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Northing)
                         {
                             rows[iRow].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(ptEntry.Northing).ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Easting)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Easting)
                         {
                             rows[iRow].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(ptEntry.Easting).ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Elevation)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Elevation)
                         {
                             if (ptEntry.Elevation != PointUtilities.NullElev)
                             {
@@ -1341,28 +1341,28 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(string.Empty);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_ElevationDifference)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_ElevationDifference)
                         {
                             string sVert = string.Empty;
                             if (ptOcc.Elevation != PointUtilities.NullElev && ptEntry.Elevation != PointUtilities.NullElev)
                             {
-                                int iDistPrecision = oCivDb.Settings.DrawingSettings.AmbientSettings.ElevationSettings.Precision.Value;
+                                int iElevPrecision = oCivDb.Settings.DrawingSettings.AmbientSettings.ElevationSettings.Precision.Value;
                                 // The "N" format uses the drawing's elevation precision and the
                                 // current culture. For example, precision 2 turns 1234.5 into
                                 // "1,234.50" under an English culture.
-                                sVert = dVert.ToString("N" + iDistPrecision.ToString());
+                                sVert = dVert.ToString("N" + iElevPrecision.ToString());
                             }
                             rows[iRow].Add(sVert);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Description)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Description)
                         {
                             rows[iRow].Add(ptEntry.FullDescription);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_RawDescription)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_RawDescription)
                         {
                             rows[iRow].Add(ptEntry.RawDescription);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Latitude)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Latitude)
                         {
                             string sStr = string.Empty;
                             try
@@ -1378,7 +1378,7 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Longitude)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Longitude)
                         {
                             string sStr = string.Empty;
                             try
@@ -1392,7 +1392,7 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_GridNorthing)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_GridNorthing)
                         {
                             string sStr = string.Empty;
                             try
@@ -1406,7 +1406,7 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_GridEasting)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_GridEasting)
                         {
                             string sStr = string.Empty;
                             try
@@ -1420,22 +1420,22 @@ namespace Autodesk.Civil.Custom
                                 rows[iRow].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Distance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Distance)
                         {
                             // Distances are formatted with the drawing's ambient distance
                             // settings, so the report follows the units of the drawing.
-                            IAeccSettingsDistance iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                            string sDist = FormattingUtilities.FormatDistance(dDist2D, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value);
+                            IAeccSettingsDistance distanceSettings;
+                            distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                            string sDist = FormattingUtilities.FormatDistance(dDist2D, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value);
                             rows[iRow].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_CummulativeHorizontalDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_CummulativeHorizontalDistance)
                         {
-                            IAeccSettingsDistance iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                            string sDist = FormattingUtilities.FormatDistance(dDistCum, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value); rows[iRow].Add(sDist);
+                            IAeccSettingsDistance distanceSettings;
+                            distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                            string sDist = FormattingUtilities.FormatDistance(dDistCum, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value); rows[iRow].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Slope)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Slope)
                         {
                             // Gradeslope settings: nothing to do, they are fixed in CalculationUtilities.GetSlope
                             var gradeSlopeSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.GradeSlopeSettings;
@@ -1446,43 +1446,43 @@ namespace Autodesk.Civil.Custom
                             }
                             rows[iRow].Add(sGradeSlope);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_SlopeDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_SlopeDistance)
                         {
                             // Settings from the drawing
-                            IAeccSettingsDistance iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                            rows[iRow].Add(FormattingUtilities.FormatDistance(dDist3D, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value));
+                            IAeccSettingsDistance distanceSettings;
+                            distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                            rows[iRow].Add(FormattingUtilities.FormatDistance(dDist3D, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value));
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_CummulativeSlopeDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_CummulativeSlopeDistance)
                         {
                             // Settings from the drawing
-                            IAeccSettingsDistance iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                            rows[iRow].Add(FormattingUtilities.FormatDistance(dDistSlopeCum, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value));
+                            IAeccSettingsDistance distanceSettings;
+                            distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                            rows[iRow].Add(FormattingUtilities.FormatDistance(dDistSlopeCum, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value));
 
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Direction)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Direction)
                         {
                             string sDirection = string.Empty;
                             double dDirection = 0;
                             // Settings from the drawing
-                            AeccSettingsDirection iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DirectionSettings;
-                            if (iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementBearings)
+                            AeccSettingsDirection directionSettings;
+                            directionSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DirectionSettings;
+                            if (directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementBearings)
                             {
                                 // CalcBearingRad takes the northing before the easting, which is
                                 // the reverse of the Point2d order used for azimuths below.
                                 dDirection = CalculationUtilities.CalcBearingRad(ptOcc.Northing, ptOcc.Easting, ptEntry.Northing, ptEntry.Easting);
                             }
-                            else if (iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementNorthAzimuth || iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementSouthAzimuth)
+                            else if (directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementNorthAzimuth || directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementSouthAzimuth)
                             {
                                 Point2d ptStart = new Point2d(ptOcc.Easting, ptOcc.Northing);
                                 Point2d ptEnd = new Point2d(ptEntry.Easting, ptEntry.Northing);
                                 dDirection = Calc.Azimuth(ptStart, ptEnd);
                             }
-                            sDirection = FormattingUtilities.FormatDirection(dDirection, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value,
-                                         iustats.Format.Value, iustats.Direction.Value, iustats.Capitalization.Value, iustats.Sign.Value,
-                                         iustats.MeasurementType.Value, iustats.BearingQuadrant.Value);
+                            sDirection = FormattingUtilities.FormatDirection(dDirection, directionSettings.Unit.Value, directionSettings.Precision.Value, directionSettings.Rounding.Value,
+                                         directionSettings.Format.Value, directionSettings.Direction.Value, directionSettings.Capitalization.Value, directionSettings.Sign.Value,
+                                         directionSettings.MeasurementType.Value, directionSettings.BearingQuadrant.Value);
                             rows[iRow].Add(sDirection);
                         }
                     }
@@ -1496,7 +1496,7 @@ namespace Autodesk.Civil.Custom
             return rows;
         }
 
-        private List<string>[] ConsecutiveReport(List<string> pts, List<string> rowReportHeader)
+        private List<string>[] ConsecutiveReport(List<string> pts, List<string> propertyNames)
         {
             // There is one row per entry, and row i describes the leg from point i to point i+1.
             List<string>[] rows = new List<string>[pts.Count];
@@ -1516,11 +1516,11 @@ namespace Autodesk.Civil.Custom
             double dDistSlopeCum = 0;
             double dVertCum = 0;
             int id = 0;
-            string sPoints = string.Empty;
+            string sPointName = string.Empty;
 
 
-            AeccSettingsAngle iustatsAngle;
-            iustatsAngle = oCivDb.Settings.DrawingSettings.AmbientSettings.AngleSettings;
+            AeccSettingsAngle angleSettings;
+            angleSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.AngleSettings;
 
             // Validation of first point
             int.TryParse(pts[0], out id);
@@ -1546,12 +1546,12 @@ namespace Autodesk.Civil.Custom
             {
                 try
                 {
-                    sPoints = pts[0].Trim();
+                    sPointName = pts[0].Trim();
                     pFirst = PointUtilities.GetPointObjectByName(pts[0].Trim());
                 }
                 catch (System.Exception)
                 {
-                    MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPoints), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPointName), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Returning null makes WriteReport close the HTML and return without handing
                     // anything on for export.
                     rows = null;
@@ -1580,12 +1580,12 @@ namespace Autodesk.Civil.Custom
             {
                 try
                 {
-                    sPoints = pts[pts.Count - 1].Trim();
+                    sPointName = pts[pts.Count - 1].Trim();
                     PointUtilities.GetPointObjectByName(pts[pts.Count - 1].Trim());
                 }
                 catch (System.Exception)
                 {
-                    MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPoints), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPointName), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     rows = null;
                     return null;
                 }
@@ -1614,12 +1614,12 @@ namespace Autodesk.Civil.Custom
                 {
                     try
                     {
-                        sPoints = pts[i].Trim();
+                        sPointName = pts[i].Trim();
                         pCurrent = PointUtilities.GetPointObjectByName(pts[i].Trim());
                     }
                     catch (System.Exception)
                     {
-                        MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPoints), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPointName), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         rows = null;
                         return null;
                     }
@@ -1647,12 +1647,12 @@ namespace Autodesk.Civil.Custom
                     {
                         try
                         {
-                            sPoints = pts[i - 1].Trim();
+                            sPointName = pts[i - 1].Trim();
                             pPrevious = PointUtilities.GetPointObjectByName(pts[i - 1].Trim());
                         }
                         catch (System.Exception)
                         {
-                            MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPoints), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPointName), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             rows = null;
                             return null;
                         }
@@ -1680,12 +1680,12 @@ namespace Autodesk.Civil.Custom
                     {
                         try
                         {
-                            sPoints = pts[i + 1].Trim();
+                            sPointName = pts[i + 1].Trim();
                             pNext = PointUtilities.GetPointObjectByName(pts[i + 1].Trim());
                         }
                         catch (System.Exception)
                         {
-                            MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPoints), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(string.Format(LocalizedStrings.Str_Msg_InvalidPointName, sPointName), LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             rows = null;
                             return null;
                         }
@@ -1761,16 +1761,16 @@ namespace Autodesk.Civil.Custom
                     dDistSlopeCum += dDist3D;
                 }
 
-                for (int z = 0; z < rowReportHeader.Count; z++)
+                for (int z = 0; z < propertyNames.Count; z++)
                 {
                     try
                     {
-                        string sReportrow = rowReportHeader[z].Replace(" ", "_");
-                        if (sReportrow == LocalizedStrings.PointReport_Property_PointNumber)
+                        string sPropertyName = propertyNames[z].Replace(" ", "_");
+                        if (sPropertyName == LocalizedStrings.PointReport_Property_PointNumber)
                         {
                             rows[i].Add(pCurrent.Number.ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Angle)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Angle)
                         {
                             // Angles are given only for interior points, where the previous and
                             // next points are the real neighbours in the list.
@@ -1791,7 +1791,7 @@ namespace Autodesk.Civil.Custom
                                     Point2d pt0 = new Point2d(pCurrent.Easting, pCurrent.Northing);
                                     Point2d pt1 = new Point2d(pPrevious.Easting, pPrevious.Northing);
                                     Point2d pt2 = new Point2d(pNext.Easting, pNext.Northing);
-                                    sAngle = FormattingUtilities.FormatAngle(Calc.AngleRadians(pt0, pt1, pt2, uAngleType), iustatsAngle.Unit.Value, iustatsAngle.Precision.Value, iustatsAngle.Rounding.Value, iustatsAngle.Format.Value, iustatsAngle.Sign.Value);
+                                    sAngle = FormattingUtilities.FormatAngle(Calc.AngleRadians(pt0, pt1, pt2, uAngleType), angleSettings.Unit.Value, angleSettings.Precision.Value, angleSettings.Rounding.Value, angleSettings.Format.Value, angleSettings.Sign.Value);
                                 }
                                 catch
                                 {
@@ -1801,7 +1801,7 @@ namespace Autodesk.Civil.Custom
                             }
                             rows[i].Add(sAngle);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_PointName)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_PointName)
                         {
                             if (pCurrent.Name.Trim() != "")
                             {
@@ -1812,19 +1812,19 @@ namespace Autodesk.Civil.Custom
                                 rows[i].Add(string.Empty);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_PointGroup)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_PointGroup)
                         {
                             rows[i].Add(PointUtilities.GetPointGroup(pCurrent.Number));
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Northing)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Northing)
                         {
                             rows[i].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(pCurrent.Northing).ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Easting)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Easting)
                         {
                             rows[i].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(pCurrent.Easting).ToString());
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Elevation)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Elevation)
                         {
                             string sStr = string.Empty;
                             if (pCurrent.Elevation != PointUtilities.NullElev)
@@ -1833,7 +1833,7 @@ namespace Autodesk.Civil.Custom
                             }
                             rows[i].Add(sStr);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_ElevationDifference)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_ElevationDifference)
                         {
                             string sVert = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1842,20 +1842,20 @@ namespace Autodesk.Civil.Custom
                             }
                             else if (pCurrent.Elevation != PointUtilities.NullElev && pNext.Elevation != PointUtilities.NullElev)
                             {
-                                int iDistPrecision = oCivDb.Settings.DrawingSettings.AmbientSettings.ElevationSettings.Precision.Value;
-                                sVert = dVert.ToString("N" + iDistPrecision.ToString());
+                                int iElevPrecision = oCivDb.Settings.DrawingSettings.AmbientSettings.ElevationSettings.Precision.Value;
+                                sVert = dVert.ToString("N" + iElevPrecision.ToString());
                             }
                             rows[i].Add(sVert);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Description)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Description)
                         {
                             rows[i].Add(pCurrent.FullDescription);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_RawDescription)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_RawDescription)
                         {
                             rows[i].Add(pCurrent.RawDescription);
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Latitude)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Latitude)
                         {
                             string sStr = string.Empty;
                             try
@@ -1869,7 +1869,7 @@ namespace Autodesk.Civil.Custom
                                 rows[i].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_Longitude)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_Longitude)
                         {
                             string sStr = string.Empty;
                             try
@@ -1883,7 +1883,7 @@ namespace Autodesk.Civil.Custom
                                 rows[i].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_GridNorthing)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_GridNorthing)
                         {
                             string sStr = string.Empty;
                             try
@@ -1897,7 +1897,7 @@ namespace Autodesk.Civil.Custom
                                 rows[i].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.PointReport_Property_GridEasting)
+                        else if (sPropertyName == LocalizedStrings.PointReport_Property_GridEasting)
                         {
                             string sStr = string.Empty;
                             try
@@ -1911,7 +1911,7 @@ namespace Autodesk.Civil.Custom
                                 rows[i].Add(sStr);
                             }
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Distance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Distance)
                         {
                             string sDist = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1921,13 +1921,13 @@ namespace Autodesk.Civil.Custom
                             else
                             {
                                 // Settings from the drawing
-                                IAeccSettingsDistance iustats;
-                                iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                                sDist = FormattingUtilities.FormatDistance(dDist2D, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value);
+                                IAeccSettingsDistance distanceSettings;
+                                distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                                sDist = FormattingUtilities.FormatDistance(dDist2D, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value);
                             }
                             rows[i].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_CummulativeHorizontalDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_CummulativeHorizontalDistance)
                         {
                             string sDist = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1937,13 +1937,13 @@ namespace Autodesk.Civil.Custom
                             else
                             {
                                 // Settings from the drawing
-                                IAeccSettingsDistance iustats;
-                                iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                                sDist = FormattingUtilities.FormatDistance(dDistCum, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value);
+                                IAeccSettingsDistance distanceSettings;
+                                distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                                sDist = FormattingUtilities.FormatDistance(dDistCum, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value);
                             }
                             rows[i].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Slope)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Slope)
                         {
                             string sGradeSlope = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1958,7 +1958,7 @@ namespace Autodesk.Civil.Custom
                             }
                             rows[i].Add(sGradeSlope);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_SlopeDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_SlopeDistance)
                         {
                             string sDist = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1968,13 +1968,13 @@ namespace Autodesk.Civil.Custom
                             else
                             {
                                 // Settings from the drawing
-                                IAeccSettingsDistance iustats;
-                                iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                                sDist = FormattingUtilities.FormatDistance(dDist3D, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value);
+                                IAeccSettingsDistance distanceSettings;
+                                distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                                sDist = FormattingUtilities.FormatDistance(dDist3D, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value);
                             }
                             rows[i].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_CummulativeSlopeDistance)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_CummulativeSlopeDistance)
                         {
                             string sDist = string.Empty;
                             if (i == (pts.Count - 1))
@@ -1984,41 +1984,41 @@ namespace Autodesk.Civil.Custom
                             else
                             {
                                 // Settings from the drawing
-                                IAeccSettingsDistance iustats;
-                                iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
-                                sDist = FormattingUtilities.FormatDistance(dDistSlopeCum, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value, iustats.Sign.Value);
+                                IAeccSettingsDistance distanceSettings;
+                                distanceSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+                                sDist = FormattingUtilities.FormatDistance(dDistSlopeCum, distanceSettings.Unit.Value, distanceSettings.Precision.Value, distanceSettings.Rounding.Value, distanceSettings.Sign.Value);
                             }
                             rows[i].Add(sDist);
                         }
-                        else if (sReportrow == LocalizedStrings.RadialStakeoutReport_Property_Direction)
+                        else if (sPropertyName == LocalizedStrings.RadialStakeoutReport_Property_Direction)
                         {
                             string sDirection = string.Empty;
                             double dDirection = 0;
                             // Settings from the drawing
-                            AeccSettingsDirection iustats;
-                            iustats = oCivDb.Settings.DrawingSettings.AmbientSettings.DirectionSettings;
+                            AeccSettingsDirection directionSettings;
+                            directionSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.DirectionSettings;
                             if (i == (pts.Count - 1))
                             {
                                 sDirection = string.Empty;
                             }
                             else
                             {
-                                if (iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementBearings)
+                                if (directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementBearings)
                                 {
                                     // As in the radial report, the bearing call takes the northing
                                     // first, while the azimuth branch builds Point2d values with
                                     // the easting first.
                                     dDirection = CalculationUtilities.CalcBearingRad(pCurrent.Northing, pCurrent.Easting, pNext.Northing, pNext.Easting);
                                 }
-                                else if (iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementNorthAzimuth || iustats.MeasurementType.Value == AeccMeasurementType.aeccMeasurementSouthAzimuth)
+                                else if (directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementNorthAzimuth || directionSettings.MeasurementType.Value == AeccMeasurementType.aeccMeasurementSouthAzimuth)
                                 {
                                     Point2d ptStart = new Point2d(pCurrent.Easting, pCurrent.Northing);
                                     Point2d ptEnd = new Point2d(pNext.Easting, pNext.Northing);
                                     dDirection = Calc.Azimuth(ptStart, ptEnd);
                                 }
-                                sDirection = FormattingUtilities.FormatDirection(dDirection, iustats.Unit.Value, iustats.Precision.Value, iustats.Rounding.Value,
-                                             iustats.Format.Value, iustats.Direction.Value, iustats.Capitalization.Value, iustats.Sign.Value,
-                                             iustats.MeasurementType.Value, iustats.BearingQuadrant.Value);
+                                sDirection = FormattingUtilities.FormatDirection(dDirection, directionSettings.Unit.Value, directionSettings.Precision.Value, directionSettings.Rounding.Value,
+                                             directionSettings.Format.Value, directionSettings.Direction.Value, directionSettings.Capitalization.Value, directionSettings.Sign.Value,
+                                             directionSettings.MeasurementType.Value, directionSettings.BearingQuadrant.Value);
                             }
                             rows[i].Add(sDirection);
                         }
