@@ -640,7 +640,7 @@ namespace Autodesk.Civil.Custom
             bool bValid = true;
             try
             {
-                uint u = System.Convert.ToUInt32(EnteredPoint);
+                System.Convert.ToUInt32(EnteredPoint);
             }
             catch
             {
@@ -1100,7 +1100,7 @@ namespace Autodesk.Civil.Custom
                     writer.TrBegin();
                     foreach (string sHeader in columnTitles)
                     {
-                        writer.RenderTd((string)sHeader, true, "center");
+                        writer.RenderTd(sHeader, true, "center");
                     }
                     writer.TrEnd();
 
@@ -1236,12 +1236,11 @@ namespace Autodesk.Civil.Custom
                 }
                 else  // wrong input, we use the default output.
                 {
-                    uAngleType = uAngleType = 0;
+                    uAngleType = 0;
                 }
 
                 // Cummulative Distances. We calc them independant for each point from Occupied Point instead of for each segments
-                double dDist2DPrev = CalculationUtilities.Distance2D(ptOcc.Easting, ptOcc.Northing, ptEntry.Easting, ptEntry.Northing);
-                dDist2D = dDist2DPrev;
+                dDist2D = CalculationUtilities.Distance2D(ptOcc.Easting, ptOcc.Northing, ptEntry.Easting, ptEntry.Northing);
                 // This is a running total of distances measured each time from the occupied point.
                 // For example, points 10 and 15 away give 10 and then 25. Skipped entries add
                 // nothing.
@@ -1249,15 +1248,13 @@ namespace Autodesk.Civil.Custom
 
                 if (ptOcc.Elevation != PointUtilities.NullElev && ptEntry.Elevation != PointUtilities.NullElev)
                 {
-                    double dVertPrev = CalculationUtilities.GetVerticalDistance(ptOcc.Elevation, ptEntry.Elevation);
-                    dVert = dVertPrev;
+                    dVert = CalculationUtilities.GetVerticalDistance(ptOcc.Elevation, ptEntry.Elevation);
                     dVertCum += dVert;
 
                     // Slope Distance
-                    double d3DDistPrev = System.Math.Sqrt(dDist2D * dDist2D + dVert * dVert);
                     // The slope distance is built from its horizontal and vertical parts. For
                     // example, 3 and 4 give 5.
-                    dDist3D = d3DDistPrev;
+                    dDist3D = System.Math.Sqrt(dDist2D * dDist2D + dVert * dVert);
                     dDistSlopeCum += dDist3D;
                 }
                 else
@@ -1266,8 +1263,7 @@ namespace Autodesk.Civil.Custom
                     // one, and dVert keeps the value from the last point that had both elevations.
                     // The elevation difference cell checks the elevations again, so it stays
                     // blank.
-                    double d3DDistPrev = dDist2D;
-                    dDist3D = d3DDistPrev;
+                    dDist3D = dDist2D;
                     dDistSlopeCum += dDist3D;
                 }
 
@@ -1728,12 +1724,11 @@ namespace Autodesk.Civil.Custom
                 }
                 else  // wrong input, we use the default output.
                 {
-                    uAngleType = uAngleType = 0;
+                    uAngleType = 0;
                 }
 
                 // Distances from the current point to the next one, and their running totals
-                double dDist2DPrev = CalculationUtilities.Distance2D(pCurrent.Easting, pCurrent.Northing, pNext.Easting, pNext.Northing);
-                dDist2D = dDist2DPrev;
+                dDist2D = CalculationUtilities.Distance2D(pCurrent.Easting, pCurrent.Northing, pNext.Easting, pNext.Northing);
                 // This is the running total along the sequence. For example, legs of 10 and 15
                 // give 10 and then 25.
                 dDistCum += dDist2D;
@@ -1744,20 +1739,17 @@ namespace Autodesk.Civil.Custom
                 // stays blank in that case.
                 if (pCurrent.Elevation != PointUtilities.NullElev && pNext.Elevation != PointUtilities.NullElev)
                 {
-                    double dVertPrev = CalculationUtilities.GetVerticalDistance(pCurrent.Elevation, pNext.Elevation);
-                    dVert = dVertPrev;
+                    dVert = CalculationUtilities.GetVerticalDistance(pCurrent.Elevation, pNext.Elevation);
                     dVertCum += dVert;
 
                     // Slope Distance
-                    double d3DDistPrev = System.Math.Sqrt(dDist2D * dDist2D + dVert * dVert);
-                    dDist3D = d3DDistPrev;
+                    dDist3D = System.Math.Sqrt(dDist2D * dDist2D + dVert * dVert);
                     dDistSlopeCum += dDist3D;
                 }
                 else
                 {
 
-                    double d3DDistPrev = dDist2D;
-                    dDist3D = d3DDistPrev;
+                    dDist3D = dDist2D;
                     dDistSlopeCum += dDist3D;
                 }
 
