@@ -387,7 +387,7 @@ namespace Autodesk.Civil.Custom
             {
                 _dlgProg.hideSubTask();
             }
-            _dlgProg.setProgressType(0);
+            _dlgProg.setProgressType(ProgressDlg.progressTypes.MAIN);
             _dlgProg.setMinMain(iMainTaskMin);
             _dlgProg.setMaxMain(iMainTaskMax);
             _dlgProg.setMinSub(iSubTaskMin);
