@@ -151,18 +151,18 @@ namespace Report
 			// always gets empty strings there because it has no previous point.
 			if (AlignDataArr.Count >= 2)
 			{
-				bool flag = true;
+				bool isFirstRow = true;
 				double prevEasting = 0.0;
 				double prevNorthing = 0.0;
 				foreach (object[] row in AlignDataArr.Values)
 				{
-					if (flag)
+					if (isFirstRow)
 					{
 						prevEasting = Conversions.ToDouble(row[6]);
 						prevNorthing = Conversions.ToDouble(row[5]);
 						row[3] = "";
 						row[4] = "";
-						flag = false;
+						isFirstRow = false;
 					}
 					else
 					{
@@ -196,58 +196,58 @@ namespace Report
 			double x;
 			double y;
 			align.PointLocation(stationStart, 0.0, out x, out y);
-			Point2d point2d = new Point2d(x, y);
+			Point2d pointAtStation = new Point2d(x, y);
 			// The two samples are about 1E-06 apart along the centerline, so the vector between
 			// them approximates the tangent direction at the sample station.
 			align.PointLocation(stationStart + 9.999999E-07, 0.0, out x, out y);
-			Point2d point2d2 = new Point2d(x, y);
-			return point2d.GetVectorTo(point2d2).Angle;
+			Point2d pointAhead = new Point2d(x, y);
+			return pointAtStation.GetVectorTo(pointAhead).Angle;
 		}
 
 		private static double GetElementDirection(object ent, bool bStart = false)
 		{
 			double result = 0.0;
-			Point2d point2d = default(Point2d);
-			Point2d point2d2 = default(Point2d);
+			Point2d fromPoint = default(Point2d);
+			Point2d toPoint = default(Point2d);
 			object entityType = NewLateBinding.LateGet(ent, null, "EntityType", new object[0], null, null, null);
 			if (Operators.ConditionalCompareObjectEqual(entityType, Civil.AlignmentEntityType.Line, false))
 			{
 				Civil.AlignmentLine alignmentLine = (Civil.AlignmentLine)ent;
 				if (bStart)
 				{
-					point2d = new Point2d(alignmentLine.StartPoint.X, alignmentLine.StartPoint.Y);
-					point2d2 = new Point2d(alignmentLine.EndPoint.X, alignmentLine.EndPoint.Y);
+					fromPoint = new Point2d(alignmentLine.StartPoint.X, alignmentLine.StartPoint.Y);
+					toPoint = new Point2d(alignmentLine.EndPoint.X, alignmentLine.EndPoint.Y);
 				}
 				else
 				{
-					point2d2 = new Point2d(alignmentLine.StartPoint.X, alignmentLine.StartPoint.Y);
-					point2d = new Point2d(alignmentLine.EndPoint.X, alignmentLine.EndPoint.Y);
+					toPoint = new Point2d(alignmentLine.StartPoint.X, alignmentLine.StartPoint.Y);
+					fromPoint = new Point2d(alignmentLine.EndPoint.X, alignmentLine.EndPoint.Y);
 				}
-				result = point2d.GetVectorTo(point2d2).Angle;
+				result = fromPoint.GetVectorTo(toPoint).Angle;
 			}
 			else if (Operators.ConditionalCompareObjectEqual(entityType, Civil.AlignmentEntityType.Arc, false))
 			{
 				Civil.AlignmentArc alignmentArc = (Civil.AlignmentArc)ent;
 				if (bStart)
 				{
-					point2d = new Point2d(alignmentArc.CenterPoint.X, alignmentArc.CenterPoint.Y);
-					point2d2 = new Point2d(alignmentArc.StartPoint.X, alignmentArc.StartPoint.Y);
+					fromPoint = new Point2d(alignmentArc.CenterPoint.X, alignmentArc.CenterPoint.Y);
+					toPoint = new Point2d(alignmentArc.StartPoint.X, alignmentArc.StartPoint.Y);
 				}
 				else
 				{
-					point2d = new Point2d(alignmentArc.CenterPoint.X, alignmentArc.CenterPoint.Y);
-					point2d2 = new Point2d(alignmentArc.EndPoint.X, alignmentArc.EndPoint.Y);
+					fromPoint = new Point2d(alignmentArc.CenterPoint.X, alignmentArc.CenterPoint.Y);
+					toPoint = new Point2d(alignmentArc.EndPoint.X, alignmentArc.EndPoint.Y);
 				}
 				// An arc's tangent is perpendicular to its radius: the radius angle is turned by
 				// minus pi/2 when clockwise and by plus pi/2 when counterclockwise. Entity types
 				// other than line and arc return 0.
 				if (alignmentArc.Clockwise)
 				{
-					result = point2d.GetVectorTo(point2d2).Angle - 1.5707963267948966;
+					result = fromPoint.GetVectorTo(toPoint).Angle - 1.5707963267948966;
 				}
 				else
 				{
-					result = point2d.GetVectorTo(point2d2).Angle + 1.5707963267948966;
+					result = fromPoint.GetVectorTo(toPoint).Angle + 1.5707963267948966;
 				}
 			}
 			return result;
@@ -259,13 +259,13 @@ namespace Report
 			double x;
 			double y;
 			align.PointLocation(dStation, 0.0, out x, out y);
-			Point2d point2d = new Point2d(x, y);
+			Point2d pointAtStation = new Point2d(x, y);
 			align.PointLocation(dStation + delta, 0.0, out x, out y);
-			Point2d point2d2 = new Point2d(x, y);
+			Point2d pointAtDelta = new Point2d(x, y);
 			Interaction.MsgBox("return", MsgBoxStyle.OkOnly, null);
 			// The vector runs from the point at dStation + delta back to the point at dStation, so
 			// with a positive delta the angle points backward along the alignment.
-			return point2d2.GetVectorTo(point2d).Angle;
+			return pointAtDelta.GetVectorTo(pointAtStation).Angle;
 		}
 
 		private static void WriteSpiral(object spiral, Civil.Alignment align, System.IO.StreamWriter sw)
