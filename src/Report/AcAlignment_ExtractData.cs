@@ -112,7 +112,6 @@ namespace Report
 				// counts as in range.
 				if (station >= stationStart & station <= stationEnd)
 				{
-					AeccAlignmentStation aeccAlignmentStation2 = aeccAlignmentStation;
 					// A station that rounds to the same value as the last kept point is skipped.
 					// The count-- here cancels the count++ at the bottom, so only kept points
 					// advance count. lastStation is re-rounded here because it holds the unrounded
@@ -121,29 +120,28 @@ namespace Report
 					{
 						count--;
 					}
-					else if (aeccAlignmentStation2.Type == AeccStationType.aeccMajor)
+					else if (aeccAlignmentStation.Type == AeccStationType.aeccMajor)
 					{
 						count--;
 					}
-					else if (aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccBegOfAlign | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccEndOfAlign | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccCPI | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccPI | aeccAlignmentStation2.GeometryPointType == AeccGeometryPointType.aeccSPI)
+					else if (aeccAlignmentStation.GeometryPointType == AeccGeometryPointType.aeccBegOfAlign | aeccAlignmentStation.GeometryPointType == AeccGeometryPointType.aeccEndOfAlign | aeccAlignmentStation.GeometryPointType == AeccGeometryPointType.aeccCPI | aeccAlignmentStation.GeometryPointType == AeccGeometryPointType.aeccPI | aeccAlignmentStation.GeometryPointType == AeccGeometryPointType.aeccSPI)
 					{
 						object[] row = new object[7];
-						row[0] = oAlignment.GetStationStringWithEquations(aeccAlignmentStation2.Station);
-						row[1] = FormatCoordSettings(aeccAlignmentStation2.Northing);
-						row[2] = FormatCoordSettings(aeccAlignmentStation2.Easting);
+						row[0] = oAlignment.GetStationStringWithEquations(aeccAlignmentStation.Station);
+						row[1] = FormatCoordSettings(aeccAlignmentStation.Northing);
+						row[2] = FormatCoordSettings(aeccAlignmentStation.Easting);
 						row[5] = aeccAlignmentStation.Northing;
 						row[6] = aeccAlignmentStation.Easting;
-						lastStation = aeccAlignmentStation2.Station;
+						lastStation = aeccAlignmentStation.Station;
 						// The row is keyed by the unrounded station. Rows are later read back in
 						// the dictionary's Values order, so the distance and direction of each row
 						// are measured from the row before it in that order.
-						AlignDataArr[aeccAlignmentStation2.Station] = row;
+						AlignDataArr[aeccAlignmentStation.Station] = row;
 					}
 					else
 					{
 						count--;
 					}
-					aeccAlignmentStation2 = null;
 					count++;
 				}
 			}
