@@ -306,7 +306,7 @@ namespace Report
 			sw.WriteLine("        Spiral Length     " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "Length", new object[0], null, null, null)), ""));
 			// The reported angle is pi minus SPIAngle. For example, an SPIAngle of 2.9 rad is
 			// reported as about 0.2416 rad, then formatted with the drawing's angle settings.
-			sw.WriteLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign));
+			sw.WriteLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(Math.PI, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign));
 			sw.WriteLine("        Xs                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalX", new object[0], null, null, null)), ""));
 			sw.WriteLine("        Ys                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalY", new object[0], null, null, null)), ""));
 			sw.WriteLine("        p                 " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "P", new object[0], null, null, null)), ""));
@@ -355,7 +355,7 @@ namespace Report
 			rw.RenderLine("        Spiral Length     " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "Length", new object[0], null, null, null)), ""), false);
 			// This uses the same pi minus SPIAngle conversion as the text writer, so the two
 			// outputs agree.
-			rw.RenderLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(3.141592653589793, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign), false);
+			rw.RenderLine("        Spiral Angle      " + FormattingUtilities.FormatAngle(Conversions.ToDouble(Operators.SubtractObject(Math.PI, NewLateBinding.LateGet(spiral, null, "SPIAngle", new object[0], null, null, null))), (AeccAngleUnitType)angleUnit, precision, (AeccRoundingType)rounding, (AeccFormatType)format, (AeccSignType)sign), false);
 			rw.RenderLine("        Xs                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalX", new object[0], null, null, null)), ""), false);
 			rw.RenderLine("        Ys                " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "TotalY", new object[0], null, null, null)), ""), false);
 			rw.RenderLine("        p                 " + FormatDistance(Conversions.ToDouble(NewLateBinding.LateGet(spiral, null, "P", new object[0], null, null, null)), ""), false);
