@@ -15,7 +15,7 @@ namespace ProjectInfo
         /// first and the writer serves one write only.
         /// </summary>
         private XmlTextWriter m_xmlWriter;
-    private XmlElement m_xe;
+    private XmlElement m_xeRoot;
     private XmlElement m_xeOwner;
     private XmlElement m_xeClient;
     private XmlElement m_xeMetadata;
@@ -57,11 +57,11 @@ namespace ProjectInfo
 
             m_xmlDoc.AppendChild(xmlDeclaration);
 
-            m_xe = m_xmlDoc.CreateElement("ProjectSummary");
-            m_xmlDoc.AppendChild(m_xe);
+            m_xeRoot = m_xmlDoc.CreateElement("ProjectSummary");
+            m_xmlDoc.AppendChild(m_xeRoot);
 
             m_xeMetadata = m_xmlDoc.CreateElement("Metadata");
-            m_xe.AppendChild(m_xeMetadata);
+            m_xeRoot.AppendChild(m_xeMetadata);
 
             m_xeClient = m_xmlDoc.CreateElement("Client");
             m_xeMetadata.AppendChild(m_xeClient);
@@ -70,13 +70,13 @@ namespace ProjectInfo
             m_xeMetadata.AppendChild(m_xeOwner);
 
             m_xeDrawings = m_xmlDoc.CreateElement("Drawings");
-            m_xe.AppendChild(m_xeDrawings);
+            m_xeRoot.AppendChild(m_xeDrawings);
 
             m_xeShortcutProjects = m_xmlDoc.CreateElement("ShortcutProjects");
-            m_xe.AppendChild(m_xeShortcutProjects);
+            m_xeRoot.AppendChild(m_xeShortcutProjects);
 
             m_xeSvDBs = m_xmlDoc.CreateElement("SurveyDatabases");
-            m_xe.AppendChild(m_xeSvDBs);
+            m_xeRoot.AppendChild(m_xeSvDBs);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace ProjectInfo
                 {
                     try
                     {
-                        m_xe.RemoveChild(m_xeDrawings);
+                        m_xeRoot.RemoveChild(m_xeDrawings);
                     }
                     catch
                     {
@@ -101,7 +101,7 @@ namespace ProjectInfo
                 {
                     try
                     {
-                        m_xe.RemoveChild(m_xeSvDBs);
+                        m_xeRoot.RemoveChild(m_xeSvDBs);
                     }
                     catch
                     {
@@ -111,7 +111,7 @@ namespace ProjectInfo
                 {
                     try
                     {
-                        m_xe.RemoveChild(m_xeShortcutProjects);
+                        m_xeRoot.RemoveChild(m_xeShortcutProjects);
                     }
                     catch
                     {
@@ -136,9 +136,9 @@ namespace ProjectInfo
                 // AppendChild moves an attached node, so non-empty sections are re-added at the
                 // end in the order Drawings, SurveyDatabases, ShortcutProjects, which can differ
                 // from the constructor's order.
-                if (m_drawings.Count > 0) m_xe.AppendChild(m_xeDrawings);
-                if (m_SvDBs.Count > 0) m_xe.AppendChild(m_xeSvDBs);
-                if (m_shortcutProjects.Count > 0) m_xe.AppendChild(m_xeShortcutProjects);
+                if (m_drawings.Count > 0) m_xeRoot.AppendChild(m_xeDrawings);
+                if (m_SvDBs.Count > 0) m_xeRoot.AppendChild(m_xeSvDBs);
+                if (m_shortcutProjects.Count > 0) m_xeRoot.AppendChild(m_xeShortcutProjects);
 
                 m_xmlDoc.WriteTo(m_xmlWriter);
                 m_xmlWriter.Flush();
