@@ -402,11 +402,11 @@ namespace ProjectInfo
                     xe.RemoveChild(xn);
                     xn = xe.FirstChild;
                 }
-                foreach (Drawing db in m)
+                foreach (Drawing drawing in m)
                 {
                     // Each drawing trims its own empty sections before its element is attached.
-                    db.removeEmptyXmlNodes();
-                    xe.AppendChild(db.xml);
+                    drawing.removeEmptyXmlNodes();
+                    xe.AppendChild(drawing.xml);
                 }
             }
         }
@@ -454,9 +454,9 @@ namespace ProjectInfo
                     xe.RemoveChild(xn);
                     xn = xe.FirstChild;
                 }
-                foreach (ShortcutProjectInfo db in m)
+                foreach (ShortcutProjectInfo project in m)
                 {
-                    xe.AppendChild(db.xml);
+                    xe.AppendChild(project.xml);
                 }
             }
         }
