@@ -220,12 +220,11 @@ namespace ProjectInfo
                     xml.AppendChild(m_xePipes);
                 }
                 var xe = m_xePipes;
-                var m = this.m_pipes;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_pipes.Count.ToString());
                 // Old children are removed before the new ones are appended, which keeps the Count
                 // attribute equal to the number of child elements.
                 clearXmlElements(ref xe);
-                foreach (PipeInfo p in m)
+                foreach (PipeInfo p in m_pipes)
                 {
                     // The pipe's own element is attached, so later changes to that PipeInfo still
                     // show up in the network's XML.
@@ -252,10 +251,9 @@ namespace ProjectInfo
                     xml.AppendChild(m_xeStructures);
                 }
                 var xe = m_xeStructures;
-                var m = this.m_structures;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_structures.Count.ToString());
                 clearXmlElements(ref xe);
-                foreach (StructureInfo si in m)
+                foreach (StructureInfo si in m_structures)
                 {
                     xe.AppendChild(si.xml);
                 }

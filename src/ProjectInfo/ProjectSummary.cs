@@ -392,8 +392,7 @@ namespace ProjectInfo
             {
                 m_drawings = value;
                 var xe = m_xeDrawings;
-                var m = this.m_drawings;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_drawings.Count.ToString());
                 // Children are removed one at a time from the front because removing while
                 // enumerating ChildNodes would skip nodes.
                 XmlNode xn = xe.FirstChild;
@@ -402,7 +401,7 @@ namespace ProjectInfo
                     xe.RemoveChild(xn);
                     xn = xe.FirstChild;
                 }
-                foreach (Drawing drawing in m)
+                foreach (Drawing drawing in m_drawings)
                 {
                     // Each drawing trims its own empty sections before its element is attached.
                     drawing.removeEmptyXmlNodes();
@@ -421,15 +420,14 @@ namespace ProjectInfo
             {
                 m_SvDBs = value;
                 var xe = m_xeSvDBs;
-                var m = this.m_SvDBs;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_SvDBs.Count.ToString());
                 XmlNode xn = xe.FirstChild;
                 while (xn != null)
                 {
                     xe.RemoveChild(xn);
                     xn = xe.FirstChild;
                 }
-                foreach (SurveyDatabase db in m)
+                foreach (SurveyDatabase db in m_SvDBs)
                 {
                     xe.AppendChild(db.xml);
                 }
@@ -446,15 +444,14 @@ namespace ProjectInfo
             {
                 m_shortcutProjects = value;
                 var xe = m_xeShortcutProjects;
-                var m = this.m_shortcutProjects;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_shortcutProjects.Count.ToString());
                 XmlNode xn = xe.FirstChild;
                 while (xn != null)
                 {
                     xe.RemoveChild(xn);
                     xn = xe.FirstChild;
                 }
-                foreach (ShortcutProjectInfo project in m)
+                foreach (ShortcutProjectInfo project in m_shortcutProjects)
                 {
                     xe.AppendChild(project.xml);
                 }

@@ -42,10 +42,9 @@ namespace ProjectInfo
                     xml.AppendChild(m_xeProfiles);
                 }
                 var xe = m_xeProfiles;
-                var m = this.m_profiles;
-                xe.SetAttribute("Count", m.Count.ToString());
+                xe.SetAttribute("Count", m_profiles.Count.ToString());
                 clearXmlElements(ref xe);
-                foreach (ShortcutProfileInfo si in m)
+                foreach (ShortcutProfileInfo si in m_profiles)
                 {
                     xe.AppendChild(si.xml);
                 }
