@@ -29,7 +29,7 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
 
         // initialize variables
         int quad = 0;
-        double dms_b = 0, dms_a = 0, dist = 0, delY = 0;
+        double dms_b = 0, dms_a = 0, dist = 0, totalLength = 0;
         Point2d ptS_2d;
         Point3d ptS, ptE;
         ptE = new Point3d();
@@ -317,22 +317,22 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
                 ts.Commit();
 
                 // update points
-                delY += dist;
+                totalLength += dist;
                 // The new leg starts where this one ended, chaining the lines.
                 ptS = new Point3d(ptE.X, ptE.Y, ptE.Z);
             }
         }
 
         // Reported only when a drawn length is positive; with no legs there is no closure to show.
-        if (delY > 0.0)
+        if (totalLength > 0.0)
         {
             Point2d ptE1 = new Point2d(ptE.X, ptE.Y);
             // Closure error is the plan distance from the last end point back to the original
             // start.
-            double delX2 = ptE1.GetDistanceTo(ptS_2d);
+            double closureDistance = ptE1.GetDistanceTo(ptS_2d);
             // Precision is length over closure error, so 1000 units with an error of 0.05 prints
             // 20000; a chain ending exactly at the start divides by zero.
-            ed.WriteMessage(LocalizedStrings.Str_ClosureInfo, delY.ToString("F4"), delX2, (delY / delX2).ToString("F4"));
+            ed.WriteMessage(LocalizedStrings.Str_ClosureInfo, totalLength.ToString("F4"), closureDistance, (totalLength / closureDistance).ToString("F4"));
         }
     }
 
@@ -342,9 +342,9 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
         // converts deg min sec to decimal degrees
         // format is DDD.MMSSss
         decimal d = (decimal)ddms;
-        decimal MM;
-        decimal SS;
-        decimal ss;
+        decimal degrees;
+        decimal minutes;
+        decimal seconds;
         bool neg = false;
 
         // The sign is taken off first so truncation works on the magnitude, then put back, so
@@ -354,15 +354,14 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
             d = Math.Abs(d);
         }
 
-        // Despite the name, MM holds the whole degrees and SS the minutes; for 45.3025 that is 45
-        // and 30, with 25 left over as seconds.
-        MM = Math.Truncate(d);
-        SS = Math.Truncate((d * 100) - (MM * 100));
+        // For 45.3025 the degrees are 45 and the minutes 30, with 25 left over as seconds.
+        degrees = Math.Truncate(d);
+        minutes = Math.Truncate((d * 100) - (degrees * 100));
         // Digits after the seconds pair are fractional seconds: for 45.302512 the remainder is
         // 12.00 on the 10000 scale, and 12/3600 is added, giving 45 + 30/60 + 25.12/3600 degrees.
-        ss = (d * 10000) - ((MM * 10000) + SS * 100);
+        seconds = (d * 10000) - ((degrees * 10000) + minutes * 100);
 
-        decimal retVal = MM + (SS / 60) + (ss / 3600);
+        decimal retVal = degrees + (minutes / 60) + (seconds / 3600);
         if (neg)
         {
             retVal = -retVal;
@@ -383,11 +382,11 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
             return false;
         }
 
-        // Here MMSSss holds whole degrees, MM the minutes and SS the seconds with their fraction;
+        // Here degrees holds the whole degrees, MM the minutes and SS the seconds with their fraction;
         // any minutes or seconds value of 60 or more fails the bearing.
-        decimal MMSSss = Math.Truncate(d);
-        decimal MM = Math.Truncate((d * 100) - (MMSSss * 100));
-        decimal SS = (d * 10000) - ((MMSSss * 10000) + (MM * 100));
+        decimal degrees = Math.Truncate(d);
+        decimal MM = Math.Truncate((d * 100) - (degrees * 100));
+        decimal SS = (d * 10000) - ((degrees * 10000) + (MM * 100));
         if (MM >= 60 || SS >= 60)
         {
             return false;
@@ -446,8 +445,8 @@ namespace Autodesk.Civil.Custom.AeccLineDirectionDistance
         [CommandMethod("AeccCreateLineByDirectionDistance")]
         public void cmd_LineDirectionDistance()
         {
-            LineDirDist myClass = new LineDirDist();
-            myClass.run();
+            LineDirDist lineDirDist = new LineDirDist();
+            lineDirDist.run();
         }
     }
 
