@@ -101,10 +101,10 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
         private const Double MinPrintTimeSpan = 0.5;
         internal static void PrintTimeSpanLog(TimeSpan tsFrom)
         {
-            TimeSpan tdBegin = new TimeSpan(DateTime.Now.Ticks);
+            TimeSpan tsNow = new TimeSpan(DateTime.Now.Ticks);
             // Duration() makes the elapsed time positive even if the clock moved backwards. Only
             // runs longer than half a minute are logged.
-            TimeSpan tdDuration = tdBegin.Subtract(tsFrom).Duration();
+            TimeSpan tdDuration = tsNow.Subtract(tsFrom).Duration();
             if (tdDuration.TotalMinutes > MinPrintTimeSpan)
             {
                 Utils.WriteLog(string.Format("[Export time] {0} minutes", tdDuration.TotalMinutes));
@@ -586,14 +586,14 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             // name and the part before the last underscore are checked. For "site_1" the name
             // checked is "site". An underscore at position 0 is ignored.
             int idx = blockName.LastIndexOf('_');
-            string name1 = string.Empty;
+            string nameBeforeSuffix = string.Empty;
             if (idx > 0)
             {
-                name1 = blockName.Substring(0, idx);
+                nameBeforeSuffix = blockName.Substring(0, idx);
             }
             foreach (string xblockName in _xrefBlockNames)
             {
-                if (name1 == xblockName || blockName == xblockName)
+                if (nameBeforeSuffix == xblockName || blockName == xblockName)
                     return true;
             }
             return false;
@@ -796,18 +796,18 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
         internal static bool IsCurrentDwgUnSaved()
         {
-            bool bIsDwgNamed = false;
+            bool bIsDwgModified = false;
             try
             {
                 if (System.Convert.ToInt16(DCAP.Core.Application.GetSystemVariable("DBMOD")) != 0)
                 {
-                    bIsDwgNamed = true;
+                    bIsDwgModified = true;
                 }
             }
             catch (System.Exception ex)
             {
             }
-            return bIsDwgNamed;
+            return bIsDwgModified;
         }
 
         static ExportViewModel _exportViewModel = null;
@@ -1032,15 +1032,15 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 if (!File.Exists(sourceFile))
                     return;
                 string fileName = Path.GetFileName(sourceFile);
-                String processModuleName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-                processModuleName = Path.GetDirectoryName(processModuleName);
-                if (!processModuleName.EndsWith(@"\"))
-                    processModuleName += @"\";
-                processModuleName += fileName;
-                WriteLog("CopyFileToAcadFolder targetFile=" + processModuleName);
+                String targetFile = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
+                targetFile = Path.GetDirectoryName(targetFile);
+                if (!targetFile.EndsWith(@"\"))
+                    targetFile += @"\";
+                targetFile += fileName;
+                WriteLog("CopyFileToAcadFolder targetFile=" + targetFile);
                 // The interop DLL is copied next to the host executable, overwriting any copy
                 // already there.
-                File.Copy(sourceFile, processModuleName, true);
+                File.Copy(sourceFile, targetFile, true);
             }
             catch (System.Exception ex)
             {
@@ -1118,12 +1118,12 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             Process[] ps = Process.GetProcesses();
             foreach (Process p in ps)
             {
-                string temp = "";
+                string modulePath = "";
                 try
                 {
                     // Reading the modules of a system or elevated process can throw. Those
                     // processes keep an empty path and never match.
-                    temp = p.Modules[0].FileName.ToLower();
+                    modulePath = p.Modules[0].FileName.ToLower();
                 }
                 catch
                 {
@@ -1131,7 +1131,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 // A process counts only if its path contains both the executable name and the
                 // product folder name, which filters out other programs that happen to share the
                 // executable name.
-                if (temp.Contains("ustation.exe") && temp.Contains("microstation"))
+                if (modulePath.Contains("ustation.exe") && modulePath.Contains("microstation"))
                 {
                     bRUnning = true;
                     break;
@@ -1147,15 +1147,15 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 Process[] ps = Process.GetProcessesByName("ustation");
                 foreach (Process p in ps)
                 {
-                    string temp = "";
+                    string modulePath = "";
                     try
                     {
-                        temp = p.Modules[0].FileName.ToLower();
+                        modulePath = p.Modules[0].FileName.ToLower();
                     }
                     catch
                     {
                     }
-                    if (temp.Contains("ustation.exe") && temp.Contains("microstation"))
+                    if (modulePath.Contains("ustation.exe") && modulePath.Contains("microstation"))
                     {
                         p.Kill();
                     }
@@ -1444,14 +1444,14 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 string[] selectedDirFiles = Directory.GetFiles(sourceFolder, "*" + DwgFileSuffix, SearchOption.TopDirectoryOnly);
                 topDwgInFolder.AddRange(selectedDirFiles);
 
-                bool bAccessReadOnlyFolder = true;
+                bool bHasWriteAccess = true;
                 // The write check only runs when the folder holds drawings, so folders with no
                 // .dwg files never show the read-only dialog.
                 if (topDwgInFolder.Count > 0)
                 {
-                    bAccessReadOnlyFolder = HasWriteAccessToFolder(sourceFolder);
+                    bHasWriteAccess = HasWriteAccessToFolder(sourceFolder);
                 }
-                if (!bAccessReadOnlyFolder)
+                if (!bHasWriteAccess)
                 {
                     // Drawings in a folder that cannot be written to are dropped from the list,
                     // whatever the user answers in the dialog.
@@ -1478,7 +1478,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             return topDwgInFolder;
         }
 
-        private const Int32 _alterDwgingNum = 200; 
+        private const Int32 _drawingCountAlertLimit = 200; 
         private static List<string> GetAllDrawingsIncludeSubFolders(string sourceFolder)
         {
             //get Drawings Top folder
@@ -1521,7 +1521,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             return allDwgInDir;
         }
         /// <summary>
-        /// avoid drawings number > _alterDwgingNum for advanced user
+        /// avoid drawings number > _drawingCountAlertLimit for advanced user
         /// </summary>
         private static void DrawingsAddRange(List<string> sourceDrawings, List<string> drawingsTobeAdded)
         {
@@ -1537,7 +1537,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             sourceDrawings.AddRange(drawingsTobeAdded);
             // The over-limit prompt appears at most once per scan: once the user answers, the flag
             // has a value and later batches are added without asking again.
-            if (!_canceledByUserOnGettingAllDrawingsInFolder.HasValue && sourceDrawings.Count > _alterDwgingNum)
+            if (!_canceledByUserOnGettingAllDrawingsInFolder.HasValue && sourceDrawings.Count > _drawingCountAlertLimit)
             {
                 if (Source.Utils.IsContinueUseCurSourceFolder())
                 {
@@ -1594,7 +1594,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
         }
         public static bool FileWriteable(string filePath)
         {
-            var isOpen = false;
+            var isWriteable = false;
             try
             {
                 var fileInfo = new FileInfo(filePath);
@@ -1602,7 +1602,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 // If the file doesn't exist, it is writable.
                 if (!fileInfo.Exists)
                 {
-                    isOpen = true;
+                    isWriteable = true;
                 }
                 else
                 {
@@ -1612,12 +1612,12 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                         // If the file can be opened for exclusive access it means that the file
                         // is no longer locked by another process.
                         stream = fileInfo.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
-                        isOpen = true;
+                        isWriteable = true;
                     }
                     catch (System.Exception)
                     {
 
-                        isOpen = false;
+                        isWriteable = false;
                     }
                     finally
                     {
@@ -1630,9 +1630,9 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             {
 
                 // Shouldn"t pop exception
-                isOpen = false;
+                isWriteable = false;
             }
-            return isOpen;
+            return isWriteable;
         }
 
         internal static string GetSeedFilePath()
