@@ -276,9 +276,9 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             return sFileWithSuffix;
         }
 
-        internal static void AddTempDwgFile(string temdwgFile)
+        internal static void AddTempDwgFile(string tempDwgFile)
         {
-            gTempFilesShouldDeleted.Add(temdwgFile);
+            gTempFilesShouldDeleted.Add(tempDwgFile);
         }
 
         internal static void DeleteTempDwgFiles()
@@ -1114,7 +1114,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
         internal static bool IsMicrostationRunning()
         {
-            bool bRUnning = false;
+            bool bRunning = false;
             Process[] ps = Process.GetProcesses();
             foreach (Process p in ps)
             {
@@ -1133,11 +1133,11 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                 // executable name.
                 if (modulePath.Contains("ustation.exe") && modulePath.Contains("microstation"))
                 {
-                    bRUnning = true;
+                    bRunning = true;
                     break;
                 }
             }
-            return bRUnning;
+            return bRunning;
         }
 
         internal static void KillMicrostation()
@@ -1254,7 +1254,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
             }
             return listRet;
         }
-        private static AnnotationScale getCurrrentAnnotationScale(Database db)
+        private static AnnotationScale getCurrentAnnotationScale(Database db)
         {
             // If the scale collection cannot be read, a blank, unnamed scale is returned instead
             // of null.
@@ -1277,7 +1277,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
             return aCurScale;
         }
-        private static void setCurrrentAnnotationScale(Database db, AnnotationScale aCurScale)
+        private static void setCurrentAnnotationScale(Database db, AnnotationScale aCurScale)
         {
             try
             {
