@@ -434,12 +434,10 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
                         // Only the node at nodeIndex is examined each pass. If that node is not a
                         // .dwg xref it is not detached, and the index moves on to the next node.
                         XrefGraphNode xNode = xg.GetXrefNode(nodeIndex);
-                        string name = xNode.Name;
                         if (((BlockTableRecord)tr.GetObject(xNode.BlockTableRecordId,
                             OpenMode.ForRead)).GetXrefDatabase(true).Filename.ToLower().EndsWith(Source.Utils.DwgFileSuffix))
                         {
-                            ObjectId recordId = xNode.BlockTableRecordId;
-                            db.DetachXref(recordId);
+                            db.DetachXref(xNode.BlockTableRecordId);
                         }
                         else
                         {
@@ -459,8 +457,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
         internal static bool HasXref(Autodesk.AutoCAD.ApplicationServices.Document docCur)
         {
-            List<string> xrefNames = Source.Utils.GetXrefNames(docCur);
-            return (xrefNames.Count > 0);
+            return Source.Utils.GetXrefNames(docCur).Count > 0;
         }
 
         static internal List<string> GetXrefNames(Autodesk.AutoCAD.ApplicationServices.Document docCur)
@@ -1222,8 +1219,7 @@ namespace Autodesk.Civil.AeccExportToDwgDgn.Source
 
         public static bool DbHasCivilEntities(Database db)
         {
-            HasAeccEntities hasAEC = new HasAeccEntities(db);
-            return (hasAEC.HasC3DEntities());
+            return new HasAeccEntities(db).HasC3DEntities();
         }
 
         #region Export dwg support for multi AnnoScales
