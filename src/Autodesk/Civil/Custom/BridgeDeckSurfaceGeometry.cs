@@ -401,7 +401,7 @@ namespace Autodesk.Civil.Custom
    CivilDocument doc = CivilApplication.ActiveDocument;
    Corridor corr = null;
    DataTable dtSectionPoints = new DataTable();
-   string rethandle = "0.00";
+   string sEquatedStation = "0.00";
    Alignment alCorr = AlignmentUtilities.RetrieveAlignmentObjectFromName(this.cmbAlignmentFromCorridor.Text);
 
    Double startSta = Convert.ToDouble(this.txtStartStation.Text.Replace("+",""));
@@ -443,10 +443,10 @@ namespace Autodesk.Civil.Custom
       List<List<string>> Xbl = new List<List<string>>();
       foreach (Baseline bl in corr.Baselines)
       {
-       Alignment alDmy = (Alignment)myT.GetObject(bl.AlignmentId, OpenMode.ForRead);
+       Alignment alBaseline = (Alignment)myT.GetObject(bl.AlignmentId, OpenMode.ForRead);
        // Only baselines whose alignment name matches the alignment chosen from the corridor are
        // scanned.
-       if (alCorr.Name == alDmy.Name)
+       if (alCorr.Name == alBaseline.Name)
        {
         foreach (BaselineRegion region in bl.BaselineRegions)
         {
@@ -460,7 +460,7 @@ namespace Autodesk.Civil.Custom
             {
              // A point may carry several codes, and each checked code adds its own row, so one
              // point can appear more than once with different descriptions.
-             if (CalcPointCodeName(pointCodesArray, pt.CorridorCodes[i].Trim()) == true)
+             if (IsPointCodeSelected(pointCodesArray, pt.CorridorCodes[i].Trim()) == true)
              {
               // X is the station along the baseline, Y the offset and Z the elevation difference
               // from the baseline profile; the steps below use each of these.
@@ -479,7 +479,7 @@ namespace Autodesk.Civil.Custom
                double northing = 0.0;
                // Baseline station and offset are turned into world coordinates on the baseline
                // alignment.
-               northing = GetNorthingEastingFromStationOffset(alDmy, ptdelta.X, ptdelta.Y, out easting);
+               northing = GetNorthingEastingFromStationOffset(alBaseline, ptdelta.X, ptdelta.Y, out easting);
                Profile prof = (Profile)myT.GetObject(bl.ProfileId,OpenMode.ForRead);
 
                //get the pointcode and its details
@@ -494,10 +494,10 @@ namespace Autodesk.Civil.Custom
                 // station and offset are measured from it. With no reference alignment chosen, al
                 // is null, this throws, and the empty catch drops the point.
                 al.StationOffset(easting, northing, ref staN, ref offsetN);
-                rethandle = al.GetStationStringWithEquations(staN);
+                sEquatedStation = al.GetStationStringWithEquations(staN);
                 // Station holds the equated station string read as a number, with "12+34.56"
                 // becoming 1234.56, while InternalStation keeps the raw value.
-                ptSOE.Station = Convert.ToDouble(rethandle.Replace("+",""));
+                ptSOE.Station = Convert.ToDouble(sEquatedStation.Replace("+",""));
                 ptSOE.InternalStation = staN;
                 ptSOE.Offset = Convert.ToDouble(GeneralFunctions.ConvertDistancetoCurrentAmbientSetting(offsetN));
                 ptSOE.Northing = northing;
@@ -571,9 +571,9 @@ namespace Autodesk.Civil.Custom
 
    //begin header and add cell names separated by | = TH
    hr.TrBegin();
-   foreach(string hrd in hdrs)
+   foreach(string hdr in hdrs)
    {
-    hr.RenderTd(hrd, true, "center", null, null, null, null);
+    hr.RenderTd(hdr, true, "center", null, null, null, null);
    }
    hr.TrEnd();//end header
 
@@ -643,12 +643,12 @@ namespace Autodesk.Civil.Custom
   /// Exact, case-sensitive comparison. The caller trims the code, but list entries are compared as
   /// they stand, and null entries never match.
   /// </summary>
-  private bool CalcPointCodeName(string[] List, string pointCodeName)
+  private bool IsPointCodeSelected(string[] selectedCodes, string pointCodeName)
   {
    bool status = false;
-   foreach (string Item in List)
+   foreach (string code in selectedCodes)
    {
-    if (Item == pointCodeName)
+    if (code == pointCodeName)
     {
      status = true;
      break;
