@@ -109,15 +109,15 @@ namespace Autodesk.Civil.Custom
   /// </summary>
   private void lstCorridors_SelectedIndexChanged(object sender, System.EventArgs e)
   {
-   string selectemeditem = "";
+   string selectedItem = "";
    try
    {
     // SelectedItem is null while the selection is cleared, so ToString throws, the string stays
     // empty and nothing is refilled.
-    selectemeditem = lstCorridors.SelectedItem.ToString().Trim();
+    selectedItem = lstCorridors.SelectedItem.ToString().Trim();
    }
    catch {}
-   if (selectemeditem != null && selectemeditem != "")
+   if (selectedItem != null && selectedItem != "")
    {
     try
     {
@@ -601,10 +601,10 @@ namespace Autodesk.Civil.Custom
       }
       if (kp.Key == LocalizedStrings.CorridorPointsReport_ReportColumn_Offset)
       {
-       IAeccSettingsDistance defualtAmbDistSetting = aeccDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
+       IAeccSettingsDistance defaultAmbDistSetting = aeccDb.Settings.DrawingSettings.AmbientSettings.DistanceSettings;
        string formattedOffset = FormattingUtilities.FormatDistance(
-        aPoint.Offset, defualtAmbDistSetting.Unit.Value, defualtAmbDistSetting.Precision.Value,
-        defualtAmbDistSetting.Rounding.Value, defualtAmbDistSetting.Sign.Value, false);
+        aPoint.Offset, defaultAmbDistSetting.Unit.Value, defaultAmbDistSetting.Precision.Value,
+        defaultAmbDistSetting.Rounding.Value, defaultAmbDistSetting.Sign.Value, false);
        hr.RenderTd(formattedOffset, false, "right", null, null, null, null);
       }
       else if (kp.Key == LocalizedStrings.CorridorPointsReport_ReportColumn_Northing)
