@@ -440,7 +440,6 @@ namespace Autodesk.Civil.Custom
      catch {}
      try
      {
-      List<List<string>> Xbl = new List<List<string>>();
       foreach (Baseline bl in corr.Baselines)
       {
        Alignment alBaseline = (Alignment)myT.GetObject(bl.AlignmentId, OpenMode.ForRead);
