@@ -247,11 +247,11 @@ namespace Autodesk.Civil.Custom
   }
 
   /// <summary>
-  /// (char)13 is Enter, so pressing Enter formats the station the same way leaving the box does.
+  /// Pressing Enter formats the station the same way leaving the box does.
   /// </summary>
   private void txtStartStation_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
   {
-   if (e.KeyChar == (char)13)
+   if (e.KeyChar == (char)Keys.Enter)
     FormatStationEntry(sender, e);
   }
 
@@ -262,7 +262,7 @@ namespace Autodesk.Civil.Custom
 
   private void txtEndStation_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
   {
-   if (e.KeyChar == (char)13)
+   if (e.KeyChar == (char)Keys.Enter)
     FormatStationEntry(sender, e);
   }
 
