@@ -90,26 +90,26 @@ namespace Autodesk.Civil.Custom
             pg.SetUserDefinedPropertyClassification(AeccUDPClassificationApplyWay.aeccUDPClassificationApplyAll, null);
             
             // for Each Classification
-            foreach (IAeccUserDefinedPropertyClassification pudp in m_iaeccUDP_Classes)
+            foreach (IAeccUserDefinedPropertyClassification udpClassification in m_iaeccUDP_Classes)
             {
                 // Only point classifications contribute, and each of their properties yields an
                 // entry even when its value cannot be read.
-                if (pudp.IsPointClassification)
+                if (udpClassification.IsPointClassification)
                 {
-                    foreach (IAeccUserDefinedProperty uah in pudp.UserDefinedProperties)
+                    foreach (IAeccUserDefinedProperty udProperty in udpClassification.UserDefinedProperties)
                     {
-                        UserDefinedProperty udpName = new UserDefinedProperty();
-                        udpName.Name = uah.Name;
+                        UserDefinedProperty udpEntry = new UserDefinedProperty();
+                        udpEntry.Name = udProperty.Name;
                         try
                         {
-                            udpName.Value = pt.GetUserDefinedPropertyValue(uah.Name).ToString();
+                            udpEntry.Value = pt.GetUserDefinedPropertyValue(udProperty.Name).ToString();
                         }
                         catch
                         {
-                            udpName.Value = string.Empty; // For uninitialized values
+                            udpEntry.Value = string.Empty; // For uninitialized values
                         }
-                        udpName.Classification = uah.Classification.Name;
-                        ptData.UDPs.Add(udpName);
+                        udpEntry.Classification = udProperty.Classification.Name;
+                        ptData.UDPs.Add(udpEntry);
                     }
                 }
             }
@@ -355,7 +355,7 @@ namespace Autodesk.Civil.Custom
             CivilDocument cDoc = CivilApplication.ActiveDocument;
             // Index of the last row added to lsValues. It starts at -1 so the first point gets
             // index 0.
-            int alnSets = -1;
+            int lastRowIndex = -1;
             //set lock document
             var doc = Application.DocumentManager.MdiActiveDocument;
             DocumentLock docLock = doc.LockDocument();
@@ -369,7 +369,7 @@ namespace Autodesk.Civil.Custom
                     using (acTrans)
                     {
                         // Get Alignment
-                        Alignment aln2 = AlignmentUtilities.RetrieveAlignmentObjectFromName(row.Cells[1].Value.ToString());
+                        Alignment aln = AlignmentUtilities.RetrieveAlignmentObjectFromName(row.Cells[1].Value.ToString());
 
                         // Station Range
                         Double startStation = Convert.ToDouble(row.Cells[3].Value.ToString().Replace("+", ""));
@@ -384,76 +384,76 @@ namespace Autodesk.Civil.Custom
                         foreach (ObjectId oid in cDoc.CogoPoints)
                         {
                             CogoPoint cgPoint = oid.GetObject(OpenMode.ForRead) as CogoPoint;
-                            ObjectId poidpg = cgPoint.PrimaryPointGroupId;
-                            PointGroup pg = poidpg.GetObject(OpenMode.ForRead) as PointGroup;
-                            if (AlignmentUtilities.IsPointOnAlignment(aln2, cgPoint, startStation, endStation, out pointStation, out pointStationOffset, tolerance))
+                            ObjectId primaryGroupId = cgPoint.PrimaryPointGroupId;
+                            PointGroup pg = primaryGroupId.GetObject(OpenMode.ForRead) as PointGroup;
+                            if (AlignmentUtilities.IsPointOnAlignment(aln, cgPoint, startStation, endStation, out pointStation, out pointStationOffset, tolerance))
                             {
                                 if (sdPoints.ContainsKey(cgPoint.PointNumber))
                                     continue;
                                 else
                                 {
-                                    PointNEData Pne = new PointNEData();
+                                    PointNEData ptData = new PointNEData();
                                     // Get UDP values
                                     IAeccPoint pt = cgPoint.AcadObject as IAeccPoint;
                                     // Called once per matching point, so the All Points group is
                                     // switched and restored for each one.
-                                    getUDPValues(pt, ref Pne); // Gets all the Point UDP's values.
+                                    getUDPValues(pt, ref ptData); // Gets all the Point UDP's values.
 
                                     //start reading point data
-                                    Pne.Station = pointStation;
-                                    Pne.StationOffset = pointStationOffset;
+                                    ptData.Station = pointStation;
+                                    ptData.StationOffset = pointStationOffset;
 
                                     // A point whose name cannot be read gets an empty name.
                                     try
                                     {
-                                        Pne.Name = cgPoint.PointName;
+                                        ptData.Name = cgPoint.PointName;
                                     }
                                     catch
                                     {
-                                        Pne.Name = string.Empty;
+                                        ptData.Name = string.Empty;
                                     }
-                                    Pne.Number = (int)cgPoint.PointNumber;
-                                    Pne.PointGroup = pg.Name;
-                                    Pne.Northing = cgPoint.Northing;
-                                    Pne.Easting = cgPoint.Easting;
+                                    ptData.Number = (int)cgPoint.PointNumber;
+                                    ptData.PointGroup = pg.Name;
+                                    ptData.Northing = cgPoint.Northing;
+                                    ptData.Easting = cgPoint.Easting;
                                     // For Older Version
                                     try
                                     {
                                         // If a grid, latitude or longitude read fails, that field
                                         // keeps its default value.
-                                        Pne.GridNorthing = cgPoint.GridNorthing;
+                                        ptData.GridNorthing = cgPoint.GridNorthing;
                                     }
                                     catch // For Older Version
                                     {
                                     }
                                     try
                                     {
-                                        Pne.GridEasting = cgPoint.GridEasting;
+                                        ptData.GridEasting = cgPoint.GridEasting;
                                     }
                                     catch
                                     {
                                     }
                                     try
                                     {
-                                        Pne.Latitude = cgPoint.Latitude;
+                                        ptData.Latitude = cgPoint.Latitude;
                                     }
                                     catch
                                     {
                                     }
                                     try
                                     {
-                                        Pne.Longitude = cgPoint.Longitude;
+                                        ptData.Longitude = cgPoint.Longitude;
                                     }
                                     catch
                                     {
                                     }
-                                    Pne.Elevation = cgPoint.Elevation;
-                                    Pne.FullDescription = cgPoint.FullDescription;
-                                    Pne.RawDescription = cgPoint.RawDescription;
+                                    ptData.Elevation = cgPoint.Elevation;
+                                    ptData.FullDescription = cgPoint.FullDescription;
+                                    ptData.RawDescription = cgPoint.RawDescription;
 
                                     //end read point data
 
-                                    sdPoints.Add(cgPoint.PointNumber, Pne);
+                                    sdPoints.Add(cgPoint.PointNumber, ptData);
                                 }
                             }
                         }
@@ -478,7 +478,7 @@ namespace Autodesk.Civil.Custom
                             lsValues.Add(new List<string>());
                             // Stays equal to lsValues.Count - 1, the index of the row being
                             // filled.
-                            alnSets++;
+                            lastRowIndex++;
                             for (int j = 0; j < AllColumns.Count; j++)
                             {
                                 
@@ -489,51 +489,51 @@ namespace Autodesk.Civil.Custom
                                 {
                                     if (sCurColumn == LocalizedStrings.PointReport_Property_Station)
                                     {
-                                        lsValues[alnSets].Add(aln2.GetStationStringWithEquations(data.Station));
+                                        lsValues[lastRowIndex].Add(aln.GetStationStringWithEquations(data.Station));
                                     }
                                     if (sCurColumn == LocalizedStrings.Str_Property_StationOffset)
                                     {
-                                        lsValues[alnSets].Add(FormattingUtilities.ConvertDistanceToCurrentAmbientSetting(data.StationOffset));
+                                        lsValues[lastRowIndex].Add(FormattingUtilities.ConvertDistanceToCurrentAmbientSetting(data.StationOffset));
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_PointNumber)
                                     {
-                                        lsValues[alnSets].Add(data.Number.ToString());
+                                        lsValues[lastRowIndex].Add(data.Number.ToString());
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_PointName)
                                     {
-                                        lsValues[alnSets].Add(data.Name);
+                                        lsValues[lastRowIndex].Add(data.Name);
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Northing)
                                     {
-                                        lsValues[alnSets].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.Northing).ToString());
+                                        lsValues[lastRowIndex].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.Northing).ToString());
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Easting)
                                     {
-                                        lsValues[alnSets].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.Easting).ToString());
+                                        lsValues[lastRowIndex].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.Easting).ToString());
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Elevation)
                                     {
                                         // An elevation at or below PointUtilities.NullElev is
                                         // shown as an empty cell.
                                         if (data.Elevation > PointUtilities.NullElev)
-                                            lsValues[alnSets].Add(FormattingUtilities.ConvertElevationToCurrentAmbientSetting(data.Elevation).ToString());
+                                            lsValues[lastRowIndex].Add(FormattingUtilities.ConvertElevationToCurrentAmbientSetting(data.Elevation).ToString());
                                         else
-                                            lsValues[alnSets].Add(string.Empty);
+                                            lsValues[lastRowIndex].Add(string.Empty);
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Description)
                                     {
-                                        lsValues[alnSets].Add(data.FullDescription);
+                                        lsValues[lastRowIndex].Add(data.FullDescription);
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Latitude)
                                     {
                                         try
                                         {
                                             string sLat = FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Latitude, true);
-                                            lsValues[alnSets].Add(sLat);
+                                            lsValues[lastRowIndex].Add(sLat);
                                         }
                                         catch
                                         {
-                                            lsValues[alnSets].Add(string.Empty);
+                                            lsValues[lastRowIndex].Add(string.Empty);
                                         }
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Longitude)
@@ -541,27 +541,27 @@ namespace Autodesk.Civil.Custom
                                         try
                                         {
                                             string sLong = FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Longitude, false);
-                                            lsValues[alnSets].Add(sLong);
+                                            lsValues[lastRowIndex].Add(sLong);
                                         }
                                         catch
                                         {
-                                            lsValues[alnSets].Add(string.Empty);
+                                            lsValues[lastRowIndex].Add(string.Empty);
                                         }
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_RawDescription)
                                     {
-                                        lsValues[alnSets].Add(data.RawDescription);
+                                        lsValues[lastRowIndex].Add(data.RawDescription);
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_GridEasting)
                                     {
                                         try
                                         {
                                             string sGridEast = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridEasting);
-                                            lsValues[alnSets].Add(sGridEast);
+                                            lsValues[lastRowIndex].Add(sGridEast);
                                         }
                                         catch
                                         {
-                                            lsValues[alnSets].Add(string.Empty);
+                                            lsValues[lastRowIndex].Add(string.Empty);
                                         }
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_GridNorthing)
@@ -569,20 +569,20 @@ namespace Autodesk.Civil.Custom
                                         try
                                         {
                                             string sGridNorth = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridNorthing);
-                                            lsValues[alnSets].Add(sGridNorth);
+                                            lsValues[lastRowIndex].Add(sGridNorth);
                                         }
                                         catch
                                         {
-                                            lsValues[alnSets].Add(string.Empty);
+                                            lsValues[lastRowIndex].Add(string.Empty);
                                         }
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_PointGroup)
                                     {
-                                        lsValues[alnSets].Add(data.PointGroup);
+                                        lsValues[lastRowIndex].Add(data.PointGroup);
                                     }
                                     else if (sCurColumn == LocalizedStrings.PointReport_Property_Alignment)
                                     {
-                                        lsValues[alnSets].Add(aln2.Name); // Pure Value, Doesn't Need Conversion
+                                        lsValues[lastRowIndex].Add(aln.Name); // Pure Value, Doesn't Need Conversion
                                     }
                                     else // UDP's
                                     {
@@ -592,7 +592,7 @@ namespace Autodesk.Civil.Custom
                                         {
                                             if (sCurColumn == udp.Name)
                                             {
-                                                lsValues[alnSets].Add(udp.Value);
+                                                lsValues[lastRowIndex].Add(udp.Value);
                                                 break;
                                             }
                                         }
@@ -604,16 +604,16 @@ namespace Autodesk.Civil.Custom
                             }
                         }
 
-                        // The bound is inclusive because alnSets is the last row index, not a
+                        // The bound is inclusive because lastRowIndex is an index, not a
                         // count.
-                        for (int i = 0; i <= alnSets; i++)
+                        for (int i = 0; i <= lastRowIndex; i++)
                         {
                             hrw.TrBegin();
-                            foreach (string a in lsValues[i])
+                            foreach (string cellText in lsValues[i])
                             {
                                 // Null values, such as a null description, produce no cell.
-                                if (a == null) continue;
-                                hrw.RenderTd(a, false, "right", null, null, null, null);
+                                if (cellText == null) continue;
+                                hrw.RenderTd(cellText, false, "right", null, null, null, null);
                             }
                             hrw.TrEnd();
                         }
