@@ -528,8 +528,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sLat = FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Latitude, true);
-                                            lsValues[lastRowIndex].Add(sLat);
+                                            lsValues[lastRowIndex].Add(FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Latitude, true));
                                         }
                                         catch
                                         {
@@ -540,8 +539,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sLong = FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Longitude, false);
-                                            lsValues[lastRowIndex].Add(sLong);
+                                            lsValues[lastRowIndex].Add(FormattingUtilities.ConvertLatLongToCurrentPointSetting(data.Longitude, false));
                                         }
                                         catch
                                         {
@@ -556,8 +554,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sGridEast = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridEasting);
-                                            lsValues[lastRowIndex].Add(sGridEast);
+                                            lsValues[lastRowIndex].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridEasting));
                                         }
                                         catch
                                         {
@@ -568,8 +565,7 @@ namespace Autodesk.Civil.Custom
                                     {
                                         try
                                         {
-                                            string sGridNorth = FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridNorthing);
-                                            lsValues[lastRowIndex].Add(sGridNorth);
+                                            lsValues[lastRowIndex].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(data.GridNorthing));
                                         }
                                         catch
                                         {
