@@ -260,17 +260,17 @@ namespace Autodesk.Civil.Custom
         // character and becomes one cell.
         if (lineString.Contains("'") || lineString.Contains("\""))
         {
-          string conChar;
+          string quoteChar;
           if (lineString.Contains("'"))
           {
-            conChar = "'";
+            quoteChar = "'";
           }
           else
           {
-            conChar = "\"";
+            quoteChar = "\"";
           }
-          comment = lineString.Substring(lineString.IndexOf(conChar, StringComparison.Ordinal));
-          lineString = lineString.Substring(0, s.IndexOf(conChar, StringComparison.Ordinal));
+          comment = lineString.Substring(lineString.IndexOf(quoteChar, StringComparison.Ordinal));
+          lineString = lineString.Substring(0, s.IndexOf(quoteChar, StringComparison.Ordinal));
         }
 
         tableLineSplit = lineString.Split(delimiters, System.StringSplitOptions.RemoveEmptyEntries);
