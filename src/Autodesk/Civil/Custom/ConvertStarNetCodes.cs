@@ -651,8 +651,7 @@ namespace Autodesk.Civil.Custom
             char[] splitchar = new[] { '-' };
             // Empty entries are dropped, so doubled dashes do not create blank stations; callers
             // index the result directly and assume two or three names are present.
-            string[] splitStations = angleDataStationOrder.Split(splitchar, System.StringSplitOptions.RemoveEmptyEntries);
-            return splitStations;
+            return angleDataStationOrder.Split(splitchar, System.StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }

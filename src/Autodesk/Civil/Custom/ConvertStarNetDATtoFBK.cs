@@ -232,8 +232,7 @@ namespace Autodesk.Civil.Custom
       // accept the dialog without focus leaving the box, keeps it from being empty or a bare
       // separator.
       txtScaleFactor_Leave(txtScaleFactor, EventArgs.Empty);
-      ConvertStarNetCodes ConvertCodes = new ConvertStarNetCodes(DATDataTable, adjustmentType, coordinateOrder, angleDataStationOrder, distVertDataType, linearUnit, angularUnit, txtScaleFactor.Text);
-      FBKDataTable = ConvertCodes.FBKDataTable;
+      FBKDataTable = new ConvertStarNetCodes(DATDataTable, adjustmentType, coordinateOrder, angleDataStationOrder, distVertDataType, linearUnit, angularUnit, txtScaleFactor.Text).FBKDataTable;
     }
 
     private void ConvertDATFileToDataTable()
