@@ -488,18 +488,18 @@ namespace Autodesk.Civil.Custom
             DocumentCollection dm = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager;
             OpenDrawings = dm.Cast<Document>().Where(d => d != dm.MdiActiveDocument).Select(d => d.Name).ToList();
 
-            System.String m_sSurveyFolderLabel = System.String.Empty;
+            System.String sSurveyFolder = System.String.Empty;
 
-            if (m_sSurveyFolderLabel == System.String.Empty
-                || m_sSurveyFolderLabel == null
-                || System.IO.Directory.Exists(m_sSurveyFolderLabel) == false)
+            if (sSurveyFolder == System.String.Empty
+                || sSurveyFolder == null
+                || System.IO.Directory.Exists(sSurveyFolder) == false)
             {
                 System.String[] drives = System.Environment.GetLogicalDrives();
-                System.IO.DirectoryInfo dirInfoDesktop;
+                System.IO.DirectoryInfo dirInfoDrive;
 
                 foreach (System.String drive in drives)
                 {
-                    dirInfoDesktop = new System.IO.DirectoryInfo(drive);
+                    dirInfoDrive = new System.IO.DirectoryInfo(drive);
 
                     TriStateTreeNode pNode;
 
@@ -626,11 +626,11 @@ namespace Autodesk.Civil.Custom
                 // The default culture comparer sorts by full path. All entries share one folder,
                 // so .dwg and .dwt files end up interleaved by name.
                 lFiles.Sort();
-                foreach (String sKey in lFiles)
+                foreach (String sFile in lFiles)
                 {
                     TriStateTreeNode nNode = null;
 
-                    System.IO.FileInfo dwgFile = new System.IO.FileInfo(sKey);
+                    System.IO.FileInfo dwgFile = new System.IO.FileInfo(sFile);
                     // check for drawing
                     if (string.Equals(dwgFile.Extension, ".dwg", StringComparison.OrdinalIgnoreCase))
                     {
@@ -668,23 +668,23 @@ namespace Autodesk.Civil.Custom
                 string[] delimiterChars = { ":" };
                 string[] delimiterChars2 = { "\\" };
 
-                string[] temp = new string[0];
-                temp = this.m_sFolderPath.Split(delimiterChars, StringSplitOptions.None);
+                string[] pathParts = new string[0];
+                pathParts = this.m_sFolderPath.Split(delimiterChars, StringSplitOptions.None);
 
                 string[] folders = new string[0];
                 // A path without a colon, or with no backslash after it (such as "C:"), leaves the
                 // fresh tree unexpanded. It returns before the selection lines at the end.
-                if (temp.Length < 2)
+                if (pathParts.Length < 2)
                 {
                     return;
                 }
                 else
                 {
-                    if (!temp[1].Contains(@"\")) return;
+                    if (!pathParts[1].Contains(@"\")) return;
 
-                    folders = temp[1].Split(delimiterChars2, StringSplitOptions.None);
+                    folders = pathParts[1].Split(delimiterChars2, StringSplitOptions.None);
                 }
-                string drivePath = temp[0] + ":";
+                string drivePath = pathParts[0] + ":";
                 TriStateTreeNode node = null;
                 foreach (TreeNode tNode in this.m_tv.Nodes)
                 {
@@ -763,8 +763,8 @@ namespace Autodesk.Civil.Custom
                 {
                     bRes = true;
                 }
-                StreamWriter m_pStreamWriter = new StreamWriter(tmpFile.FullName);
-                m_pStreamWriter.Close();
+                StreamWriter streamWriter = new StreamWriter(tmpFile.FullName);
+                streamWriter.Close();
                 tmpFile.Delete();
 
                 bRes = true;
