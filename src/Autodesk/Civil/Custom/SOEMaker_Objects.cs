@@ -600,15 +600,15 @@ namespace Autodesk.Civil.Custom
         {
             // Entries line up by index with getUDP_Descriptions and getUDPs. Every item must be an
             // xUserDefinedProperty, or the cast throws.
-            String[] itemn = new String[this.UDPs.Items.Count];
+            String[] names = new String[this.UDPs.Items.Count];
 
             for (int i = 0; i < this.UDPs.Items.Count; i++)
             {
-                xUserDefinedProperty temp = (xUserDefinedProperty)this.UDPs.Items[i];
-                itemn[i] = temp.Name;
+                xUserDefinedProperty udp = (xUserDefinedProperty)this.UDPs.Items[i];
+                names[i] = udp.Name;
             }
 
-            return itemn;
+            return names;
         }
 
         /// <summary>
@@ -617,16 +617,16 @@ namespace Autodesk.Civil.Custom
         /// <returns></returns>
         public String[] getUDP_Descriptions()
         {
-            String[] itemn = new String[this.UDPs.Items.Count];
+            String[] descriptions = new String[this.UDPs.Items.Count];
 
             for (int i = 0; i < this.UDPs.Items.Count; i++)
             {
 
-                xUserDefinedProperty temp = (xUserDefinedProperty)this.UDPs.Items[i];
-                itemn[i] = temp.Description;
+                xUserDefinedProperty udp = (xUserDefinedProperty)this.UDPs.Items[i];
+                descriptions[i] = udp.Description;
             }
 
-            return itemn;
+            return descriptions;
         }
 
         /// <summary>
@@ -635,15 +635,15 @@ namespace Autodesk.Civil.Custom
         /// <returns></returns>
         public xUserDefinedProperty[] getUDPs()
         {
-            xUserDefinedProperty[] itemn = new xUserDefinedProperty[this.UDPs.Items.Count];
+            xUserDefinedProperty[] udps = new xUserDefinedProperty[this.UDPs.Items.Count];
 
             for (int i = 0; i < this.UDPs.Items.Count; i++)
             {
 
-                itemn[i] = (xUserDefinedProperty)this.UDPs.Items[i];
+                udps[i] = (xUserDefinedProperty)this.UDPs.Items[i];
             }
 
-            return itemn;
+            return udps;
         }
 
         #endregion
