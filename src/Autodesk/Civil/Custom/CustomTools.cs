@@ -34,7 +34,7 @@ namespace Autodesk.Civil.Custom
         {
             Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiSurveyAutomation.IAeccSurveyDocument csurvey = C3DCOM.AeccSurveyDoc;
-            AeccUiLandAutomation.IAeccDocument civiLo = C3DCOM.AeccDoc;
+            AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
             // The COM documents above are read before InitCivil3D runs; the checks below depend on
             // them being usable once initialization succeeds.
@@ -45,7 +45,7 @@ namespace Autodesk.Civil.Custom
 
             // Either a survey project or a COGO point is enough to open the proximity search; only
             // a drawing with neither is refused.
-            if (csurvey.Projects.Count == 0 && civiLo.Points.Count == 0)
+            if (csurvey.Projects.Count == 0 && aeccDocument.Points.Count == 0)
             {
                 ed.WriteMessage("\n" + LocalizedStrings.ReportMain_Msg_NoSurveyProjectsOrCOGOpoints);
                 return;
@@ -106,12 +106,12 @@ namespace Autodesk.Civil.Custom
                     try
                     {
                         //check if the alignment has profiles
-                        foreach (ObjectId profId in civilDoc.GetAlignmentIds())
+                        foreach (ObjectId alignId in civilDoc.GetAlignmentIds())
                         {
                             // A profile lives under an alignment, so the first alignment with at
                             // least one profile ID is enough to allow the report; the loop stops
                             // there.
-                            if (((Autodesk.Civil.DatabaseServices.Alignment)(tr.GetObject(profId, OpenMode.ForRead))).GetProfileIds().Count > 0)
+                            if (((Autodesk.Civil.DatabaseServices.Alignment)(tr.GetObject(alignId, OpenMode.ForRead))).GetProfileIds().Count > 0)
                             {
                                 HasProfiles = true;
                                 break;
@@ -270,7 +270,7 @@ namespace Autodesk.Civil.Custom
         public static void cmd_QuickCrossSection()
         {
             Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            AeccUiLandAutomation.IAeccDocument civiLo = C3DCOM.AeccDoc;
+            AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
             if (C3DCOM.InitCivil3D() == false)
             {
@@ -278,7 +278,7 @@ namespace Autodesk.Civil.Custom
             }
 
             // The surface count covers every surface type, yet the message speaks of TIN surfaces.
-            if (civiLo.Surfaces.Count == 0)
+            if (aeccDocument.Surfaces.Count == 0)
             {
                 ed.WriteMessage("\n" + LocalizedStrings.SurfacefromEntities_Msg_NoTiNSurfaces);
                 return;
@@ -297,14 +297,14 @@ namespace Autodesk.Civil.Custom
         public static void cmdSurfaceHighLowPoints()
         {
             Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            AeccUiLandAutomation.IAeccDocument civiLo = C3DCOM.AeccDoc;
+            AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
             if (C3DCOM.InitCivil3D() == false)
             {
                 return;
             }
 
-            if (civiLo.Surfaces.Count == 0)
+            if (aeccDocument.Surfaces.Count == 0)
             {
                 ed.WriteMessage("\n" + LocalizedStrings.SurfacefromEntities_Msg_NoTiNSurfaces);
                 return;
