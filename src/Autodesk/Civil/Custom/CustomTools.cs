@@ -32,7 +32,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccReportPointProx")]
         public static void cmd_ReportPointProx()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiSurveyAutomation.IAeccSurveyDocument csurvey = C3DCOM.AeccSurveyDoc;
             AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
@@ -176,7 +176,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccReportSurveyFigure")]
         public static void cmd_ReportSurveyFigure()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiSurveyAutomation.IAeccSurveyDocument pDoc = C3DCOM.AeccSurveyDoc;
             if (C3DCOM.InitCivil3D() == false)
             {
@@ -211,7 +211,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccReportSurveyPoints")]
         public static void cmd_ReportSurveyPoints()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiSurveyAutomation.IAeccSurveyDocument pDoc = C3DCOM.AeccSurveyDoc;
             if (C3DCOM.InitCivil3D() == false)
             {
@@ -230,7 +230,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccReportSurveyFigureNode")]
         public static void cmd_ReportSurveyFigureNode()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiSurveyAutomation.IAeccSurveyDocument pDoc = C3DCOM.AeccSurveyDoc;
             if (C3DCOM.InitCivil3D() == false)
             {
@@ -269,7 +269,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccCreateQuickCrossSection")]
         public static void cmd_QuickCrossSection()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
             if (C3DCOM.InitCivil3D() == false)
@@ -296,7 +296,7 @@ namespace Autodesk.Civil.Custom
         [CommandMethod("AeccDrawSurfaceHighLowPoints")]
         public static void cmdSurfaceHighLowPoints()
         {
-            Editor ed = (Editor)Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             AeccUiLandAutomation.IAeccDocument aeccDocument = C3DCOM.AeccDoc;
 
             if (C3DCOM.InitCivil3D() == false)
