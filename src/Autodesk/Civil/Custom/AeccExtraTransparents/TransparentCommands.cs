@@ -38,10 +38,10 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
 
                 // The three calls share state through fields: direction first, then distance, then
                 // the composed input is sent.
-                Transparents t = new Transparents(ref doc, ref ed);
-                t.getDirection();
-                t.getDistance();
-                t.sendToCommandLine();
+                Transparents transparents = new Transparents(ref doc, ref ed);
+                transparents.getDirection();
+                transparents.getDistance();
+                transparents.sendToCommandLine();
             }
         }
 
@@ -51,8 +51,8 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
         [CommandMethod("AeccExtraTransparents", "INVERT", CommandFlags.Transparent | CommandFlags.UsePickSet | CommandFlags.Redraw)]
         public static void cmd_InvertSelection()
         {
-            Transparents t = new Transparents();
-            t.invertSelection();
+            Transparents transparents = new Transparents();
+            transparents.invertSelection();
         }
 
     }
@@ -102,14 +102,14 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 PromptSelectionResult allpsr = ed.SelectAll();
                 if (allpsr.Status == PromptStatus.OK)
                 {
-                    List<ObjectId> allObjIdsPre = new List<ObjectId>(allpsr.Value.GetObjectIds());
+                    List<ObjectId> objIdsToSelect = new List<ObjectId>(allpsr.Value.GetObjectIds());
                     foreach (ObjectId objId in objIdsPre)
                     {
                         // What remains is every object SelectAll returned that was not
                         // preselected.
-                        allObjIdsPre.Remove(objId);
+                        objIdsToSelect.Remove(objId);
                     }
-                    ed.SetImpliedSelection(allObjIdsPre.ToArray());
+                    ed.SetImpliedSelection(objIdsToSelect.ToArray());
                 }
             }
         }
