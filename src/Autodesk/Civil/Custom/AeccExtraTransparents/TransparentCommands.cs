@@ -209,7 +209,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
             Vector3d vector = p3dCol[0].GetVectorTo(p3dCol[1]);
             // This is the angle in the XY plane from the X axis, counterclockwise, in radians from
             // 0 to 2π. For example, from (0,0) to (0,5) it is π/2.
-            _dAngle = vector.AngleOnPlane(new Plane(new Point3d(0, 0, 0), new Vector3d(0, 0, 1)));
+            _dAngle = vector.AngleOnPlane(new Plane(new Point3d(0, 0, 0), Vector3d.ZAxis));
         }
 
         public void getDistance()
