@@ -222,7 +222,7 @@ namespace Autodesk.Civil.Custom
 			this.Close();
 		}
 
-		private void cmdSurveyDatabase_IndexChanged(object sender, EventArgs e)
+		private void cmbSurveyDatabase_IndexChanged(object sender, EventArgs e)
 		{
 			// Selecting an entry opens that survey database and rebuilds the extra property rows.
 			// Setting SelectedItem in the load handler also runs this, so the database already
@@ -734,7 +734,7 @@ namespace Autodesk.Civil.Custom
 			this.cmbSurveyDatabase.FormattingEnabled = true;
 			this.cmbSurveyDatabase.Name = "cmbSurveyDatabase";
 			this.cmbSurveyDatabase.Sorted = true;
-			this.cmbSurveyDatabase.SelectedIndexChanged += new System.EventHandler(this.cmdSurveyDatabase_IndexChanged);
+			this.cmbSurveyDatabase.SelectedIndexChanged += new System.EventHandler(this.cmbSurveyDatabase_IndexChanged);
 			// 
 			// label1
 			// 
