@@ -267,21 +267,21 @@ namespace Autodesk.Civil.Custom
 
 			// Joins the titles with tabs for the settings file. For example, "Point Number",
 			// "Northing" and "Easting" become "Point Number\tNorthing\tEasting".
-			string temp = string.Empty;
+			string sHeaderLine = string.Empty;
 			for (int i = 0; i < colTitle.Count; i++)
 			{
 				if (i == 0)
 				{
-					temp = colTitle[i];
+					sHeaderLine = colTitle[i];
 				}
 				else
 				{
-					temp = temp + "\t" + colTitle[i];
+					sHeaderLine = sHeaderLine + "\t" + colTitle[i];
 				}
 			}
 
 			//Add Column Header Titles to be recorded in the Settings File
-			m_header.Add(temp);
+			m_header.Add(sHeaderLine);
 
 			AeccSurveyProject surveyProj = null;
 			string sLatitude = " ";
@@ -340,15 +340,15 @@ namespace Autodesk.Civil.Custom
 
 						for (int i = 0; i < svptLxml.Count; i++)
 						{
-							IAeccSurveyXProperty xProp = svptLxml.Item(i);
+							IAeccSurveyXProperty svXProp = svptLxml.Item(i);
 							xprop = new SurveyPointXPropertyInfo();
-							xprop.XmlName = xProp.Name;
+							xprop.XmlName = svXProp.Name;
 
-							foreach (SurveyPointXPropertyInfo xprop1 in m_svptXmlColl)
+							foreach (SurveyPointXPropertyInfo knownProp in m_svptXmlColl)
 							{
-								if (xprop.XmlName == xprop1.XmlName)
+								if (xprop.XmlName == knownProp.XmlName)
 								{
-									xprop.DisplayName = xprop1.DisplayName;
+									xprop.DisplayName = knownProp.DisplayName;
 									// Type 0 marks a LandXML property. User-defined properties get
 									// 1 below.
 									xprop.Type = 0;
@@ -360,7 +360,7 @@ namespace Autodesk.Civil.Custom
 							{
 								// A property with no value makes ToString throw, so the cell
 								// becomes an empty string instead of aborting the point.
-								xprop.Value = xProp.Value.ToString();
+								xprop.Value = svXProp.Value.ToString();
 							}
 							catch
 							{
@@ -373,15 +373,15 @@ namespace Autodesk.Civil.Custom
 
 						for (int i = 0; i < svptUdp.Count; i++)
 						{
-							IAeccSurveyXProperty xProp = svptUdp.Item(i);
+							IAeccSurveyXProperty svXProp = svptUdp.Item(i);
 							xprop = new SurveyPointXPropertyInfo();
-							xprop.XmlName = xProp.Name;
+							xprop.XmlName = svXProp.Name;
 
-							foreach (SurveyPointXPropertyInfo xprop1 in m_svptUdpColl)
+							foreach (SurveyPointXPropertyInfo knownProp in m_svptUdpColl)
 							{
-								if (xprop.XmlName == xprop1.XmlName)
+								if (xprop.XmlName == knownProp.XmlName)
 								{
-									xprop.DisplayName = xprop1.DisplayName;
+									xprop.DisplayName = knownProp.DisplayName;
 									xprop.Type = 1;
 									break;
 								}
@@ -389,7 +389,7 @@ namespace Autodesk.Civil.Custom
 
 							try
 							{
-								xprop.Value = xProp.Value.ToString();
+								xprop.Value = svXProp.Value.ToString();
 							}
 							catch
 							{
@@ -543,7 +543,7 @@ namespace Autodesk.Civil.Custom
 			if (colPtList == null)
 				colPtList = new List<string>[0];
 			
-			string temp1 = string.Empty;
+			string sRowLine = string.Empty;
 			
 			// Each point's cells are tab-joined in the same way as the header, giving one string
 			// per point in m_rows.
@@ -556,15 +556,15 @@ namespace Autodesk.Civil.Custom
 				{
 					if (y == 0)
 					{
-						temp1 = list[y];
+						sRowLine = list[y];
 					}
 					else
 					{
-						temp1 = temp1 + "\t" + list[y];
+						sRowLine = sRowLine + "\t" + list[y];
 					}
 				}
-				m_rows.Add(temp1);
-				temp1 = string.Empty;
+				m_rows.Add(sRowLine);
+				sRowLine = string.Empty;
 			}
 
 			w.RenderBr();
