@@ -284,8 +284,6 @@ namespace Autodesk.Civil.Custom
 			m_header.Add(sHeaderLine);
 
 			AeccSurveyProject surveyProj = null;
-			string sLatitude = " ";
-			string sLongitude = " ";
 			List<String>[] colPtList = null;
 			int[] intPointNumbers = null;
 			int iListPointNumbers = 0;
@@ -427,11 +425,11 @@ namespace Autodesk.Civil.Custom
 								// Coordinates are stored metric. They are converted to the
 								// project's display units, then formatted with the current ambient
 								// precision.
-								colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(projSettings.ConvertMetricToUi((double)ptSv.Northing)));
+								colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(projSettings.ConvertMetricToUi(ptSv.Northing)));
 							}
 							else if (pair.Key == LocalizedStrings.Str_Easting)
 							{
-								colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(projSettings.ConvertMetricToUi((double)ptSv.Easting)));
+								colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertCoordinateToCurrentAmbientSetting(projSettings.ConvertMetricToUi(ptSv.Easting)));
 							}
 							else if (pair.Key == LocalizedStrings.Str_Elevation)
 							{
@@ -439,7 +437,7 @@ namespace Autodesk.Civil.Custom
 								// shows as a blank cell rather than a formatted number.
 								if (ptSv.Elevation != PointUtilities.NullElev)
 								{
-									colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertElevationToCurrentAmbientSetting(projSettings.ConvertMetricToUi((double)ptSv.Elevation)));
+									colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertElevationToCurrentAmbientSetting(projSettings.ConvertMetricToUi(ptSv.Elevation)));
 								}
 								else
 								{
@@ -454,8 +452,7 @@ namespace Autodesk.Civil.Custom
 							{
 								try
 								{
-									sLatitude = FormattingUtilities.ConvertLatLongToCurrentPointSetting(ptSv.Latitude, true);
-									colPtList[iListPointNumbers].Add(sLatitude);
+									colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertLatLongToCurrentPointSetting(ptSv.Latitude, true));
 									continue;
 								}
 								catch
@@ -469,8 +466,7 @@ namespace Autodesk.Civil.Custom
 							{
 								try
 								{
-									sLongitude = FormattingUtilities.ConvertLatLongToCurrentPointSetting(ptSv.Longitude, false);
-									colPtList[iListPointNumbers].Add(sLongitude);
+									colPtList[iListPointNumbers].Add(FormattingUtilities.ConvertLatLongToCurrentPointSetting(ptSv.Longitude, false));
 									continue;
 								}
 								catch
