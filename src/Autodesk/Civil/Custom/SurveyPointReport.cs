@@ -347,9 +347,7 @@ namespace Autodesk.Civil.Custom
 								if (xprop.XmlName == knownProp.XmlName)
 								{
 									xprop.DisplayName = knownProp.DisplayName;
-									// Type 0 marks a LandXML property. User-defined properties get
-									// 1 below.
-									xprop.Type = 0;
+									xprop.Type = SvXPropType.LandXml;
 									break;
 								}
 							}
@@ -380,7 +378,7 @@ namespace Autodesk.Civil.Custom
 								if (xprop.XmlName == knownProp.XmlName)
 								{
 									xprop.DisplayName = knownProp.DisplayName;
-									xprop.Type = 1;
+									xprop.Type = SvXPropType.UserDefined;
 									break;
 								}
 							}
