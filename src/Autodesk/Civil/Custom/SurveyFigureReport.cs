@@ -111,13 +111,13 @@ namespace Autodesk.Civil.Custom
             IAeccSurveyUserDefinedXProperties svUdp = figure.UserDefinedXProperties;
             for (int i = 0; i < svLxml.Count + svUdp.Count; i++)
             {
-                IAeccSurveyXProperty xProp = i < svLxml.Count ? svLxml.Item(i) : svUdp.Item(i - svLxml.Count);
+                IAeccSurveyXProperty svXProp = i < svLxml.Count ? svLxml.Item(i) : svUdp.Item(i - svLxml.Count);
                 SurveyFigureXPropertyInfo xprop = new SurveyFigureXPropertyInfo();
-                xprop.XmlName = xProp.Name;
-                xprop.DisplayName = xProp.Name;
+                xprop.XmlName = svXProp.Name;
+                xprop.DisplayName = svXProp.Name;
                 xprop.Type = i < svLxml.Count ? SvXPropType.LandXml : SvXPropType.UserDefined;
                 // A property with no value gives an empty cell.
-                xprop.Value = Convert.ToString(xProp.Value);
+                xprop.Value = Convert.ToString(svXProp.Value);
                 xprops.Add(xprop);
             }
             return xprops;
