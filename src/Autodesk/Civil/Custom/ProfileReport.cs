@@ -1042,10 +1042,10 @@ namespace Autodesk.Civil.Custom
                 return -1.0;
             }
 
-            public double GetRequiredSSD(double gradeChagne, double kValue)
+            public double GetRequiredSSD(double gradeChange, double kValue)
             {
                 if (this.Valid)
-                    return GetCrestSDFromGradeChangeAndKValue(gradeChagne, kValue, SSDEyeHeight, SSDObjectHeight);
+                    return GetCrestSDFromGradeChangeAndKValue(gradeChange, kValue, SSDEyeHeight, SSDObjectHeight);
                 return -1.0;
             }
         }
