@@ -298,7 +298,7 @@ namespace Autodesk.Civil.Custom
         /// </summary>
         private string FormatDistSettings(double distance)
         {
-            Autodesk.AECC.Interop.Land.AeccSettingsDistance aeccSetting = C3DCOM.AeccDb.Settings.ProfileSettings.AmbientSettings.DistanceSettings as AECC.Interop.Land.AeccSettingsDistance;
+            Autodesk.AECC.Interop.Land.AeccSettingsDistance aeccSetting = C3DCOM.AeccDb.Settings.ProfileSettings.AmbientSettings.DistanceSettings;
             return FormattingUtilities.FormatDistance(distance, aeccSetting.Unit.Value, aeccSetting.Precision.Value, aeccSetting.Rounding.Value, aeccSetting.Sign.Value, false);
         }
 
