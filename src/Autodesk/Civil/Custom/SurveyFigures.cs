@@ -582,10 +582,10 @@ namespace Autodesk.Civil.Custom
 
             if (dialog.DialogResult == DialogResult.OK)
             {
-                string[] siteArray = new string[dialog.ListItemsChecked.Count];
-                dialog.ListItemsChecked.CopyTo(siteArray);
+                string[] styleArray = new string[dialog.ListItemsChecked.Count];
+                dialog.ListItemsChecked.CopyTo(styleArray);
 
-                txtFigureStyles.Text = String.Join(",", siteArray);
+                txtFigureStyles.Text = String.Join(",", styleArray);
 
                 surveyFiguresFilter.FilterStyles = txtFigureStyles.Text;
                 surveyFiguresFilter.ApplyFilters(surveyFiguresList.FigureList);
@@ -613,10 +613,10 @@ namespace Autodesk.Civil.Custom
 
             if (dialog.DialogResult == DialogResult.OK)
             {
-                string[] siteArray = new string[dialog.ListItemsChecked.Count];
-                dialog.ListItemsChecked.CopyTo(siteArray);
+                string[] nameArray = new string[dialog.ListItemsChecked.Count];
+                dialog.ListItemsChecked.CopyTo(nameArray);
 
-                txtFigureNames.Text = String.Join(",", siteArray);
+                txtFigureNames.Text = String.Join(",", nameArray);
 
                 surveyFiguresFilter.FilterNames = txtFigureNames.Text;
                 surveyFiguresFilter.ApplyFilters(surveyFiguresList.FigureList);
@@ -738,9 +738,9 @@ namespace Autodesk.Civil.Custom
             Dictionary<string, string> reportFormat = reportSettings.GetReportSettings();
 
             writer.TrBegin();
-            string sb = string.Empty;
+            string sHeaderRow = string.Empty;
             int k = 0;
-            string sValues;
+            string sValue;
 
             // Column titles come from the dictionary values and cell contents from its keys. An
             // unmodified Dictionary enumerates Keys and Values in matching order, so each title
@@ -751,14 +751,14 @@ namespace Autodesk.Civil.Custom
                 // The first cell starts the row and each later one gets a tab in front, giving
                 // "Node\tNorthing\tEasting" with no leading or trailing tab.
                 if (k == 0)
-                    sb = val;
+                    sHeaderRow = val;
                 else
-                    sb += "\t" + val;
+                    sHeaderRow += "\t" + val;
                 k++;
             }
 
-            m_rows.Add(sb);
-            sb = string.Empty;
+            m_rows.Add(sHeaderRow);
+            sHeaderRow = string.Empty;
             k = 0;
 
             writer.TrEnd();
@@ -767,7 +767,7 @@ namespace Autodesk.Civil.Custom
             {
                 writer.TrBegin();
 
-                string sb2 = string.Empty;
+                string sNodeRow = string.Empty;
 
                 foreach (string key in reportFormat.Keys)
                 {
@@ -776,11 +776,11 @@ namespace Autodesk.Civil.Custom
                     // matches none of them yields an empty cell, so the columns stay aligned.
                     if (key == LocalizedStrings.SurveyFigureReport_NodeNumber)
                     {
-                        sValues = node.NodeNumber.ToString();
+                        sValue = node.NodeNumber.ToString();
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_PointNumber)
                     {
-                        sValues = node.Point0.ToString();
+                        sValue = node.Point0.ToString();
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_PointName)
                     {
@@ -791,16 +791,16 @@ namespace Autodesk.Civil.Custom
                         {
                             try
                             {
-                                sValues = m_svProj.GetPointByNumber(node.Point0).Name;
+                                sValue = m_svProj.GetPointByNumber(node.Point0).Name;
                             }
                             catch (System.Exception)
                             {
-                                sValues = "";
+                                sValue = "";
                             }
                         }
                         else
                         {
-                            sValues = "";
+                            sValue = "";
                         }
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_Northing)
@@ -808,17 +808,17 @@ namespace Autodesk.Civil.Custom
                         // Northing is the node's Y and Easting its X. Both pass through the
                         // filter's scaling before being formatted with the drawing's coordinate
                         // settings.
-                        sValues = FormatCoordSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.Y)).ToString();
+                        sValue = FormatCoordSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.Y)).ToString();
 
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_Easting)
                     {
-                        sValues = FormatCoordSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.X)).ToString();
+                        sValue = FormatCoordSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.X)).ToString();
 
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_Elevation)
                     {
-                        sValues = FormatElevSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.Z)).ToString();
+                        sValue = FormatElevSettings(surveyFiguresFilter.ScaleFigureCoordinate(node.Z)).ToString();
                     }
                     else if (key == LocalizedStrings.SurveyFigureReport_PointDescription)
                     {
@@ -828,32 +828,32 @@ namespace Autodesk.Civil.Custom
                         {
                             try
                             {
-                                sValues = m_svProj.GetPointByNumber(node.Point0).Description;
+                                sValue = m_svProj.GetPointByNumber(node.Point0).Description;
                             }
                             catch (System.Exception)
                             {
-                                sValues = "";
+                                sValue = "";
                             }
                         }
                         else
                         {
-                            sValues = "";
+                            sValue = "";
                         }
                     }
                     else
                     {
-                        sValues = "";
+                        sValue = "";
                     }
-                    writer.RenderTd(sValues, false, "right", null, null, null, null);
+                    writer.RenderTd(sValue, false, "right", null, null, null, null);
                     if (k == 0)
-                        sb2 = sValues;
+                        sNodeRow = sValue;
                     else
-                        sb2 += "\t" + sValues;
+                        sNodeRow += "\t" + sValue;
                     k++;
                 }
                 writer.TrEnd();
-                m_rows.Add(sb2);
-                sb2 = string.Empty;
+                m_rows.Add(sNodeRow);
+                sNodeRow = string.Empty;
                 k = 0;
             }
             writer.TableEnd();
