@@ -659,10 +659,10 @@ namespace Autodesk.Civil.Custom
         private string FormatCoordSettings(double distance)
         {
             // Read from the drawing's point settings on every call rather than cached. Unit,
-            // precision, rounding and sign are cast to the enum types FormatDistance takes.
+            // rounding and sign are cast to the enum types FormatDistance takes.
             Autodesk.AECC.Interop.Land.AeccSettingsCoordinate CoordinateSettings = C3DCOM.AeccDb.Settings.PointSettings.AmbientSettings.CoordinateSettings;
 
-            return FormattingUtilities.FormatDistance(distance, (Autodesk.AECC.Interop.Pipe.AeccUnitType)CoordinateSettings.Unit.Value, (int)CoordinateSettings.Precision.Value, (int)CoordinateSettings.Rounding.Value, (Autodesk.AECC.Interop.Pipe.AeccUnitCoordinateType)CoordinateSettings.Sign.Value, false);
+            return FormattingUtilities.FormatDistance(distance, (Autodesk.AECC.Interop.Pipe.AeccUnitType)CoordinateSettings.Unit.Value, CoordinateSettings.Precision.Value, (int)CoordinateSettings.Rounding.Value, (Autodesk.AECC.Interop.Pipe.AeccUnitCoordinateType)CoordinateSettings.Sign.Value, false);
         }
 
         private string FormatElevSettings(double distance)
@@ -671,7 +671,7 @@ namespace Autodesk.Civil.Custom
             // Same as the coordinate formatting, but with the elevation settings.
             Autodesk.AECC.Interop.Land.AeccSettingsElevation ElevationSettings = C3DCOM.AeccDb.Settings.PointSettings.AmbientSettings.ElevationSettings;
 
-            return FormattingUtilities.FormatDistance(distance, (Autodesk.AECC.Interop.Pipe.AeccUnitType)ElevationSettings.Unit.Value, (int)ElevationSettings.Precision.Value, (int)ElevationSettings.Rounding.Value, (Autodesk.AECC.Interop.Pipe.AeccUnitCoordinateType)ElevationSettings.Sign.Value, false);
+            return FormattingUtilities.FormatDistance(distance, (Autodesk.AECC.Interop.Pipe.AeccUnitType)ElevationSettings.Unit.Value, ElevationSettings.Precision.Value, (int)ElevationSettings.Rounding.Value, (Autodesk.AECC.Interop.Pipe.AeccUnitCoordinateType)ElevationSettings.Sign.Value, false);
         }
 
         private void WriteReport()
