@@ -898,7 +898,7 @@ namespace Autodesk.Civil.Custom
 							LocalizedStrings.Str_SearchingPointLocations, 0, iPointNumbers.Length,
 							true, false, 0, 0);
 						_dlgProg.start();
-						foreach (int row in iPointNumbers)
+						foreach (int iPointNumber in iPointNumbers)
 						{
 							// Cancelling stops the dialog and drops any rows already shown.
 							if (_dlgProg.IsCancelled == true)
@@ -909,8 +909,8 @@ namespace Autodesk.Civil.Custom
 							}
 							_dlgProg.incrementMain();
 							PointNEData pndata = new PointNEData();
-							pndata.Number = row;
-							global::Autodesk.AECC.Interop.Survey.IAeccSurveyPoint pt = m_svProj.GetPointByNumber(row);
+							pndata.Number = iPointNumber;
+							global::Autodesk.AECC.Interop.Survey.IAeccSurveyPoint pt = m_svProj.GetPointByNumber(iPointNumber);
 							global::Autodesk.AECC.Interop.Survey.IAeccSurveyUserDefinedXProperties pt_Ud = pt.UserDefinedXProperties;
 							global::Autodesk.AECC.Interop.Survey.IAeccSurveyLandXMLXProperties pt_Lx = pt.LandXMLXPropertiesRoot.GetItems();
 							// LandXML properties come first (Type 0), then user-defined ones (Type
@@ -1055,13 +1055,13 @@ namespace Autodesk.Civil.Custom
 							// The easting and elevation limits are a cheap box cut. The horizontal
 							// distance check below decides the match. Elevation is compared only
 							// while chkVertTolerance is checked.
-							double Easting = Math.Abs(pndata.Easting - i_pndata.Easting);
-							double Elevation = Math.Abs(pndata.Elevation - i_pndata.Elevation);
-							if (Easting <= dTolerance)
+							double dEastingDiff = Math.Abs(pndata.Easting - i_pndata.Easting);
+							double dElevationDiff = Math.Abs(pndata.Elevation - i_pndata.Elevation);
+							if (dEastingDiff <= dTolerance)
 							{
 								if (chkVertTolerance.Checked == true)
 								{
-									if (Elevation <= dVertTolerance)
+									if (dElevationDiff <= dVertTolerance)
 									{
 										TempPoints.Add(i_pndata);
 									}
@@ -1486,14 +1486,14 @@ namespace Autodesk.Civil.Custom
 							double dElevationFiltr = System.Convert.ToDouble(selectedRow.Cells[LocalizedStrings.PointReport_Property_Elevation].Value.ToString());
 							rw.addFilter(new Utilities.PointElevationFilter(dElevationFiltr, System.Convert.ToDouble(sLow), System.Convert.ToDouble(sHigh)));
 						}
-						string PointFilterClass = this.m_cbUDP_Name.Text;
+						string PointFilterName = this.m_cbUDP_Name.Text;
 						string PointFilterValue = this.m_txtUDP_Value.Text;
 						// The property filter applies only to drawing points. The grid column is
 						// looked up by the selected property name with "_" for spaces, as
 						// AddPropertyRows named it.
-						if ((m_chkUDP_Classes.Checked) && (radioDrawingPoints.Checked) && PointFilterClass != "" && PointFilterValue != "")
+						if ((m_chkUDP_Classes.Checked) && (radioDrawingPoints.Checked) && PointFilterName != "" && PointFilterValue != "")
 						{
-							string PointFilterString = selectedRow.Cells[PointFilterClass.Replace(" ", "_")].Value.ToString();
+							string PointFilterString = selectedRow.Cells[PointFilterName.Replace(" ", "_")].Value.ToString();
 							rw.addFilter(new Utilities.PointUDPFilter(PointFilterString, PointFilterValue));
 						}
 						// Area filter
@@ -1561,7 +1561,7 @@ namespace Autodesk.Civil.Custom
 			bool Validity = false;
 			try
 			{
-				double iValue = System.Convert.ToDouble(strCheck);
+				double dValue = System.Convert.ToDouble(strCheck);
 				Validity = true;
 			}
 			catch
@@ -1632,7 +1632,7 @@ namespace Autodesk.Civil.Custom
 		/// </summary>
 		private bool PointAlreadyAdded(PointNEData pt, PointNEData ptMatch)
 		{
-			bool PointAvailable = false;
+			bool bAlreadyAdded = false;
 			List<string> PtNumCol = new List<string>();
 			List<string> PtMatchCol = new List<string>();
 			for (int i = 0; i < m_dgv.Rows.Count; i++)
@@ -1646,15 +1646,15 @@ namespace Autodesk.Civil.Custom
 			{
 				if (PtMatchCol.Contains(ptMatch.Number.ToString()))
 				{
-					PointAvailable = true;
+					bAlreadyAdded = true;
 				}
 			}
 
 			if (PtNumCol.Contains(ptMatch.Number.ToString()) || PtMatchCol.Contains(pt.Number.ToString()))
 			{
-				PointAvailable = true;
+				bAlreadyAdded = true;
 			}
-			return PointAvailable;
+			return bAlreadyAdded;
 		}
 
 		private void ChangeRowBackColor(System.Drawing.Color color, DataGridView grid, int ptNum)
@@ -1713,7 +1713,7 @@ namespace Autodesk.Civil.Custom
 				DataGridViewRow row = this.m_dgv.Rows[r];
 				if (this.m_dgv.Rows[r].Visible == true)
 				{
-					string s = string.Empty;
+					string sRow = string.Empty;
 					strRows[r] = new List<string>();
 					int i = 0;
 					foreach (KeyValuePair<string, string> kvp in dict)
@@ -1724,18 +1724,18 @@ namespace Autodesk.Civil.Custom
 							{
 								// Report setting keys use spaces where grid column names use
 								// underscores. A cell that cannot be read is left out of the row.
-								s = row.Cells[kvp.Key.Replace(" ", "_")].Value.ToString();
+								sRow = row.Cells[kvp.Key.Replace(" ", "_")].Value.ToString();
 							}
 							else
 							{
-								s = s + "\t" + row.Cells[kvp.Key.Replace(" ", "_")].Value.ToString();
+								sRow = sRow + "\t" + row.Cells[kvp.Key.Replace(" ", "_")].Value.ToString();
 							}
 							i++;
 							strRows[r].Add(row.Cells[kvp.Key.Replace(" ", "_")].Value.ToString());
 						}
 						catch { }
 					}
-					m_rows.Add(s);
+					m_rows.Add(sRow);
 				}
 			}
 			htmlW.RenderBr();
