@@ -918,7 +918,7 @@ namespace Autodesk.Civil.Custom
 							// catalog read by SetSurveyXPropsRowsAndColumns.
 							for (int i = 0; i < pt_Lx.Count; i++)
 							{
-								global::Autodesk.AECC.Interop.Survey.IAeccSurveyXProperty p_Ln = (global::Autodesk.AECC.Interop.Survey.IAeccSurveyXProperty)pt_Lx.Item(i);
+								global::Autodesk.AECC.Interop.Survey.IAeccSurveyXProperty p_Ln = pt_Lx.Item(i);
 								SurveyPointXPropertyInfo sp_Ln = new SurveyPointXPropertyInfo();
 								sp_Ln.XmlName = p_Ln.Name;
 								foreach (SurveyPointXPropertyInfo s in this.m_svptXmlColl)
@@ -935,7 +935,7 @@ namespace Autodesk.Civil.Custom
 							}
 							for (int i = 0; i < pt_Ud.Count; i++)
 							{
-								var p_Ud = (global::Autodesk.AECC.Interop.Survey.IAeccSurveyXProperty)pt_Ud.Item(i);
+								var p_Ud = pt_Ud.Item(i);
 								SurveyPointXPropertyInfo sp_Ud = new SurveyPointXPropertyInfo();
 								sp_Ud.XmlName = p_Ud.Name;
 								foreach (SurveyPointXPropertyInfo s in this.m_svptUdpColl)
@@ -1085,7 +1085,6 @@ namespace Autodesk.Civil.Custom
 								// grows with the rows already listed.
 								if (PointAlreadyAdded(pndata, i_pndata) == false)
 								{
-									object[] RowData = null;
 									string Elevation = string.Empty;
 									// Elevations at or below NullElev stay as an empty cell. The
 									// elevation filter then fails to convert that row, and the
@@ -1175,8 +1174,7 @@ namespace Autodesk.Civil.Custom
 											RowDataCol.Add(sp == null ? string.Empty : sp.Value);
 										}
 									}
-									RowData = RowDataCol.ToArray();
-									int rowIndex = this.m_dgv.Rows.Add(RowData);
+									int rowIndex = this.m_dgv.Rows.Add(RowDataCol.ToArray());
 									// Consecutive groups alternate shading. All rows found for the
 									// same base point share one shade, because bColor flips only
 									// after an iteration that added rows.
