@@ -126,7 +126,7 @@ namespace Autodesk.Civil.Custom
 			{
 				_dlgProg.hideSubTask();
 			}
-			_dlgProg.setProgressType(0);
+			_dlgProg.setProgressType(ProgressDlg.progressTypes.MAIN);
 			_dlgProg.setMinMain(iMainTaskMin);
 			_dlgProg.setMaxMain(iMainTaskMax);
 			_dlgProg.setMinSub(iSubTaskMin);
@@ -926,7 +926,7 @@ namespace Autodesk.Civil.Custom
 									if (sp_Ln.XmlName == s.XmlName)
 									{
 										sp_Ln.DisplayName = s.DisplayName;
-										sp_Ln.Type = 0;
+										sp_Ln.Type = SvXPropType.LandXml;
 										break;
 									}
 								}
@@ -943,7 +943,7 @@ namespace Autodesk.Civil.Custom
 									if (sp_Ud.XmlName == s.XmlName)
 									{
 										sp_Ud.DisplayName = s.DisplayName;
-										sp_Ud.Type = 1;
+										sp_Ud.Type = SvXPropType.UserDefined;
 										break;
 									}
 								}
