@@ -449,7 +449,7 @@ namespace Autodesk.Civil.Custom
 			resources.ApplyResources(this.m_chkWeeding, "m_chkWeeding");
 			this.m_chkWeeding.Name = "m_chkWeeding";
 			this.m_chkWeeding.UseVisualStyleBackColor = true;
-			this.m_chkWeeding.CheckedChanged += new System.EventHandler(this.m_chkkWeeding_CheckedChanged);
+			this.m_chkWeeding.CheckedChanged += new System.EventHandler(this.m_chkWeeding_CheckedChanged);
 			// 
 			// m_gpSupp
 			// 
@@ -1939,7 +1939,7 @@ namespace Autodesk.Civil.Custom
 			}
 		}
 
-		private void m_chkkWeeding_CheckedChanged(object sender, System.EventArgs e)
+		private void m_chkWeeding_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (m_chkWeeding.Checked)
 			{
