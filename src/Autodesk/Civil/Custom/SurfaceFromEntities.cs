@@ -762,20 +762,20 @@ namespace Autodesk.Civil.Custom
 		private void getPolyline2dObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -810,20 +810,20 @@ namespace Autodesk.Civil.Custom
 		private void getPolyline3dObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -851,20 +851,20 @@ namespace Autodesk.Civil.Custom
 		private void getDBPointObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -892,20 +892,20 @@ namespace Autodesk.Civil.Custom
 		private void getLineObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -932,20 +932,20 @@ namespace Autodesk.Civil.Custom
 		private void getDBTextObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -972,20 +972,20 @@ namespace Autodesk.Civil.Custom
 		private void getBlockRefObjects()
 		{
 			Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-			Database curDoc = doc.Database;
+			Database curDb = doc.Database;
 			DocumentLock doclock = doc.LockDocument();
 			Transaction trans = null;
 			BlockTable bt = null;
 
 			using (doclock)
 			{
-				using (curDoc)
+				using (curDb)
 				{
-					trans = curDoc.TransactionManager.StartTransaction();
+					trans = curDb.TransactionManager.StartTransaction();
 					using (trans)
 					{
 						bt = (BlockTable)trans.GetObject(
-							curDoc.BlockTableId,
+							curDb.BlockTableId,
 							OpenMode.ForRead,
 							false
 							);
@@ -1071,13 +1071,13 @@ namespace Autodesk.Civil.Custom
 			this.lblprogress.Text = "";
 
 			//Create the default path to get the working folder and format for the query
-			string [] sdefaultPath = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Name.Split(Path.DirectorySeparatorChar);
+			string [] sPathParts = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Name.Split(Path.DirectorySeparatorChar);
 
 			// Rebuilds the drawing's folder with a trailing separator, so "C:\Jobs\Site.dwg" gives
 			// "C:\Jobs\". A name with no folder leaves the path empty, and files then resolve
 			// against the current directory.
-			for(int i=0; i< sdefaultPath.Count()-1; i++)
-				m_sDefaultPath+= sdefaultPath[i] + Path.DirectorySeparatorChar;
+			for(int i=0; i< sPathParts.Count()-1; i++)
+				m_sDefaultPath+= sPathParts[i] + Path.DirectorySeparatorChar;
 
 			#region SurfaceQueryData
 
@@ -1129,24 +1129,24 @@ namespace Autodesk.Civil.Custom
 			//Fill with Contour Layer Names
 			foreach ( string entGroup in m_listContour.OrderBy(ent => ent.Layer).Select( ent => ent.Layer + "," + ent.Linetype ).Distinct() )
 			{
-				string[] b = entGroup.Split(',');
-				object[] o = { false, b[0], b[1]};
+				string[] layerLinetype = entGroup.Split(',');
+				object[] o = { false, layerLinetype[0], layerLinetype[1]};
 				m_dgvLinework.Rows.Add(o);
 			}
 
 			//Fill with Breakline Layer Names
 			foreach ( string entGroup in m_listBreakline.OrderBy(ent => ent.Layer).Select( ent => ent.Layer  + "," + ent.Linetype ).Distinct() )
 			{
-				string[] b = entGroup.Split(',');
-				object[] o = {false, b[0], b[1]};
+				string[] layerLinetype = entGroup.Split(',');
+				object[] o = {false, layerLinetype[0], layerLinetype[1]};
 				m_dgvLinework.Rows.Add(o);
 			}
 
 			//Fill with Line Layer Names
 			foreach ( string entGroup in m_listLine.OrderBy(ent => ent.Layer).Select( ent => ent.Layer + "," + ent.Linetype ).Distinct() )
 			{
-				string[] b = entGroup.Split(',');
-				object[] o = { false, b[0], b[1]};
+				string[] layerLinetype = entGroup.Split(',');
+				object[] o = { false, layerLinetype[0], layerLinetype[1]};
 				m_dgvLinework.Rows.Add(o);
 			}
 
@@ -1250,19 +1250,19 @@ namespace Autodesk.Civil.Custom
 			}
 
 			//Start AutoCAD Core objects
-			Database curDoc  = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+			Database curDb  = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
 			Autodesk.AutoCAD.ApplicationServices.Document dacDoc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
 			Transaction tr = null;
 			// The document stays locked for the whole build, including while message boxes are
 			// shown from inside it.
-			DocumentLock m_doclock = dacDoc.LockDocument();
+			DocumentLock docLock = dacDoc.LockDocument();
 
 			CivilDocument civDoc = Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
 
-			using (m_doclock)
+			using (docLock)
 			{
-				tr = curDoc.TransactionManager.StartTransaction();
-				using (curDoc)
+				tr = curDb.TransactionManager.StartTransaction();
+				using (curDb)
 				{
 					using (tr)
 					{
@@ -1293,7 +1293,7 @@ namespace Autodesk.Civil.Custom
 									return;
 								}
 
-								objSurfaceId = Autodesk.Civil.DatabaseServices.TinSurface.Create(curDoc,txt_Create.Text);
+								objSurfaceId = Autodesk.Civil.DatabaseServices.TinSurface.Create(curDb,txt_Create.Text);
 								tinSurface = (Autodesk.Civil.DatabaseServices.TinSurface)objSurfaceId.GetObject(OpenMode.ForWrite);
 
 								// Every style is visited, and the last one whose name equals the
@@ -1383,7 +1383,7 @@ namespace Autodesk.Civil.Custom
 
 												using (FileStream fs = File.Open(sFile, FileMode.CreateNew, FileAccess.Write))
 												{
-													using (TextWriter tr1 = new StreamWriter(fs))
+													using (TextWriter ptsWriter = new StreamWriter(fs))
 													{
 														for (int iCntr = 0; iCntr < lstAsListed.Count(); iCntr++)
 														{
@@ -1393,7 +1393,7 @@ namespace Autodesk.Civil.Custom
 															// northing (Y), easting (X), then elevation (Z) on
 															// each line. A point at X=500, Y=200, Z=12.5 becomes
 															// "200 500 12.5".
-															tr1.WriteLine(curPoint.Position.Y.ToString() + " " + curPoint.Position.X.ToString() + " " + curPoint.Position.Z.ToString());
+															ptsWriter.WriteLine(curPoint.Position.Y.ToString() + " " + curPoint.Position.X.ToString() + " " + curPoint.Position.Z.ToString());
 														}
 													}
 												}
@@ -1441,12 +1441,12 @@ namespace Autodesk.Civil.Custom
 
 												using (FileStream fs = File.Open(sFile, FileMode.CreateNew, FileAccess.Write))
 												{
-													using (TextWriter tr1 = new StreamWriter(fs))
+													using (TextWriter ptsWriter = new StreamWriter(fs))
 													{
 														for (int iCntr = 0; iCntr < lstAsListed.Count(); iCntr++)
 														{
 															AcD.DBText curText = (AcD.DBText)lstAsListed[iCntr];
-															tr1.WriteLine(curText.Position.Y.ToString() + " " + curText.Position.X.ToString() + " " + curText.Position.Z.ToString());
+															ptsWriter.WriteLine(curText.Position.Y.ToString() + " " + curText.Position.X.ToString() + " " + curText.Position.Z.ToString());
 														}
 													}
 												}
@@ -1490,12 +1490,12 @@ namespace Autodesk.Civil.Custom
 
 												using (FileStream fs = File.Open(sFile, FileMode.CreateNew, FileAccess.Write))
 												{
-													using (TextWriter tr1 = new StreamWriter(fs))
+													using (TextWriter ptsWriter = new StreamWriter(fs))
 													{
 														for (int iCntr = 0; iCntr < lstAsListed.Count(); iCntr++)
 														{
 															AcD.BlockReference curBlock = (AcD.BlockReference)lstAsListed[iCntr];
-															tr1.WriteLine(curBlock.Position.Y.ToString() + " " + curBlock.Position.X.ToString() + " " + curBlock.Position.Z.ToString());
+															ptsWriter.WriteLine(curBlock.Position.Y.ToString() + " " + curBlock.Position.X.ToString() + " " + curBlock.Position.Z.ToString());
 														}
 													}
 												}
@@ -1873,13 +1873,13 @@ namespace Autodesk.Civil.Custom
 						string str = tr.ReadLine();
 						while (str != null)
 						{
-							String[] stopChar = str.Split(';');
-							String sType = stopChar[0].Trim();
-							String sChanged = null;
+							String[] fields = str.Split(';');
+							String sType = fields[0].Trim();
+							String sSavedName = null;
 
 							if (sType == "Breakline")
 							{
-								sChanged = stopChar[4];
+								sSavedName = fields[4];
 								for (int i = 0; i < m_dgvLinework.Rows.Count; i++)
 								{
 									DataGridViewRow row = m_dgvLinework.Rows[i];
@@ -1890,13 +1890,13 @@ namespace Autodesk.Civil.Custom
 									// Layer and linetype are matched after trimming. Only the
 									// first matching row is updated, and saved layers that are
 									// absent from the drawing are ignored.
-									if ((sLayer == stopChar[2].Trim()) && (sLinetype == stopChar[3].Trim()))
+									if ((sLayer == fields[2].Trim()) && (sLinetype == fields[3].Trim()))
 									{
-										row.Cells[m_colDesc_Lw.Name].Value = sChanged;
+										row.Cells[m_colDesc_Lw.Name].Value = sSavedName;
 
 										// A row saved as unselected still gets its description
 										// back, and its check stays false from the reset above.
-										if (!stopChar[1].Contains("True")) break;
+										if (!fields[1].Contains("True")) break;
 										// Do the following once the first one is found
 										row.Cells[m_colSelect_Lw.Name].Value = true;
 										break;
@@ -1905,7 +1905,7 @@ namespace Autodesk.Civil.Custom
 							}
 							else if (sType == "AddPointsAsFile")
 							{
-								string sbAdd = stopChar[1];
+								string sbAdd = fields[1];
 								// Anything other than exactly "True" unchecks the box.
 								if (sbAdd == "True")
 									m_chkCreatePointFiles.Checked = true;
@@ -1919,16 +1919,16 @@ namespace Autodesk.Civil.Custom
 								// Any other leading word is read as PointData. Field 3 is the file
 								// name, the layer is matched without trimming, and only rows saved
 								// as selected are applied.
-								sChanged = stopChar[3];
+								sSavedName = fields[3];
 								for (int i = 0; i < m_dgvPoints.Rows.Count; i++)
 								{
 									DataGridViewRow row = m_dgvPoints.Rows[i];
 
-									if ((row.Cells[m_colLayer_Pts.Name].Value.ToString() == stopChar[2]))
-										if (stopChar[1].Contains("True"))
+									if ((row.Cells[m_colLayer_Pts.Name].Value.ToString() == fields[2]))
+										if (fields[1].Contains("True"))
 										{
 											row.Cells[m_colSelect_Pts.Name].Value = true;
-											row.Cells[m_colFile_Pts.Name].Value = sChanged;
+											row.Cells[m_colFile_Pts.Name].Value = sSavedName;
 										}
 								}
 							}
