@@ -788,14 +788,12 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is Polyline)
 							{
-								Entity ent = (Entity)obj;
-								m_listContour.Add(ent);
+								m_listContour.Add((Entity)obj);
 							}
 
 							if (obj is Polyline2d)
 							{
-								Entity ent = (Entity)obj;
-								m_listContour.Add(ent);
+								m_listContour.Add((Entity)obj);
 							}
 						}
 						return;
@@ -834,8 +832,7 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is Polyline3d)
 							{
-								Entity ent = (Entity)obj;
-								m_listBreakline.Add(ent);
+								m_listBreakline.Add((Entity)obj);
 							}
 						}
 						return;
@@ -875,8 +872,7 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is DBPoint)
 							{
-								Entity ent = (Entity)obj;
-								m_listDBPoint.Add(ent);
+								m_listDBPoint.Add((Entity)obj);
 							}
 						}
 						return;
@@ -916,8 +912,7 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is Line)
 							{
-								Entity ent = (Entity)obj;
-								m_listLine.Add(ent);
+								m_listLine.Add((Entity)obj);
 							}
 						}
 						return;
@@ -956,8 +951,7 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is DBText)
 							{
-								Entity ent = (Entity)obj;
-								m_listDBText.Add(ent);
+								m_listDBText.Add((Entity)obj);
 							}
 						}
 						return;
@@ -996,8 +990,7 @@ namespace Autodesk.Civil.Custom
 
 							if (obj is BlockReference)
 							{
-								Entity ent = (Entity)obj;
-								m_listBlockRef.Add(ent);
+								m_listBlockRef.Add((Entity)obj);
 							}
 						}
 						return;
@@ -1130,45 +1123,39 @@ namespace Autodesk.Civil.Custom
 			foreach ( string entGroup in m_listContour.OrderBy(ent => ent.Layer).Select( ent => ent.Layer + "," + ent.Linetype ).Distinct() )
 			{
 				string[] layerLinetype = entGroup.Split(',');
-				object[] o = { false, layerLinetype[0], layerLinetype[1]};
-				m_dgvLinework.Rows.Add(o);
+				m_dgvLinework.Rows.Add(new object[] { false, layerLinetype[0], layerLinetype[1]});
 			}
 
 			//Fill with Breakline Layer Names
 			foreach ( string entGroup in m_listBreakline.OrderBy(ent => ent.Layer).Select( ent => ent.Layer  + "," + ent.Linetype ).Distinct() )
 			{
 				string[] layerLinetype = entGroup.Split(',');
-				object[] o = {false, layerLinetype[0], layerLinetype[1]};
-				m_dgvLinework.Rows.Add(o);
+				m_dgvLinework.Rows.Add(new object[] {false, layerLinetype[0], layerLinetype[1]});
 			}
 
 			//Fill with Line Layer Names
 			foreach ( string entGroup in m_listLine.OrderBy(ent => ent.Layer).Select( ent => ent.Layer + "," + ent.Linetype ).Distinct() )
 			{
 				string[] layerLinetype = entGroup.Split(',');
-				object[] o = { false, layerLinetype[0], layerLinetype[1]};
-				m_dgvLinework.Rows.Add(o);
+				m_dgvLinework.Rows.Add(new object[] { false, layerLinetype[0], layerLinetype[1]});
 			}
 
 			//Fill with DBPoint Layer Names
 			foreach ( string entGroup in m_listDBPoint.OrderBy(ent => ent.Layer).Select( ent => ent.Layer ).Distinct() )
 			{
-				object[] o = { false, entGroup};
-				m_dgvPoints.Rows.Add(o);
+				m_dgvPoints.Rows.Add(new object[] { false, entGroup});
 			}
 
 			//Fill with DBText Layer Names
 			foreach ( string entGroup in m_listDBText.OrderBy(ent => ent.Layer).Select( ent => ent.Layer ).Distinct() )
 			{
-				object[] o = { false, entGroup};
-				m_dgvPoints.Rows.Add(o);
+				m_dgvPoints.Rows.Add(new object[] { false, entGroup});
 			}
 
 			//Fill with BlockRef Layer Names
 			foreach ( string entGroup in m_listBlockRef.OrderBy(ent => ent.Layer).Select( ent => ent.Layer ).Distinct() )
 			{
-				object[] o = { false, entGroup};
-				m_dgvPoints.Rows.Add(o);
+				m_dgvPoints.Rows.Add(new object[] { false, entGroup});
 			}
 
 			// Sorting after all three fills interleaves rows from the different lists by layer.
