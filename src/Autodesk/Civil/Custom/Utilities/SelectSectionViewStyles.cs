@@ -23,23 +23,23 @@ namespace Autodesk.Civil.Custom.Utilities
 
         private void SelectSectionViewStyles_Load(object sender, EventArgs e)
         {
-            String[] myList = null;
+            String[] styleNames = null;
 
             // Populate the combo boxes with data from the database
-            myList = GetSectionStyles();
-            foreach (String item in myList)
+            styleNames = GetSectionStyles();
+            foreach (String item in styleNames)
             {
                 ComboSectionStyle.Items.Add(item);
             }
 
-            myList = GetSectionViewStyles();
-            foreach (String item in myList)
+            styleNames = GetSectionViewStyles();
+            foreach (String item in styleNames)
             {
                 ComboSectionViewStyle.Items.Add(item);
             }
 
-            myList = GetSectionViewBandStyleSets();
-            foreach (String item in myList)
+            styleNames = GetSectionViewBandStyleSets();
+            foreach (String item in styleNames)
             {
                 ComboBandStyleSet.Items.Add(item);
             }
@@ -57,8 +57,8 @@ namespace Autodesk.Civil.Custom.Utilities
 
             // Static so callers can list the names without showing the form. It reads whichever
             // document C3DCOM currently points at.
-            String[] myList = null;
-            List<String> myArr = new List<String>();
+            String[] sortedNames = null;
+            List<String> names = new List<String>();
 
             //Get active document reference
             var docCOM = C3DCOM.AeccDoc;
@@ -67,32 +67,32 @@ namespace Autodesk.Civil.Custom.Utilities
             // Loop through collection and build a string array from names
             foreach (Autodesk.AECC.Interop.Land.AeccSectionStyle item in docCOM.SectionStyles)
             {
-                myArr.Add(item.Name.ToString());
+                names.Add(item.Name.ToString());
             }
 
             // Sort the list and convert to array
-            if (myArr.Count > 0)
+            if (names.Count > 0)
             {
                 // Sorted so the combo box lists names alphabetically rather than in drawing
                 // collection order.
-                myArr.Sort();
-                myList = new string[myArr.Count];
-                myArr.CopyTo(myList, 0);
+                names.Sort();
+                sortedNames = new string[names.Count];
+                names.CopyTo(sortedNames, 0);
             }
             else
             {
                 // With no styles in the drawing, this returns an empty array.
-                myList = new string[0];
+                sortedNames = new string[0];
             }
 
-            return myList;
+            return sortedNames;
         }
 
         // Get a list of section view styles
         public static String[] GetSectionViewStyles()
         {
-            String[] myList = null;
-            List<String> myArr = new List<String>();
+            String[] sortedNames = null;
+            List<String> names = new List<String>();
 
             //Get active document reference
             var docCOM = C3DCOM.AeccDoc;
@@ -101,29 +101,29 @@ namespace Autodesk.Civil.Custom.Utilities
             // Loop through collection and build a string array from names
             foreach (Autodesk.AECC.Interop.Land.AeccSectionViewStyle item in docCOM.SectionViewStyles)
             {
-                myArr.Add(item.Name.ToString());
+                names.Add(item.Name.ToString());
             }
 
             // Sort the list and convert to array
-            if (myArr.Count > 0)
+            if (names.Count > 0)
             {
-                myArr.Sort();
-                myList = new string[myArr.Count];
-                myArr.CopyTo(myList, 0);
+                names.Sort();
+                sortedNames = new string[names.Count];
+                names.CopyTo(sortedNames, 0);
             }
             else
             {
-                myList = new string[0];
+                sortedNames = new string[0];
             }
 
-            return myList;
+            return sortedNames;
         }
 
         // Get a list of Section view band style sets
         public static String[] GetSectionViewBandStyleSets()
         {
-            String[] myList = null;
-            List<String> myArr = new List<String>();
+            String[] sortedNames = null;
+            List<String> names = new List<String>();
 
             //Get active document reference
             var docCOM = C3DCOM.AeccDoc;
@@ -132,22 +132,22 @@ namespace Autodesk.Civil.Custom.Utilities
             // Loop through collection and build a string array from names
             foreach (Autodesk.AECC.Interop.Land.AeccSectionViewBandStyleSet item in docCOM.SectionViewBandStyleSets)
             {
-                myArr.Add(item.Name);
+                names.Add(item.Name);
             }
 
             // Sort the list and convert to array
-            if (myArr.Count > 0)
+            if (names.Count > 0)
             {
-                myArr.Sort();
-                myList = new string[myArr.Count];
-                myArr.CopyTo(myList, 0);
+                names.Sort();
+                sortedNames = new string[names.Count];
+                names.CopyTo(sortedNames, 0);
             }
             else
             {
-                myList = new string[0];
+                sortedNames = new string[0];
             }
 
-            return myList;
+            return sortedNames;
         }
 
         // OK button
