@@ -42,18 +42,18 @@ namespace Autodesk.Civil.Custom.Utilities
         {
             foreach (Autodesk.AECC.Interop.Land.AeccPointGroup pointgroup in doc.PointGroups)
             {
-                string[] str = null;
+                string[] rowCells = null;
 
-                List<string> CadetList = new List<string>();
+                List<string> rowValues = new List<string>();
 
-                CadetList.Add(false.ToString());
-                CadetList.Add(pointgroup.Name);
-                CadetList.Add(pointgroup.Description);
+                rowValues.Add(false.ToString());
+                rowValues.Add(pointgroup.Name);
+                rowValues.Add(pointgroup.Description);
 
 
-                str = new string[CadetList.Count()];
-                CadetList.CopyTo(str, 0);
-                GridViewPointGroups.Rows.Add(str);
+                rowCells = new string[rowValues.Count()];
+                rowValues.CopyTo(rowCells, 0);
+                GridViewPointGroups.Rows.Add(rowCells);
             }
 
             GridViewPointGroups.Sort(GridViewPointGroups.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
