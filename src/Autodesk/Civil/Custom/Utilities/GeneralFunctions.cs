@@ -62,8 +62,8 @@ namespace Autodesk.Civil.Custom.Utilities
             string[] str = null;
             List<string> FilterForName = new List<string>();
 
-            string[] filtertext = FilterText.Split(',');
-            foreach (string s in filtertext)
+            string[] parts = FilterText.Split(',');
+            foreach (string s in parts)
             {
                 FilterForName.Add(s.Trim());
             }
@@ -274,16 +274,16 @@ namespace Autodesk.Civil.Custom.Utilities
         {
             // Shifting all three points by their mean keeps the numbers small, so large survey
             // coordinates lose less precision in the slope arithmetic and the 3-decimal rounding.
-            double normalizefactor = (x1 + x2 + pointCoordX) / 3;
-            double normalizefactorY = (y1 + y2 + pointCoordY) / 3;
+            double meanX = (x1 + x2 + pointCoordX) / 3;
+            double meanY = (y1 + y2 + pointCoordY) / 3;
 
-            x1 = x1 - normalizefactor;
-            x2 = x2 - normalizefactor;
-            pointCoordX = pointCoordX - normalizefactor;
+            x1 = x1 - meanX;
+            x2 = x2 - meanX;
+            pointCoordX = pointCoordX - meanX;
 
-            y1 = y1 - normalizefactorY;
-            y2 = y2 - normalizefactorY;
-            pointCoordY = pointCoordY - normalizefactorY;
+            y1 = y1 - meanY;
+            y2 = y2 - meanY;
+            pointCoordY = pointCoordY - meanY;
 
 
 
@@ -362,14 +362,14 @@ namespace Autodesk.Civil.Custom.Utilities
         internal static string ConvertBearingToCurrentCivil3DSettings(double bearing)
         {
             string bearingString = "";
-            string direction = "";
-            string direction2 = "";
-            Autodesk.AECC.Interop.Land.IAeccDatabase oSurveyDB = C3DCOM.AeccDb;
-            Autodesk.AECC.Interop.Land.AeccFormatType format = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Format.Value;
-            Autodesk.AECC.Interop.Land.AeccDirectionCapitalType capital = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Capitalization.Value;
-            Autodesk.AECC.Interop.Land.AeccDirectionType directionformat = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Direction.Value;
-            int precision = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Precision.Value;
-            Autodesk.AECC.Interop.Land.AeccMeasurementType type = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.MeasurementType.Value;
+            string directionBefore = "";
+            string directionAfter = "";
+            Autodesk.AECC.Interop.Land.IAeccDatabase oAeccDB = C3DCOM.AeccDb;
+            Autodesk.AECC.Interop.Land.AeccFormatType format = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Format.Value;
+            Autodesk.AECC.Interop.Land.AeccDirectionCapitalType capital = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Capitalization.Value;
+            Autodesk.AECC.Interop.Land.AeccDirectionType directionformat = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Direction.Value;
+            int precision = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Precision.Value;
+            Autodesk.AECC.Interop.Land.AeccMeasurementType type = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.MeasurementType.Value;
 
             // Quadrants: (0, 90] is N..E, unchanged. (90, 180] is N..W, minus 90. (180, 270] is
             // S..W, minus 180. Everything else, including 0, negatives and values above 270, is
@@ -380,20 +380,20 @@ namespace Autodesk.Civil.Custom.Utilities
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
-                        direction = "NORTH";
-                        direction2 = "EAST";
+                        directionBefore = "NORTH";
+                        directionAfter = "EAST";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongNameSpaced:
-                        direction = "NORTH ";
-                        direction2 = " EAST";
+                        directionBefore = "NORTH ";
+                        directionAfter = " EAST";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortName:
-                        direction = "N";
-                        direction2 = "E";
+                        directionBefore = "N";
+                        directionAfter = "E";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortNameSpaced:
-                        direction = "N ";
-                        direction2 = " E";
+                        directionBefore = "N ";
+                        directionAfter = " E";
                         break;
                 };
             }
@@ -403,20 +403,20 @@ namespace Autodesk.Civil.Custom.Utilities
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
-                        direction = "NORTH";
-                        direction2 = "WEST";
+                        directionBefore = "NORTH";
+                        directionAfter = "WEST";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongNameSpaced:
-                        direction = "NORTH ";
-                        direction2 = "WEST ";
+                        directionBefore = "NORTH ";
+                        directionAfter = "WEST ";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortName:
-                        direction = "N";
-                        direction2 = "W";
+                        directionBefore = "N";
+                        directionAfter = "W";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortNameSpaced:
-                        direction = "N ";
-                        direction2 = "W ";
+                        directionBefore = "N ";
+                        directionAfter = "W ";
                         break;
                 };
             }
@@ -426,20 +426,20 @@ namespace Autodesk.Civil.Custom.Utilities
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
-                        direction = "SOUTH";
-                        direction2 = "WEST";
+                        directionBefore = "SOUTH";
+                        directionAfter = "WEST";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongNameSpaced:
-                        direction = "SOUTH ";
-                        direction2 = "WEST ";
+                        directionBefore = "SOUTH ";
+                        directionAfter = "WEST ";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortName:
-                        direction = "S";
-                        direction2 = "W";
+                        directionBefore = "S";
+                        directionAfter = "W";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortNameSpaced:
-                        direction = "S ";
-                        direction2 = "W ";
+                        directionBefore = "S ";
+                        directionAfter = "W ";
                         break;
                 };
             }
@@ -449,20 +449,20 @@ namespace Autodesk.Civil.Custom.Utilities
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
-                        direction = "SOUTH";
-                        direction2 = "EAST";
+                        directionBefore = "SOUTH";
+                        directionAfter = "EAST";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongNameSpaced:
-                        direction = "SOUTH ";
-                        direction2 = "EAST ";
+                        directionBefore = "SOUTH ";
+                        directionAfter = "EAST ";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortName:
-                        direction = "S";
-                        direction2 = "E";
+                        directionBefore = "S";
+                        directionAfter = "E";
                         break;
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionShortNameSpaced:
-                        direction = "S ";
-                        direction2 = "E ";
+                        directionBefore = "S ";
+                        directionAfter = "E ";
                         break;
                 };
             }
@@ -494,7 +494,7 @@ namespace Autodesk.Civil.Custom.Utilities
                 case Autodesk.AECC.Interop.Land.AeccMeasurementType.aeccMeasurementSouthAzimuth:
                     break;
             }
-            return direction + bearingString + direction2;
+            return directionBefore + bearingString + directionAfter;
         }
 
         #endregion
