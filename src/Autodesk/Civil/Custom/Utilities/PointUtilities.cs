@@ -269,9 +269,9 @@ namespace Autodesk.Civil.Custom.Utilities
         internal static List<string> GetPointNumberStringFromTextList(string pointstring)
         {
             List<string> pointList = new List<string>();
-            string pointstring2 = pointstring.Trim();
-            pointstring2 = pointstring2.Replace(" ", "");
-            string[] rangeArray = pointstring2.Split(',');
+            string compactText = pointstring.Trim();
+            compactText = compactText.Replace(" ", "");
+            string[] rangeArray = compactText.Split(',');
             foreach (string rangeText in rangeArray)
             {
                 if (rangeText.Contains("-"))
@@ -310,9 +310,9 @@ namespace Autodesk.Civil.Custom.Utilities
         internal static List<int> GetPointNumbersFromTextList(string pointstring)
         {
             List<int> pointList = new List<int>();
-            string pointstring2 = pointstring.Trim();
-            pointstring2 = pointstring2.Replace(" ", "");
-            string[] rangeArray = pointstring2.Split(',');
+            string compactText = pointstring.Trim();
+            compactText = compactText.Replace(" ", "");
+            string[] rangeArray = compactText.Split(',');
             foreach (string rangeText in rangeArray)
             {
                 if (rangeText.Contains("-"))
