@@ -602,13 +602,13 @@ namespace Autodesk.Civil.Custom.Utilities
                 {
                     PromptStringOptions pso = new PromptStringOptions(LocalizedStrings.PointSelection_Prompt_PointNames);
                     pso.AllowSpaces = true;
-                    PromptResult res1 = ed.GetString(pso);
-                    if (res1.StringResult.Length > 0)
+                    PromptResult namesResult = ed.GetString(pso);
+                    if (namesResult.StringResult.Length > 0)
                     {
                         // Spaces are stripped before splitting on commas, so names cannot contain
                         // spaces. For example, "A 1, B2,,C" gives "A1", "B2" and "C"; the empty
                         // entry is skipped.
-                        string[] names = res1.StringResult.Trim().Replace(" ", "").Split(',');
+                        string[] names = namesResult.StringResult.Trim().Replace(" ", "").Split(',');
                         for (int n = 0; n < names.Length; n++)
                         {
                             if (names[n].Trim().Length > 0)
