@@ -432,12 +432,12 @@ namespace Autodesk.Civil.Custom.Utilities
                 {
                     try
                     {
-                        PromptEntityOptions areaPropt = new PromptEntityOptions("\nSelect Object (Polyline, Parcel, or Survey Figure): ");
-                        areaPropt.SetRejectMessage("\nYou must select a Polyline, Parcel, or Survey Figure.");
-                        areaPropt.AddAllowedClass(typeof(Polyline), false);
-                        areaPropt.AddAllowedClass(typeof(SurveyFigure), false);
-                        areaPropt.AddAllowedClass(typeof(ParcelSegment), false);
-                        PromptEntityResult entOutRes = ed.GetEntity(areaPropt);
+                        PromptEntityOptions areaPrompt = new PromptEntityOptions("\nSelect Object (Polyline, Parcel, or Survey Figure): ");
+                        areaPrompt.SetRejectMessage("\nYou must select a Polyline, Parcel, or Survey Figure.");
+                        areaPrompt.AddAllowedClass(typeof(Polyline), false);
+                        areaPrompt.AddAllowedClass(typeof(SurveyFigure), false);
+                        areaPrompt.AddAllowedClass(typeof(ParcelSegment), false);
+                        PromptEntityResult entOutRes = ed.GetEntity(areaPrompt);
 
                         if (entOutRes.Status != PromptStatus.OK)
                         {
