@@ -95,7 +95,7 @@ namespace Autodesk.Civil.Custom.Controls
         {
             DataGridViewTextBoxCell oTextboxCell = new DataGridViewTextBoxCell();
             DataGridViewCheckBoxCell oCheckbox = new DataGridViewCheckBoxCell();
-            DataGridViewTextBoxCell ocols = new DataGridViewTextBoxCell();
+            DataGridViewTextBoxCell oHeaderCell = new DataGridViewTextBoxCell();
             if (bFormatCol)
             {
                 oTextboxCell.Value = sPropertyName.Replace("_", " ");
@@ -105,18 +105,18 @@ namespace Autodesk.Civil.Custom.Controls
                 oTextboxCell.Value = sPropertyName;
             }
             oTextboxCell.Style.BackColor = Color.LightGray;
-            ocols.Value = sColumnName;
+            oHeaderCell.Value = sColumnName;
             oCheckbox.Value = bChecked;
             int index = m_dgv.Rows.Add();
             m_dgv[0, index] = oCheckbox;
             m_dgv[1, index] = oTextboxCell;
-            m_dgv[2, index] = ocols;
+            m_dgv[2, index] = oHeaderCell;
         }
         public DataGridViewRow AddPropertyRow_Dgvr(string sPropertyName, string sColumnName, bool bChecked, bool bVisible = false, bool bFormatCol = true)
         {
             DataGridViewTextBoxCell oTextboxCell = new DataGridViewTextBoxCell();
             DataGridViewCheckBoxCell oCheckbox = new DataGridViewCheckBoxCell();
-            DataGridViewTextBoxCell ocols = new DataGridViewTextBoxCell();
+            DataGridViewTextBoxCell oHeaderCell = new DataGridViewTextBoxCell();
             if (bFormatCol)
             {
                 oTextboxCell.Value = sPropertyName.Replace("_", " ");
@@ -126,12 +126,12 @@ namespace Autodesk.Civil.Custom.Controls
                 oTextboxCell.Value = sPropertyName;
             }
             oTextboxCell.Style.BackColor = Color.LightGray;
-            ocols.Value = sColumnName;
+            oHeaderCell.Value = sColumnName;
             oCheckbox.Value = bChecked;
             DataGridViewRow oDgvr = new DataGridViewRow();
             oDgvr.Cells.Add(oCheckbox);
             oDgvr.Cells.Add(oTextboxCell);
-            oDgvr.Cells.Add(ocols);
+            oDgvr.Cells.Add(oHeaderCell);
             m_dgv.Rows.Add(oDgvr);
             return oDgvr;
         }
@@ -260,13 +260,13 @@ namespace Autodesk.Civil.Custom.Controls
                     try
                     {
                         string sColumnNameS = dgvrS.Cells[1].Value.ToString();
-                        int sOldIndex = m_dgv.CurrentRow.Index;
+                        int iOldIndex = m_dgv.CurrentRow.Index;
                         int iColIdx = 1;
                         this.m_dgv.Rows.Remove(dgvrS);
                         this.m_dgv.Rows.Insert(0, dgvrS);
 
                         m_dgv.CurrentCell = m_dgv[iColIdx, 0];
-                        OnRowChanged(new RowEventArgs(sColumnNameS.Replace(" ", "_"), sOldIndex, 0));
+                        OnRowChanged(new RowEventArgs(sColumnNameS.Replace(" ", "_"), iOldIndex, 0));
                     }
                     catch { }
                 }
@@ -395,8 +395,8 @@ namespace Autodesk.Civil.Custom.Controls
                 DataGridViewRow dgvr = m_dgv.CurrentRow;
                 bool chdVal = (bool)dgvr.Cells[0].Value;
                 string colName = dgvr.Cells[1].Value.ToString();
-                string tag = dgvr.Cells[2].Value.ToString();
-                OnColumnChanged(new ColumnEventArgs(colName.Replace(" ", "_"), tag, chdVal));
+                string columnHeader = dgvr.Cells[2].Value.ToString();
+                OnColumnChanged(new ColumnEventArgs(colName.Replace(" ", "_"), columnHeader, chdVal));
             }
             catch
             {
