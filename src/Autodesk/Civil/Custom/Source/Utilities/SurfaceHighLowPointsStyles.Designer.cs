@@ -39,11 +39,11 @@ namespace Autodesk.Civil.Custom.Source.Utilities
                 ComboHighPointStyle.Items.Add(item);
                 ComboLowPointStyle.Items.Add(item);
             }
-            global::System.Collections.Generic.List<string> pointLabeStyles = GetPointLabelStyles();
-            foreach (string item2 in pointLabeStyles)
+            global::System.Collections.Generic.List<string> pointLabelStyles = GetPointLabelStyles();
+            foreach (string labelStyleName in pointLabelStyles)
             {
-                ComboHighPointLabelStyle.Items.Add(item2);
-                ComboLowPointLabelStyle.Items.Add(item2);
+                ComboHighPointLabelStyle.Items.Add(labelStyleName);
+                ComboLowPointLabelStyle.Items.Add(labelStyleName);
             }
             global::Autodesk.Civil.Custom.Source.Utilities.HighLowPointSettings defaultSettings = global::Autodesk.Civil.Custom.Source.Utilities.HighLowPointSettings.Default;
             if (pointStyles.Contains(defaultSettings.HighPointStyle))
@@ -62,7 +62,7 @@ namespace Autodesk.Civil.Custom.Source.Utilities
             {
                 ComboLowPointStyle.SelectedIndex = 0;
             }
-            if (pointLabeStyles.Contains(defaultSettings.HighPointLabelStyle))
+            if (pointLabelStyles.Contains(defaultSettings.HighPointLabelStyle))
             {
                 ComboHighPointLabelStyle.Text = defaultSettings.HighPointLabelStyle;
             }
@@ -70,7 +70,7 @@ namespace Autodesk.Civil.Custom.Source.Utilities
             {
                 ComboHighPointLabelStyle.SelectedIndex = 0;
             }
-            if (pointLabeStyles.Contains(defaultSettings.LowPointLabelStyle))
+            if (pointLabelStyles.Contains(defaultSettings.LowPointLabelStyle))
             {
                 ComboLowPointLabelStyle.Text = defaultSettings.LowPointLabelStyle;
             }
@@ -86,11 +86,11 @@ namespace Autodesk.Civil.Custom.Source.Utilities
             global::Autodesk.Civil.DatabaseServices.Styles.PointStyleCollection pointStyles = global::Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument.Styles.PointStyles;
             using (Autodesk.AutoCAD.ApplicationServices.DocumentLock documentLock = global::Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument())
             {
-                using (Autodesk.AutoCAD.DatabaseServices.Transaction val = global::Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
+                using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = global::Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
                 {
                     foreach (global::Autodesk.AutoCAD.DatabaseServices.ObjectId item in pointStyles)
                     {
-                        global::Autodesk.Civil.DatabaseServices.Styles.PointStyle pointStyle = val.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.PointStyle;
+                        global::Autodesk.Civil.DatabaseServices.Styles.PointStyle pointStyle = tr.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.PointStyle;
                         list.Add(pointStyle.Name);
                     }
                 }
@@ -104,11 +104,11 @@ namespace Autodesk.Civil.Custom.Source.Utilities
             global::Autodesk.Civil.DatabaseServices.Styles.LabelStyleCollection labelStyles = global::Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument.Styles.LabelStyles.PointLabelStyles.LabelStyles;
             using (Autodesk.AutoCAD.ApplicationServices.DocumentLock documentLock = global::Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument())
             {
-                using (Autodesk.AutoCAD.DatabaseServices.Transaction val = global::Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
+                using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = global::Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
                 {
                     foreach (global::Autodesk.AutoCAD.DatabaseServices.ObjectId item in labelStyles)
                     {
-                        global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle labelStyle = val.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle;
+                        global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle labelStyle = tr.GetObject(item, global::Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as global::Autodesk.Civil.DatabaseServices.Styles.LabelStyle;
                         list.Add(labelStyle.Name);
                     }
                 }
