@@ -259,8 +259,7 @@ namespace Autodesk.Civil.Custom.Utilities
                 vertices[vertexNum * 3 + 2] = 0.0;
             }
 
-            Autodesk.AutoCAD.Interop.Common.Acad3DPolyline o3dPolyline = oAeccApp.ActiveDocument.ModelSpace.Add3DPoly(vertices);
-            return o3dPolyline;
+            return oAeccApp.ActiveDocument.ModelSpace.Add3DPoly(vertices);
         }
         #endregion
 
@@ -302,7 +301,7 @@ namespace Autodesk.Civil.Custom.Utilities
             // y, so the result is false.
             double m = (y2 - y1) / (x2 - x1);
             double b = y1 - ((y2 - y1) / (x2 - x1)) * x1;
-            if (System.Math.Round(m * (double)(pointCoordX) + b, 3) == System.Math.Round((double)(pointCoordY), 3))
+            if (System.Math.Round(m * pointCoordX + b, 3) == System.Math.Round(pointCoordY, 3))
             {
                 return true;
             }
@@ -321,7 +320,7 @@ namespace Autodesk.Civil.Custom.Utilities
         {
             {
                 string returnString = "";
-                Autodesk.AECC.Interop.Land.IAeccDatabase oSurveyDB = (Autodesk.AECC.Interop.Land.IAeccDatabase)C3DCOM.AeccSurveyDb;
+                Autodesk.AECC.Interop.Land.IAeccDatabase oSurveyDB = C3DCOM.AeccSurveyDb;
                 Autodesk.AECC.Interop.Land.AeccFormatType format = oSurveyDB.Settings.DrawingSettings.AmbientSettings.AngleSettings.Format.Value;
                 Autodesk.AECC.Interop.Land.AeccAngleUnitType angleunit = oSurveyDB.Settings.DrawingSettings.AmbientSettings.AngleSettings.Unit.Value;
 
@@ -506,11 +505,9 @@ namespace Autodesk.Civil.Custom.Utilities
         /// </summary>
         internal static string ConvertDistancetoCurrentAmbientSetting(double distance)
         {
-            string returnString = "";
-            Autodesk.AECC.Interop.Land.IAeccDatabase oSurveyDB = (Autodesk.AECC.Interop.Land.IAeccDatabase)C3DCOM.AeccSurveyDb;
+            Autodesk.AECC.Interop.Land.IAeccDatabase oSurveyDB = C3DCOM.AeccSurveyDb;
             int precision = oSurveyDB.Settings.DrawingSettings.AmbientSettings.DistanceSettings.Precision.Value;
-            returnString = distance.ToString("N" + precision.ToString());
-            return returnString;
+            return distance.ToString("N" + precision.ToString());
         }
         #endregion
     }
