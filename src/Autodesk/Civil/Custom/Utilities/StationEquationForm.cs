@@ -75,9 +75,8 @@ namespace Autodesk.Civil.Custom.Utilities
 
         private string FormatDistSettings(double distance)
         {
-            var stgDist = (Autodesk.AECC.Interop.Land.AeccSettingsDistance)C3DCOM.AeccDb.Settings.AlignmentSettings.AmbientSettings.DistanceSettings;
-            string formatted = FormattingUtilities.FormatDistance(distance, stgDist.Unit.Value, stgDist.Precision.Value, stgDist.Rounding.Value, stgDist.Sign.Value, false);
-            return formatted;
+            var stgDist = C3DCOM.AeccDb.Settings.AlignmentSettings.AmbientSettings.DistanceSettings;
+            return FormattingUtilities.FormatDistance(distance, stgDist.Unit.Value, stgDist.Precision.Value, stgDist.Rounding.Value, stgDist.Sign.Value, false);
         }
 
         private void lvDuplicateStations_SelectedIndexChanged(object sender, EventArgs e)
