@@ -330,7 +330,7 @@ namespace Autodesk.Civil.Custom.Utilities
                         {
                             for (int i = startPt; i <= endPt; i++)
                             {
-                                pointList.Add(Convert.ToInt32(i.ToString()));
+                                pointList.Add(i);
                             }
                         }
                     }
