@@ -826,8 +826,7 @@ namespace Autodesk.Civil.Custom.Utilities
                     {
                         // Turns the COM ObjectID, a raw pointer value, into a managed ObjectId.
                         // This is only valid while the same session and database are open.
-                        Autodesk.AutoCAD.DatabaseServices.ObjectId id = new Autodesk.AutoCAD.DatabaseServices.ObjectId((IntPtr)surf.ObjectID);
-                        ids.Add(id);
+                        ids.Add(new Autodesk.AutoCAD.DatabaseServices.ObjectId((IntPtr)surf.ObjectID));
                     }
                     return ids;
                 }
