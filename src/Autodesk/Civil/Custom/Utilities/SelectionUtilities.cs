@@ -172,7 +172,7 @@ namespace Autodesk.Civil.Custom.Utilities
             AcadSelectionSet oSS = null;
 
             // Create the filter type array
-            short[] ft = new short[5] { (short)DxfCode.Operator, 0, 0, 0, (short)DxfCode.Operator };
+            short[] ft = new short[5] { (short)DxfCode.Operator, (short)DxfCode.Start, (short)DxfCode.Start, (short)DxfCode.Start, (short)DxfCode.Operator };
 
             // Create the filter data values
             object[] fd = new object[5] { "<or", "LINE", "LWPOLYLINE", "POLYLINE", "or>" };

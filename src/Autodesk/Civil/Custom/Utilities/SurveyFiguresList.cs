@@ -117,7 +117,7 @@ namespace Autodesk.Civil.Custom.Utilities
                         ps.MessageForRemoval = "Remove Figures: ";
                         // AECC_SVFIGURE is the DXF name used to restrict the selection to survey
                         // figures.
-                        SelectionFilter sf = new SelectionFilter(new TypedValue[] { new TypedValue(0, "AECC_SVFIGURE") });
+                        SelectionFilter sf = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "AECC_SVFIGURE") });
 
                         PromptSelectionResult selres = ed.GetSelection(ps, sf);
                         if (selres.Status != PromptStatus.OK)
