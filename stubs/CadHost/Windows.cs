@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's user interface namespaces. Autodesk.Windows.TaskDialog shows task
 // dialogs whose content is XAML of the host's own user interface, which can't be had or shown
-// here. The other namespaces are imported by the first commit's Utils.cs without a type of theirs
+// here. The other namespaces are imported by the plug-in's Utils.cs without a type of theirs
 // being used; an internal marker makes each exist, and hides no name of the plug-in's.
 using System;
 

@@ -1,5 +1,5 @@
 // Stand-in for the CAD host's automation (COM-style) API: the application, document and database
-// objects, and the types that the first commit's embedded declarations name without declaring.
+// objects, and the types that the plug-in's embedded declarations name without declaring.
 // One document object answers as the CAD, civil and survey document, as a COM object answers to
 // each of its interfaces.
 using Autodesk.AECC.Interop.Land;
