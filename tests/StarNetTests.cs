@@ -158,6 +158,33 @@ namespace Tests
             Assert.Equal(new[] { "NEZ 1 5000.00 10000.00 100.00", "NEZ 2 5100.00 10000.00 101.00", "STN 2 0", "PRISM 0", "BS 1", "AD VA 3 90.0000 100.00 89.0000" }, fbk.Skip(2));
         }
 
+        // Sideshots taken from a measurement setup follow its first measurement, once.
+        [Fact]
+        public void SideshotsOfAMeasurementSetupFollowIt()
+        {
+            string[] fbk = Convert(
+                "M 1-2-4 90-00-00 100.00 89-30-00 5.0/5.5 'IP\n" +
+                "M 1-2-6 180-00-00 80.00 90-30-00 5.0/5.5 'IP2\n" +
+                "SS 1-2-100 45-00-00 50.00 91-00-00 'SIDE\n");
+
+            Assert.Equal(new[]
+            {
+                "STN 2 5.0", "PRISM 5.5", "BS 1", "AD VA 4 90.0000 100.00 89.3000 IP", "AD VA 100 45.0000 50.00 91.0000 SIDE",
+                "STN 2 5.0", "PRISM 5.5", "BS 1", "AD VA 6 180.0000 80.00 90.3000 IP2",
+            }, fbk.Skip(2));
+        }
+
+        // A distance, an angle in 3D and a traverse setup read the row after them; as the file's
+        // last row they convert without it.
+        [Theory]
+        [InlineData("C 1 5000.00 10000.00 'CP1\nA 2-1-5 45-15-30\nD 1-5 250.00 'FENCE\n", "NE 1 5000.00 10000.00 CP1|STN 1|BS 2|AD 5 45.1530 250.00 FENCE", "rb2D")]
+        [InlineData("A 2-1-5 45-15-30\n", "STN 1 0|PRISM 0|BS 2", "rb3D")]
+        [InlineData("TB 10\nT 11 120-00-00 300.00 90-10-00 5.1/5.2 'TRAV1\n", "STN 11 5.1|PRISM 5.2|BS 10|AD VA  120.0000 300.00 90.1000", "rb3D")]
+        public void ALastRowConvertsWithoutTheRowAfterIt(string dat, string rows, string adjustment)
+        {
+            Assert.Equal(rows.Split('|'), Convert(dat, adjustment).Skip(2));
+        }
+
         [Fact]
         public void EmptyFileShowsTheErrorAndWritesNoFile()
         {

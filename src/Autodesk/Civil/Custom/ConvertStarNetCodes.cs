@@ -20,6 +20,7 @@ namespace Autodesk.Civil.Custom
         internal string BacksightCurrent { get; set; }
         internal string StationDescriptorCurrent { get; set; }
         internal List<string> FBKRowContents { get; set; }
+        internal List<DataRow> SideshotRowsConverted { get; set; }
         internal string HeightInstrument { get; set; }
         internal string HeightTarget { get; set; }
         internal StarNetAdjustmentType AdjustmentType { get; set; }
@@ -38,6 +39,7 @@ namespace Autodesk.Civil.Custom
             FBKDataTable = new DataTable("FBK");
             DATDataTable = _DATDataTable;
             FBKRowContents = new List<string>();
+            SideshotRowsConverted = new List<DataRow>();
             AdjustmentType = adjustmentType;
             CoordinateOrder = coordinateOrder;
             AngleDataStationOrder = angleDataStationOrder;
@@ -100,7 +102,7 @@ namespace Autodesk.Civil.Custom
                 case "V": Convert_V();
                     break;
                 // SS rows are skipped here because Convert_SS pulls them in after each traverse
-                // setup; an SS row is never converted on its own.
+                // and measurement setup; an SS row is never converted on its own.
                 case "SS":
                     break;
                 default:
@@ -153,9 +155,9 @@ namespace Autodesk.Civil.Custom
             }
             if (AdjustmentType == StarNetAdjustmentType.ThreeD)
             {
-                // The heights come from the next DAT row, not this one, so an A row must not be
-                // the last row when the adjustment is 3D.
-                _ = SetInstrumentAndTargetHeight(DATDataTable.Rows[DATRowIndexCurrent + 1]);
+                // The heights come from the next DAT row, not this one; an A row that is the last
+                // row keeps the current heights.
+                _ = SetInstrumentAndTargetHeight(DATRowIndexCurrent + 1 < DATDataTable.Rows.Count ? DATDataTable.Rows[DATRowIndexCurrent + 1] : null);
             }
 
             rowArray[0] = "STN";
@@ -227,10 +229,9 @@ namespace Autodesk.Civil.Custom
             rowArray[2] = ConvertDATAngleToFBKAngle(DATDataTable.Rows[DATRowIndexCurrent - 1][2].ToString());
             rowArray[3] = RowCurrentDAT[2];
             int indexDescriptor = 4;
-            // The row after a D row is read unconditionally, so a D row must not be the last DAT
-            // row or the index runs past the table; only a following V row supplies the vertical
-            // value.
-            if (DATDataTable.Rows[DATRowIndexCurrent + 1][0].ToString() == "V") // this is Zenith Angle or Vertical Distance
+            // Only a following V row supplies the vertical value; a D row that is the last DAT row
+            // has none.
+            if (DATRowIndexCurrent + 1 < DATDataTable.Rows.Count && DATDataTable.Rows[DATRowIndexCurrent + 1][0].ToString() == "V") // this is Zenith Angle or Vertical Distance
             {
                 rowArray[4] = GetZenithAngleOrVertDist(DATDataTable.Rows[DATRowIndexCurrent + 1][2].ToString(), out indexDescriptor);
             }
@@ -285,6 +286,7 @@ namespace Autodesk.Civil.Custom
             rowArray[4] = GetZenithAngleOrVertDist(RowCurrentDAT[4].ToString(), out indexDescriptor);
             rowArray[indexDescriptor] = FindDescriptor(RowCurrentDAT);
             AddRow(rowArray);
+            Convert_SS();
         }
 
         private void Convert_P()
@@ -322,10 +324,11 @@ namespace Autodesk.Civil.Custom
         private void Convert_SS()
         {
             // The whole DAT table is scanned on every call, so every SS row whose stations match
-            // the current setup is emitted under it, wherever it sits in the file.
+            // the current setup is emitted under it, wherever it sits in the file; a setup measured
+            // on several M rows gets its sideshots once, under the first.
             foreach (DataRow row in DATDataTable.Rows)
             {
-                if (row[0].ToString() == "SS")
+                if (row[0].ToString() == "SS" && !SideshotRowsConverted.Contains(row))
                 {
                     string[] angleStations = SplitAngleDataStationOrder(row[1].ToString());
                     // The stations are read as Convert_M and Convert_A read them: FromAtTo names the
@@ -349,6 +352,7 @@ namespace Autodesk.Civil.Custom
                         rowArray[4] = GetZenithAngleOrVertDist(row[4].ToString(), out indexDescriptor);
                         rowArray[indexDescriptor] = FindDescriptor(row);
                         AddRow(rowArray);
+                        SideshotRowsConverted.Add(row);
                     }
                 }
             }
@@ -401,7 +405,7 @@ namespace Autodesk.Civil.Custom
             rowArray[0] = GetFBKAngleDistanceCode();
             DataRow rowNext = null;
             // The foresight is the next T or TE row; if neither follows, rowNext stays null and
-            // FindDescriptor below dereferences it.
+            // the foresight and its descriptor are left empty.
             for (int index = DATRowIndexCurrent + 1; index <= DATDataTable.Rows.Count - 1; index++)
             {
                 if (DATDataTable.Rows[index][0].ToString() == "T" || DATDataTable.Rows[index][0].ToString() == "TE")
@@ -425,7 +429,7 @@ namespace Autodesk.Civil.Custom
             _ = SetInstrumentAndTargetHeight(rowNext);
             // The next setup occupies this foresight point and backsights the station just left,
             // which is how successive T rows chain along the traverse.
-            StationCurrent = rowArray[1].ToString();
+            StationCurrent = rowArray[1]?.ToString();
             StationDescriptorCurrent = FindDescriptor(rowNext);
             BacksightCurrent = RowCurrentDAT[1].ToString();
         }
@@ -481,7 +485,7 @@ namespace Autodesk.Civil.Custom
                     break;
             }
 
-            rowArray[2] = "DMS";
+            rowArray[2] = AngularUnit == StarNetAngularUnit.GONS ? "GONS" : "DMS";
             AddRow(rowArray);
         }
 
@@ -552,8 +556,9 @@ namespace Autodesk.Civil.Custom
             string descriptor = null;
             // The descriptor is read from the row's last filled cell, since a line's description sits
             // in the last column of the table as it was when the line was read. It is only kept when
-            // it starts with a single or double quote, which is dropped; otherwise null is returned.
-            object lastCell = System.Array.FindLast(row.ItemArray, cell => cell != System.DBNull.Value);
+            // it starts with a single or double quote, which is dropped; otherwise, or for no row,
+            // null is returned.
+            object lastCell = row == null ? null : System.Array.FindLast(row.ItemArray, cell => cell != System.DBNull.Value);
             if (lastCell != null)
             {
                 returnStr = lastCell.ToString();
