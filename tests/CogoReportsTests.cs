@@ -179,20 +179,48 @@ namespace Tests
             Assert.Equal(listed, text);
         }
 
-        [Fact]
-        public void AnOccupiedPointNotInTheDrawingIsReported()
+        // An occupied point the drawing lacks, typed as a number or a name, and a consecutive list
+        // of none of its points are reported, and no report is written.
+        [Theory]
+        [InlineData("99", "3", "The occupied point number selected is not found")]
+        [InlineData("NOPE", "3", "The occupied point number selected is not found")]
+        [InlineData(null, "98,99", "No Points Present in drawing")]
+        public void PointsNotInTheDrawingAreReported(string occupied, string points, string expected)
         {
             string message = null;
             string[] report = Stakeout(form =>
             {
-                Find(form, "txtBasePointNumber").Text = "99";
-                Find(form, "txtBacksightPointNumber").Text = "2";
-                Find(form, "txtPointNumbers").Text = "3";
+                if (occupied == null)
+                    ((RadioButton)Find(form, "radioConsecutive")).Checked = true;
+                else
+                {
+                    Find(form, "txtBasePointNumber").Text = occupied;
+                    Find(form, "txtBacksightPointNumber").Text = "2";
+                }
+                Find(form, "txtPointNumbers").Text = points;
                 Host.OnForm(f => f.GetType().Name == "MessageBoxForm", box => { message = Host.MessageText(box); box.Close(); });
             });
 
             Assert.Null(report);
-            Assert.StartsWith("The occupied point number selected is not found", message);
+            Assert.StartsWith(expected, message);
+        }
+
+        // In grads, the backsight direction east shows as 100.
+        [Fact]
+        public void TheBacksightDirectionIsShownInTheAngleUnit()
+        {
+            string text = null;
+            Host.Open(Drawing.Replace("<Drawing>", "<Drawing><AmbientSettings><Angle Unit='Grad' Format='Decimal' /></AmbientSettings>"), "0,0", "10,0");
+            Host.OnForm<RadialStakeOutReport>(form =>
+            {
+                ((CheckBox)Find(form, "chkBacksightAngle")).Checked = true;
+                Click(form, "btnSelectBacksightAngle");
+                text = Find(form, "txtBSDir").Text;
+                form.Close();
+            });
+            Host.Command("AeccReportRadialConsecutiveInv");
+
+            Assert.Equal("100.0000", text);
         }
 
         [Fact]

@@ -857,6 +857,12 @@ namespace Autodesk.Civil.Custom
                     MessageBox.Show(LocalizedStrings.Str_Msg_OccPtNotFound, LocalizedStrings.MsgForm_Title);
                     return;
                 }
+                // A name that matches no point gives null rather than throwing.
+                if (ptOcc == null)
+                {
+                    MessageBox.Show(LocalizedStrings.Str_Msg_OccPtNotFound, LocalizedStrings.MsgForm_Title);
+                    return;
+                }
 
                 //********************************************************
                 // GET BACKSIGHT POINT  -or- ANGLE
@@ -1519,8 +1525,12 @@ namespace Autodesk.Civil.Custom
             angleSettings = oCivDb.Settings.DrawingSettings.AmbientSettings.AngleSettings;
 
             // Validation of first point
+            if (pts.Count == 0)
+            {
+                MessageBox.Show(LocalizedStrings.PointSelection_Msg_NoPoints, LocalizedStrings.RadialStakeoutReport_Html_TitleConsecutive, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
+            }
             int.TryParse(pts[0], out id);
-            // pts must hold at least one entry, since pts[0] is read before any other check.
             // int.TryParse leaves id at 0 for names, so 0 sends the lookup to the name branch, and
             // a point numbered 0 would be looked up by name.
             if (id != 0)

@@ -313,8 +313,9 @@ namespace Autodesk.Civil.Custom.Utilities
         /// <summary>
         /// Formats an angle given in decimal degrees according to the drawing's ambient angle unit,
         /// format and precision. For degrees in decimal format, 45 at precision 2 gives "45.00°";
-        /// other degree formats go to DDtoDMS. For radians the value is converted first, so 180
-        /// gives "3.14" at precision 2. An unmatched unit returns an empty string.
+        /// other degree formats go to DDtoDMS. For grads and radians the value is converted first,
+        /// so 180 gives "200.00" and "3.14" at precision 2. An unmatched unit returns an empty
+        /// string.
         /// </summary>
         internal static string ConvertAngleToCurrentCivil3DSettings(double angle)
         {
@@ -341,6 +342,7 @@ namespace Autodesk.Civil.Custom.Utilities
                         }
                         break;
                     case Autodesk.AECC.Interop.Land.AeccAngleUnitType.aeccAngleUnitGrad:
+                        angle = (angle * 200.0 / 180.0);
                         returnString = angle.ToString("N" + precision.ToString());
                         break;
                     case Autodesk.AECC.Interop.Land.AeccAngleUnitType.aeccAngleUnitRadian:
@@ -370,11 +372,12 @@ namespace Autodesk.Civil.Custom.Utilities
             int precision = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.Precision.Value;
             Autodesk.AECC.Interop.Land.AeccMeasurementType type = oAeccDB.Settings.DrawingSettings.AmbientSettings.DirectionSettings.MeasurementType.Value;
 
-            // Quadrants: (0, 90] is N..E, unchanged. (90, 180] is N..W, minus 90. (180, 270] is
-            // S..W, minus 180. Everything else, including 0, negatives and values above 270, is
-            // S..E, the absolute value of minus 270. Example: 200 with short names, decimal format
-            // and precision 2 gives "S20.00W".
-            if (bearing > 0 && bearing <= 90)
+            // The angle is an azimuth from north, clockwise. Quadrants: [0, 90] is N..E,
+            // unchanged. (270, 360] is N..W, 360 minus it. (180, 270] is S..W, minus 180.
+            // Everything else, (90, 180] as well as negatives and values above 360, is S..E, the
+            // absolute value of minus 180. Example: 200 with short names, decimal format and
+            // precision 2 gives "S20.00W".
+            if (bearing >= 0 && bearing <= 90)
             {
                 switch (directionformat)
                 {
@@ -396,9 +399,9 @@ namespace Autodesk.Civil.Custom.Utilities
                         break;
                 };
             }
-            else if (bearing > 90 && bearing <= 180)
+            else if (bearing > 270 && bearing <= 360)
             {
-                bearing = System.Math.Abs(bearing - 90);
+                bearing = System.Math.Abs(bearing - 360);
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
@@ -444,7 +447,7 @@ namespace Autodesk.Civil.Custom.Utilities
             }
             else
             {
-                bearing = System.Math.Abs(bearing - 270);
+                bearing = System.Math.Abs(bearing - 180);
                 switch (directionformat)
                 {
                     case Autodesk.AECC.Interop.Land.AeccDirectionType.aeccDirectionLongName:
