@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.EditorInput;
 using Xunit;
@@ -44,6 +46,37 @@ namespace Tests
             var lines = Host.Lines(Host.Run(Host.Empty, out output, "LINE", "0,0", "'GDD", "0,0", "0,1", "Points", "3,3", "6,7", ""));
 
             Assert.Equal(new double[] { 0, 0, 0, 0, 5, 0 }, lines[0], new Close());
+        }
+
+        // Esc at the direction or the distance prompt sends nothing: the point prompt asks again.
+        [Theory]
+        [InlineData("*Cancel*")]
+        [InlineData("0,0", "10,10", "*Cancel*")]
+        public void GddCancelledSendsNothing(params string[] answers)
+        {
+            string output;
+            var lines = Host.Lines(Host.Run(Host.Empty, out output, new[] { "LINE", "0,0", "'GDD" }.Concat(answers).Concat(new[] { "5,5", "" }).ToArray()));
+
+            Assert.Equal(new double[] { 0, 0, 0, 5, 5, 0 }, Assert.Single(lines), new Close());
+        }
+
+        [Fact]
+        public void GddSendsADecimalPointWhateverTheCulture()
+        {
+            string output;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Host.Run(Host.Empty, out output, "LINE", "0,0", "'GDD", "0,0", "10,0", "2.5", "");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Contains("@2.5<", output);
+            Assert.DoesNotContain("Invalid point", output);
         }
 
         [Fact]

@@ -37,11 +37,10 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 Editor ed = doc.Editor;
 
                 // The three calls share state through fields: direction first, then distance, then
-                // the composed input is sent.
+                // the composed input is sent; a cancelled prompt sends nothing.
                 Transparents transparents = new Transparents(ref doc, ref ed);
-                transparents.getDirection();
-                transparents.getDistance();
-                transparents.sendToCommandLine();
+                if (transparents.getDirection() && transparents.getDistance())
+                    transparents.sendToCommandLine();
             }
         }
 
@@ -117,7 +116,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
         /// <summary>
         /// Get Direction as first part of distance-angle.
         /// </summary>
-        public void getDirection()
+        public bool getDirection()
         {
             // Get the first point
             _ed.WriteMessage(LocalizedStrings.Str_Editor_Msg_GetDirection);
@@ -126,7 +125,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
             PromptPointResult ppr;
 
             // Repeats only after the Points keyword, which restarts from the first point. Cancel
-            // at either prompt returns without setting _dAngle.
+            // at either prompt returns false without setting _dAngle.
             while (true)
             {
                 ppo = new PromptPointOptions(LocalizedStrings.Str_Prompt_SelectFirstPoint);
@@ -136,7 +135,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 if (ppr.Status == PromptStatus.OK)
                     p3dCol.Add(ppr.Value);
                 else
-                    return;
+                    return false;
 
                 // Keywords are added only after the first pick, so the first prompt accepts a
                 // point alone.
@@ -164,7 +163,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                         break;
                     }
                     if (ppr.Status != PromptStatus.Keyword)
-                        return;
+                        return false;
                     if (ppr.StringResult == LocalizedStrings.Str_Keyword_CurrentUnits)
                     {
                         ppo.Keywords.Default = LocalizedStrings.Str_Keyword_CurrentUnits;
@@ -210,9 +209,10 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
             // This is the angle in the XY plane from the X axis, counterclockwise, in radians from
             // 0 to 2π. For example, from (0,0) to (0,5) it is π/2.
             _dAngle = vector.AngleOnPlane(new Plane(new Point3d(0, 0, 0), Vector3d.ZAxis));
+            return true;
         }
 
-        public void getDistance()
+        public bool getDistance()
         {
             // Get the distance
             _ed.WriteMessage(LocalizedStrings.Str_Editor_Msg_GetDistance);
@@ -224,7 +224,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 pdo.Keywords.Add(LocalizedStrings.Str_Keyword_EnterDistance);
                 pdo.Keywords.Default = LocalizedStrings.Str_Keyword_EnterDistance;
 
-                // Cancel here returns with _dDistance unchanged.
+                // Cancel here returns false with _dDistance unchanged.
                 PromptDoubleResult pdr = _ed.GetDouble(pdo);
                 if (pdr.Status == PromptStatus.OK)
                 {
@@ -232,7 +232,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                     break;
                 }
                 if (pdr.Status != PromptStatus.Keyword)
-                    return;
+                    return false;
                 if (pdr.StringResult == LocalizedStrings.Str_Keyword_Points)
                 {
                     PromptDistanceOptions pro = new PromptDistanceOptions(LocalizedStrings.Str_Prompt_PickPointsOr);
@@ -251,6 +251,7 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
                 }
                 else if (pdr.StringResult == LocalizedStrings.Str_Keyword_EnterDistance) continue;
             }
+            return true;
         }
 
         public void sendToCommandLine()
@@ -281,7 +282,8 @@ namespace Autodesk.Civil.Custom.AeccExtraTransparents
             // A space on the command line acts as Enter, so spaces inside a surveyor bearing such
             // as N 45d0'0" E would split the input.
             sAngle = sAngle.Replace(" ", String.Empty);
-            string sDist = _dDistance.ToString();
+            // The command line reads a decimal point whatever the culture.
+            string sDist = _dDistance.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // This is relative polar input: distance 12.5 and angle 90 give "@12.5<90 ", and the
             // trailing space submits it.
             String sCLstring = "@" + sDist + "<" + sAngle + " ";
