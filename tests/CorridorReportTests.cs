@@ -29,11 +29,11 @@ namespace Tests
         // Picks the corridor as the dialog's list does, then ticks the codes (all with Check All),
         // types the stations and picks the reference alignment where given, asks for a text file
         // with the report panel's ... button and creates the report; gives its table's lines.
-        static string[] Report(string[] codes = null, string start = null, string end = null, string reference = null)
+        static string[] Report(string[] codes = null, string start = null, string end = null, string reference = null, string drawing = null)
         {
             string path = Path.Combine(Host.Folder, "corridor.txt");
             File.Delete(path);
-            Host.Open(Drawing, path);
+            Host.Open(drawing ?? Drawing, path);
             Host.OnForm<BridgeDeckSurfaceGeometry>(form =>
             {
                 ((ListBox)Find(form, "lstCorridors")).SelectedItem = "Road";
@@ -86,6 +86,16 @@ namespace Tests
                 : Report(reference: "Offset line");
 
             Assert.Equal(rows.Split('|'), report.Skip(1));
+        }
+
+        // A station written finer than the distance precision is still the point's own.
+        [Fact]
+        public void AStationFinerThanTheDistancePrecisionIsThePointsOwn()
+        {
+            string[] report = Report(codes: new[] { "ETW" }, drawing: Drawing.Replace("<Drawing>", "<Drawing><AmbientSettings><Station Precision='3' /><Distance Precision='2' /></AmbientSettings>")
+                .Replace("'50,-3.6", "'50.125,-3.6"));
+
+            Assert.Equal(new[] { "0+00.000", "0+50.125", "1+00.000" }, report.Skip(1).Select(r => r.Split('\t')[0]));
         }
     }
 }

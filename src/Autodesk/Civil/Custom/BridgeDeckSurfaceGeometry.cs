@@ -594,7 +594,7 @@ namespace Autodesk.Civil.Custom
        }
        else
        {
-        formattedStation =align.GetStationStringWithEquations(align.EndingStation);
+        formattedStation =align.GetStationStringWithEquations(aPoint.InternalStation);
         hr.RenderTd(formattedStation, false, "right", null, null, null, null);
        }
       }
