@@ -35,8 +35,7 @@ namespace Tests
         /// <summary>
         /// Starts the report through its command, ticks the features, the Road folder, the survey
         /// database Site when asked and every shortcut file, writes the summary with OK, then
-        /// cancels the dialog; gives the XML. Message boxes (the host can't open the HTML) are
-        /// closed.
+        /// cancels the dialog; gives the XML.
         /// </summary>
         static XElement Summary(bool database, params string[] features)
         {
@@ -59,6 +58,13 @@ namespace Tests
                 ((Button)Find(form, "m_btnOK")).PerformClick();
                 ((Button)Find(form, "m_btnCancel")).PerformClick();
             });
+            Command();
+            return XElement.Load(xml);
+        }
+
+        // Runs the report's command, its message boxes (the host can't open the HTML) closed.
+        static void Command()
+        {
             EventHandler close = (s, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?.Close();
             System.Windows.Forms.Application.Idle += close;
             try
@@ -69,7 +75,6 @@ namespace Tests
             {
                 System.Windows.Forms.Application.Idle -= close;
             }
-            return XElement.Load(xml);
         }
 
         static XElement Drawing(XElement summary, string name) =>
@@ -145,6 +150,32 @@ namespace Tests
             XElement alignment = summary.Element("ShortcutProjects").Element("ShortcutProject").Element("CenterlineAlignments").Element("Alignment");
             Assert.Equal("Main", (string)alignment.Attribute("Name"));
             Assert.Equal(new[] { "FG" }, Names(alignment.Element("Profiles")));
+        }
+
+        // A ticked folder's subfolder removed before OK is passed over; the next one is still read.
+        [Fact]
+        public void AFolderGoneBeforeOkLeavesTheNextOneListed()
+        {
+            string jobs = Directory.CreateDirectory(Path.Combine(Host.Folder, "Jobs")).FullName;
+            foreach (string name in new[] { "p", "q", "r" })
+                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(jobs, name)).FullName, name + ".dwg"), Host.Empty);
+            System.Collections.Generic.List<string> drawings = null;
+            Host.Open(Host.Empty);
+            Host.OnForm<FolderSelection>(form =>
+            {
+                TreeNode node = Node((TreeView)Find(form, "m_tv"), jobs);
+                node.Expand();
+                node.Checked = true;
+                Directory.Delete(Path.Combine(jobs, "q"), true);
+                Find(form, "m_txtXmlFile").Text = Path.Combine(Host.Folder, "jobs.xml");
+                Find(form, "m_txtHtmlFile").Text = Path.Combine(Host.Folder, "jobs.html");
+                ((Button)Find(form, "m_btnOK")).PerformClick();
+                drawings = form.Drawings;
+                ((Button)Find(form, "m_btnCancel")).PerformClick();
+            });
+            Command();
+
+            Assert.Equal(new[] { Path.Combine(jobs, "p", "p.dwg"), Path.Combine(jobs, "r", "r.dwg") }, drawings.OrderBy(d => d));
         }
     }
 }

@@ -558,7 +558,9 @@ namespace Autodesk.Civil.Custom
                         }
                     }
 
-                    foreach (TreeNode childNode in tn.Nodes)
+                    // A copy of the children is walked, since a folder that can't be read removes
+                    // itself from them.
+                    foreach (TreeNode childNode in tn.Nodes.Cast<TreeNode>().ToList())
                     {
                         if (childNode != null)
                             GetDwgFiles(childNode as TriStateTreeNode);
@@ -885,12 +887,12 @@ namespace Autodesk.Civil.Custom
 
         private void m_tvFolders_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            // Unticking leaves m_sFolderPath unchanged. Only lower-case extensions count here; for
+            // Unticking leaves m_sFolderPath unchanged. Extensions count in either case; for
             // "C:\Proj\a.dwg" the stored folder is "C:\Proj".
             if (e.Node.Checked)
             {
                 // see if this is a dwg or dwt file and if so just return the directory name
-                if (e.Node.FullPath.EndsWith(".dwg", StringComparison.Ordinal) || e.Node.FullPath.EndsWith(".dwt", StringComparison.Ordinal))
+                if (e.Node.FullPath.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase) || e.Node.FullPath.EndsWith(".dwt", StringComparison.OrdinalIgnoreCase))
                 {
                     FileInfo drawingInfo = new FileInfo(e.Node.FullPath);
                     m_sFolderPath = drawingInfo.DirectoryName;

@@ -627,7 +627,7 @@ namespace Autodesk.Civil.Custom
                             {
                                 m_docCurrent = m_docOrig;
                                 m_dlgProgress.Focus();
-                                m_docCurrent.LockDocument();
+                                m_dl = m_docCurrent.LockDocument();
                             }
                             else
                             {
@@ -644,7 +644,7 @@ namespace Autodesk.Civil.Custom
                                     // reported and skipped, and the rest of the list carries on.
                                     m_docCurrent = m_dm.Open(dwg, true);
                                     m_dlgProgress.Focus();
-                                    m_docCurrent.LockDocument();
+                                    m_dl = m_docCurrent.LockDocument();
                                 }
                                 catch (Exception e)
                                 {
@@ -1862,7 +1862,7 @@ namespace Autodesk.Civil.Custom
                     }
                 }
             }
-            catch (Autodesk.AutoCAD.Runtime.Exception ex)
+            catch (Exception ex)
             {
                 m_dlgProgress.stop();
                 m_dlgProgress.IsCancelled = true;
