@@ -1196,8 +1196,10 @@ namespace Autodesk.Civil.Custom
 						}
 					}
 				}
-				catch
+				catch (System.Exception ex)
 				{
+					// The search stops here, and the message tells that the rows listed may not be all.
+					System.Windows.Forms.MessageBox.Show(ex.Message, LocalizedStrings.MsgForm_Title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 				}
 				finally
 				{
